@@ -1,0 +1,16 @@
+using Zenject;
+
+public class AverageSatityPresenter : TextCounter
+{
+	[Inject]
+	private AverageSatietyCounter _satietyCounter;
+
+	/// <summary>
+	/// Reads Satiety every frame instead of subscribing to OnSatietyChanged.
+	/// </summary>
+	private void Update()
+	{
+		SetValue(_satietyCounter.Satiety);
+	}
+
+}

@@ -1,0 +1,92 @@
+using System.Linq;
+using UnityEngine;
+using Zenject;
+
+public class EnclosuresSaver : MonoBehaviour
+{
+    private const string FILE_NAME = "Enclosures";
+        
+    [Inject] private EnclosuresManager _enclosuresManager;
+
+    private bool _isInfoLoaded = false;
+    private Enclosure[] Enclosures => _enclosuresManager.Enclosures;
+
+    public void Save()
+    {
+        // Blocks saving before Load has run, so a save during startup cannot overwrite stored
+        // progress with default, unpurchased state.
+        if (!_isInfoLoaded) return;
+
+        Saver<JsonEnclosures>.Save(CreateJsonEnclosures(), FILE_NAME);
+    }
+
+    public void Load()
+    {
+        var jsonEnclosures = Saver<JsonEnclosures>.Load(FILE_NAME);
+        
+        // Saved entries are matched by Type, not by position; an entry with no matching enclosure
+        // is skipped, and unpurchased entries leave the enclosure as it is.
+        for (var i = 0; i < jsonEnclosures.Enclosures.Length; i++)
+        {
+            var enclosureInfo = jsonEnclosures.Enclosures[i];
+            var enclosure = Enclosures.FirstOrDefault(x => x.Type == enclosureInfo.Type);
+            if (enclosure != null && enclosureInfo.IsPurchased)
+            {
+                // Purchase comes before restoring satiety, so the level is applied to an already
+                // purchased enclosure.
+                enclosure.Purchase();
+                enclosure.SetSatietyLevel(enclosureInfo.SatietyLevel);
+            }
+        }
+
+        _isInfoLoaded = true;
+    }
+
+    private void Awake()
+    {
+        _isInfoLoaded = false;
+
+        for (var i = 0; i < Enclosures.Length; i++)
+        {
+            var enclosure = Enclosures[i];
+            enclosure.OnUpgraded += OnEnclosureUpgraded;
+        }
+    }
+
+    private void OnEnclosureUpgraded(Enclosure arg0) => Save();
+    
+    private JsonEnclosures CreateJsonEnclosures()
+    {
+        var jsonEnclosures = new JsonEnclosures();
+        
+        for (var i = 0; i < Enclosures.Length; i++)
+        {
+            var enclosure = Enclosures[i];
+
+            var jsonEnclosure = new JsonEnclosure
+            {
+                IsPurchased = enclosure.IsPurchased,
+                SatietyLevel = enclosure.SatietyLevel,
+                Type = enclosure.Type,
+            };
+            
+            // Writes by index into the array JsonEnclosures creates, so that array must hold at
+            // least as many slots as there are enclosures.
+            jsonEnclosures.Enclosures[i] = jsonEnclosure;
+        }
+
+        return jsonEnclosures;
+    }
+    
+    private void OnApplicationQuit() => Save();
+
+    /// <summary>
+    /// Saves only when the app goes to the background, as mobile platforms may kill a paused app
+    /// without calling OnApplicationQuit.
+    /// </summary>
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+            Save();
+    }
+}

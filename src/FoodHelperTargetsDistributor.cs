@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Linq;
+using Zenject;
+
+/// <summary>
+/// Hands food helpers a feeding spot. Spots are the FoodHelperTarget children found once in Awake,
+/// so spots added later are never offered.
+/// </summary>
+public class FoodHelperTargetsDistributor : MonoBehaviour
+{
+    [Inject]
+    private EnclosuresManager _enclosuresManager;
+
+    private FoodHelperTarget[] _targets;
+
+    public void Awake()
+    {
+        _targets = transform.GetComponentsInChildren<FoodHelperTarget>();
+    }
+
+    public FoodHelperTarget GetFreeTarget()
+    {
+        // Skips occupied spots and spots whose enclosure has no animals. Ties go to the spot with
+        // the fewest remaining food items. Returns null when none qualify.
+        var freeTargets = _targets.Where(x => !x.Occupied).Where(x => _enclosuresManager.GetEnclosureByPosition(x.transform.position).AnimalCount > 0);
+
+        return freeTargets.Count() > 0 ? freeTargets.OrderBy(x => x.GetRemainingFoodItemCount()).First() : null;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+/// <summary>
+/// Holds the possible visitor looks, one of which is chosen at random.
+/// </summary>
+public class ModelRandomiser : MonoBehaviour
+{
+    [SerializeField] private GameObject[] _models;
+
+    public void SelectModel()
+    {
+    }
+}

@@ -1,0 +1,52 @@
+using Lofelt.NiceVibrations;
+using UnityEngine;
+using UnityEngine.Events;
+using Zenject;
+
+public abstract class Reward : MonoBehaviour
+{
+    public UnityEvent Applied;
+
+    [SerializeField] private string _rewardName;
+    protected SDKEventsRaiser _sdkEventsRaiser;
+    private RewardsInit _rewardsInit;
+
+    /// <summary>
+    /// Filled by Zenject for scene objects; spawned instances call these setters directly.
+    /// </summary>
+    [Inject]
+    public void SetRewardInit(RewardsInit rewardsInit) => _rewardsInit = rewardsInit;
+
+    [Inject]
+    public void SetSDKEventsRaiser(SDKEventsRaiser sdkEventsRaiser) => _sdkEventsRaiser = sdkEventsRaiser;
+
+    public abstract void ApplyReward();
+
+    protected virtual void Awake()
+    {
+    }
+
+    protected void RewardOfferReport()
+    {
+    }
+
+    private void OnRewardWatched(MaxSdkBase.Reward arg0, MaxSdkBase.AdInfo arg1)
+    {
+        // The ad callback is shared by every reward; only the currently chosen reward pays out.
+        if (_rewardsInit.CurrentReward == this)
+        {
+            ShowReward();
+        }
+    }
+
+    public void Watch()
+    {
+    }
+
+    private void ShowReward()
+    {
+        // The reward is applied before listeners on Applied are told.
+        ApplyReward();
+        Applied?.Invoke();
+    }
+}

@@ -1,0 +1,175 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// Shop for helper upgrades; levels are loaded on enable and saved on disable under SAVE_PATH,
+/// matched to _items by array index.
+/// </summary>
+public class ShopAssistents : Shop
+{
+    private const string SAVE_PATH = "Shop Assistents";
+
+    [SerializeField] private ShopUpgradeItem[] _items;
+    [SerializeField] private ShopUpgradePresenter _shopUpgradePresenterPrefab;
+    [SerializeField] private GameObject _tabCanBuyPoint;
+
+    [SerializeField] private Vector2Int[] _foodHelpersAmountAtDinos, _moneyHelpersAmountAtDinos;
+
+    [Inject] private EnclosuresManager _enclosuresManager;
+
+    private List<ShopUpgradePresenter> _presenters;
+
+    private int FoodHelpersAmount => GetFoodHelpersAmountOnNextDino(DinosAmount);
+    private int MoneyHelpersAmount => GetHelpersAmountOnNextDino(DinosAmount);
+
+    /// <summary>
+    /// Helper counts follow the number of enclosures, not the number of dinos in them.
+    /// </summary>
+    public int DinosAmount => _enclosures.Length;
+
+    private Enclosure[] _enclosures => _enclosuresManager.Enclosures;
+
+    public override bool CanBeOpened => true;
+
+    protected override void UpdateCanBuyVisual() => _canBuyPoint.SetActive(CanBuySomething());
+
+    public override bool CanBuySomething()
+    {
+        for (int i = 0; i < _presenters.Count; i++)
+            if (IsAbleToBuy(_presenters[i].ShopUpgradeItem.ShopUpgrade))
+                return true;
+
+        return false;
+    }
+
+    public override void CreateUpgradePresenters()
+    {
+        // Must run before OnEnable touches _presenters, otherwise the loops there and in
+        // CanBuySomething dereference null.
+        _presenters = new List<ShopUpgradePresenter>();
+
+        for (int i = 0; i < _items.Length; i++)
+        {
+            // Clones share the prefab's parent so they land in the same layout; scale is reset to
+            // one after parenting.
+            var presenter = Instantiate(_shopUpgradePresenterPrefab, _shopUpgradePresenterPrefab.transform.parent)
+                .Init(_items[i]);
+            presenter.transform.localScale = Vector3.one;
+            presenter.onBuyRequest += Buy;
+
+            _presenters.Add(presenter);
+        }
+    }
+
+    protected override void OnBalanceChanged()
+    {
+        for (int i = 0; i < _presenters.Count; i++)
+            if (IsAbleToBuy(_presenters[i].ShopUpgradeItem.ShopUpgrade))
+                _presenters[i].SetBuyable();
+            else
+                _presenters[i].SetUnBuyable();
+    }
+
+    /// <summary>
+    /// The maxed-out check guards Price, which would index past the last upgrade info once
+    /// UpgradeTimes reaches the end.
+    /// </summary>
+    private bool IsAbleToBuy(ShopUpgrade upgrade) => upgrade.IsCompletelyUpgraded == false && upgrade.Price <= CurrentBalance;
+
+    public override void PrintPresenters()
+    {
+        for (int i = 0; i < _presenters.Count; i++)
+            _presenters[i].Print();
+    }
+
+    private void OnEnable()
+    {
+        var data = SaveSystem.Instance.Load<UpgradesData>(SAVE_PATH);
+
+        if (data != null && data.Upgrades != null)
+        {
+            // Loads only as many entries as both arrays share; extra saved entries are ignored and
+            // extra items keep level zero.
+            for (int i = 0; i < _items.Length && i < data.Upgrades.Length; i++)
+                _items[i].ShopUpgrade.LoadData(data.Upgrades[i]);
+            Debug.Log("Load");
+        }
+
+        for (int i = 0; i < _items.Length; i++)
+        {
+            // Pushes the current enclosure count before each item applies its saved value.
+            EntitiesShopStatsTransferer.Instance.SetFeedingHelper(DinosAmount);
+
+            switch (i)
+            {
+                case 0:
+                    _items[i].Init();
+                    break;
+                case 1:
+                    _items[i].Init();
+                    break;
+                case 2:
+
+                    Debug.Log(MoneyHelpersAmount);
+
+                    _items[i].Init();
+                    break;
+            }
+        }
+
+        // Only marks affordable presenters; unaffordable ones keep whatever state they already had
+        // until the balance changes.
+        for (int i = 0; i < _presenters.Count; i++)
+            if (IsAbleToBuy(_presenters[i].ShopUpgradeItem.ShopUpgrade))
+                _presenters[i].SetBuyable();
+
+        UpdateCanBuyVisual();
+    }
+
+    private void OnDisable()
+    {
+        // Saving is skipped in the editor, so play sessions there never overwrite stored levels.
+        if (Application.isEditor)
+            return;
+
+        Save();
+    }
+
+    private void Buy(ShopUpgrade shopUpgrade)
+    {
+        // Upgrade does nothing on a maxed item, yet the refresh below still runs.
+        shopUpgrade.Upgrade();
+        OnUpgaraded();
+    }
+
+    private void OnUpgaraded()
+    {
+        // Applies the new level to the game stats before the helper counts are pushed.
+        UpdateUpgradableValues();
+
+        EntitiesShopStatsTransferer.Instance.SetFeedingHelper(DinosAmount);
+        EntitiesShopStatsTransferer.Instance.SetMoneyHelper(DinosAmount);
+
+        UpdateCanBuyVisual();
+    }
+
+    private void Save()
+    {
+        // Order of entries follows _items; reordering items in the inspector shifts which level
+        // loads into which item.
+        var upgrades = new JsonShopUpgrade[_items.Length];
+
+        for (int i = 0; i < _items.Length; i++)
+            upgrades[i] = _items[i].GetSaveData();
+
+        // Only the assistant list is filled; the player list is null in this file.
+        SaveSystem.Instance.Save(new UpgradesData(upgrades, null), SAVE_PATH);
+    }
+
+    private void UpdateUpgradableValues()
+    {
+        for (int i = 0; i < _items.Length; i++)
+            _items[i].UpdateUpgradableValue();
+    }
+}

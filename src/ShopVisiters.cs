@@ -1,0 +1,121 @@
+using System.Collections.Generic;
+using System.Linq;
+using JetBrains.Annotations;
+using Lofelt.NiceVibrations;
+using UnityEngine;
+
+public class ShopVisiters : Shop
+{
+    private const string SAVE_PATH = "Shop Visiters";
+
+    [SerializeField] private ShopUpgradeItem[] _items;
+    [SerializeField] private GameObject _tabCanBuyPoint;
+
+    [SerializeField] private ShopUpgradePresenter _shopUpgradePresenterPrefab;
+    private List<ShopUpgradePresenter> _presenters = new List<ShopUpgradePresenter>();
+
+    /// <summary>
+    /// Needs at least one active item as well as the base rule.
+    /// </summary>
+    public override bool CanBeOpened => base.CanBeOpened && _items.Any(x => x.IsActive == true);
+
+    protected override void UpdateCanBuyVisual()
+    {
+        base.UpdateCanBuyVisual();
+        _tabCanBuyPoint.SetActive(CanBuySomething());
+    }
+
+    public override bool CanBuySomething()
+    {
+        // Only the first item decides the buy indicator; the other items are not checked.
+        bool canBuy = _items[0].Upgrade.CanBuy;
+        return canBuy;
+    }
+
+    public override void CreateUpgradePresenters()
+    {
+        for (int i = 0; i < _items.Length; i++)
+        {
+            // Stops at the first inactive item, so items after it get no presenter even if they
+            // are active.
+            if (_items[i].IsActive == false)
+                return;
+
+            ShopUpgradePresenter newUpgradePresenter =
+                Instantiate(_shopUpgradePresenterPrefab, _upgradePresentersPivot);
+
+            newUpgradePresenter.Init(_items[i].Upgrade, true);
+            newUpgradePresenter.Print();
+
+            _presenters.Add(newUpgradePresenter);
+        }
+
+        Save();
+    }
+
+    protected override void OnBalanceChanged()
+    {
+        base.OnBalanceChanged();
+        UpdatePresenters();
+    }
+
+    private void OnEnable()
+    {
+        // Runs once right away so item activation matches the current level before the presenters
+        // reprint.
+        _items[0].Upgrade.OnUpgraded += OnUpgaraded;
+        OnUpgaraded();
+
+        for (int i = 0; i < _presenters.Count; i++)
+        {
+            _presenters[i].Print();
+        }
+    }
+
+    private void OnDisable()
+    {
+        _items[0].Upgrade.OnUpgraded -= OnUpgaraded;
+    }
+
+    private void Buy(ShopUpgrade shopUpgrade)
+    {
+        shopUpgrade.Upgrade();
+    }
+
+    private void OnUpgaraded()
+    {
+        // Nothing is unlocked while the first item is inactive.
+        if (_items[0].IsActive == false)
+            return;
+
+        // Item i needs the first item at level i*25, e.g. item 2 needs level 50. This runs on
+        // every upgrade, so it can also set items inactive again.
+        for (int i = 1; i < _items.Length; i++)
+            _items[i].IsActive = _items[0].Level >= (i * 25);
+
+        UpdateTabPanel(CanBuySomething());
+    }
+
+    private void Save()
+    {
+    }
+
+    public override void PrintPresenters()
+    {
+        for (int i = 0; i < _presenters.Count; i++)
+        {
+            _presenters[i].Print();
+        }
+    }
+
+    private void UpdateUpgradableValues()
+    {
+        for (int i = 0; i < UpgradableValuesContainer.Instance.IdCards.Count; i++)
+        {
+            if (UpgradableValuesContainer.Instance.IdCards[i].HaveVisitersEffect == true)
+            {
+                UpgradableValuesContainer.Instance.IdCards[i].InitializeCurrentValue();
+            }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+using System.Collections;
+using UnityEngine;
+
+public class ThrowDelayPresenter : MonoBehaviour
+{
+    [SerializeField]
+    private FoodContainer _foodContainer;
+    [SerializeField]
+    private ProgressBarView _progressBarView;
+    [SerializeField]
+    private float _minDelayToShow;
+
+    private bool _isAllowPrint;
+
+    private void Awake()
+    {
+
+    }
+
+    private void OnEnable()
+    {
+        
+    }
+
+    private IEnumerator CheckVisibillity()
+    {
+        yield break;
+    }
+
+    private void PrintProgress(bool isPlayer)
+    {
+        
+    }
+
+    /// <summary>
+    /// Unity's overloaded != also treats a destroyed but still referenced component as missing, so
+    /// this guards against scene teardown.
+    /// </summary>
+    private bool HasFoodContainer()
+    {
+        return _foodContainer != null;
+    }
+
+    /// <summary>
+    /// Same destroyed-object rule as HasFoodContainer applies to the progress bar.
+    /// </summary>
+    private bool HasProgressBarView()
+    {
+        return _progressBarView != null;
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class VisiterRewarded : Visiter
+{
+    public override void ExitFromZoo()
+    {
+        // Without an agent the visitor neither notifies nor leaves.
+        if (Agent != null)
+        {
+            Agent.isStopped = false;
+            
+            // Listeners are notified before the object is destroyed, while this visitor is still
+            // valid.
+            ExittedFromZoo?.Invoke(this);
+            Destroy(gameObject);
+        }
+    }
+}
