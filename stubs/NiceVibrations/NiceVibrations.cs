@@ -1,0 +1,28 @@
+// Stand-in for Lofelt's Nice Vibrations (Lofelt.NiceVibrations): no device haptics; records the last haptic asked for and how many were asked.
+namespace Lofelt.NiceVibrations
+{
+    public static class HapticPatterns
+    {
+        public enum PresetType { Selection, Success, Warning, Failure, LightImpact, MediumImpact, HeavyImpact, RigidImpact, SoftImpact, None }
+
+        public static void PlayPreset(PresetType presetType) => HapticController.Record(presetType);
+    }
+
+    public static class HapticController
+    {
+        public static bool hapticsEnabled = true;
+        public static HapticPatterns.PresetType? LastPlayed { get; private set; }
+        public static int PlayCount { get; private set; }
+
+        static HapticController() => UnityEngine.EngineHost.ResetHooks += () => { hapticsEnabled = true; LastPlayed = null; PlayCount = 0; };
+
+        public static void Play(HapticPatterns.PresetType presetType) => Record(presetType);
+
+        internal static void Record(HapticPatterns.PresetType presetType)
+        {
+            if (!hapticsEnabled) return;
+            LastPlayed = presetType;
+            PlayCount++;
+        }
+    }
+}
