@@ -98,6 +98,8 @@ namespace Example
         {
             foreach (Text text in Object.FindObjectsOfType<Text>().Where(t => t.enabled && !string.IsNullOrEmpty(t.text)))
                 _output.WriteLine($"  {text.gameObject.name}: {text.text}");
+            foreach (Image image in Object.FindObjectsOfType<Image>().Where(i => i.enabled && i.sprite != null))
+                _output.WriteLine($"  {image.gameObject.name}: [{image.sprite.name}]");
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Linq;
+using DG.Tweening;
 using UnityEngine;
 
 public class MaterialSetting
@@ -13,9 +15,17 @@ public class MaterialSetting
     public Color Color => _color;
     public Shader Shader => _shader;
 
+    public MaterialSetting(Material material)
+    {
+        _material = material;
+        _color = material.color;
+        _shader = material.shader;
+    }
+
     public void Reset()
     {
-
+        _material.color = _color;
+        _material.shader = _shader;
     }
 }
 
@@ -23,14 +33,15 @@ public static class AlphaChanger
 {
     public static MaterialSetting[] GetMaterialSetting(this Renderer renderer)
     {
-        return null;
+        return renderer.materials.Select(material => new MaterialSetting(material)).ToArray();
     }
 
     public static void LoadMaterialSetting(
         this Renderer renderer,
         MaterialSetting[] settings)
     {
-
+        foreach (MaterialSetting setting in settings)
+            setting.Reset();
     }
 
     /// <summary>
@@ -94,12 +105,14 @@ public static class AlphaChanger
 
     public static void ChangeShader(this Renderer renderer, Shader shader)
     {
-
+        foreach (Material material in renderer.materials)
+            material.shader = shader;
     }
 
     public static void ChangeAlpha(this Renderer renderer, float value)
     {
-
+        foreach (Material material in renderer.materials)
+            material.Fade(value);
     }
 
     public static void ChangeAlphaSmooth(
@@ -109,11 +122,12 @@ public static class AlphaChanger
        AnimationCurve ease,
        float delay = 0)
     {
-
+        foreach (Material material in renderer.materials)
+            material.DOFade(fadeValue, duration).SetEase(ease).SetDelay(delay);
     }
 
     public static void SetVisible(this GameObject gameObject, bool state)
     {
-
+        gameObject.GetRenderer().enabled = state;
     }
 }

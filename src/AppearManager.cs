@@ -17,10 +17,20 @@ public abstract class AppearManager : MonoBehaviour
     protected virtual void Initialize() { }
 
     /// <summary>
-    /// Runs once on load, so subclasses record their shown state before any Enable or Disable call.
+    /// Runs once, on load or on the first Enable or Disable if that comes first, so subclasses
+    /// record their shown state before any Enable or Disable call.
     /// </summary>
     private void Awake()
     {
+        InitializeOnce();
+    }
+
+    protected void InitializeOnce()
+    {
+        if (_initialized)
+            return;
+
+        _initialized = true;
         Initialize();
     }
 }

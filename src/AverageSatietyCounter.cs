@@ -15,7 +15,7 @@ public class AverageSatietyCounter : MonoBehaviour
 
 	public float Satiety { get; private set; }
 
-	private Enclosure[] Enclosures => _enclosuresManager.PurchasedEnclosures;
+	private Enclosure[] Enclosures => _enclosuresManager.PurchasedEnclosures.ToArray();
 	private int _purchasedEnclosuresCount;
 
 	private void OnEnable()
@@ -44,7 +44,7 @@ public class AverageSatietyCounter : MonoBehaviour
 		else
 		{
 			// Example: enclosures at 1, 0.5 and 0 give 1.5 / 3 = 0.5.
-			float averageSatiety = Enclosures.Sum(x => x.NormalizedSatiety) / Enclosures.Length;
+			float averageSatiety = Enclosures.Length == 0 ? 0 : Enclosures.Sum(x => x.FoodPercentage) / Enclosures.Length;
 			if (averageSatiety != Satiety)
 			{
 				Satiety = averageSatiety;

@@ -10,7 +10,7 @@ public class AverageSatityPresenter : TextCounter
 	/// </summary>
 	private void Update()
 	{
-		SetValue(_satietyCounter.Satiety);
+		PrintCounter(_satietyCounter.Satiety * 100f, "%", "", true, 0);
 	}
 
 }

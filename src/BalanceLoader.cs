@@ -23,9 +23,7 @@ public class BalanceLoader : MonoBehaviour
 
     public void Load()
     {
-        // Whether the file is read depends on a PlayerPrefs key named after the wallet asset,
-        // which can differ from the key that Save writes.
-        if (PlayerPrefs.HasKey(_wallet.name))
+        if (PlayerPrefs.HasKey(WALLET_FILE_NAME))
         {
             JsonMoney money = JsonUtility.FromJson<JsonMoney>(File.ReadAllText(Application.persistentDataPath + $"/{WALLET_FILE_NAME}.json"));
 

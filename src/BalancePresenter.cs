@@ -27,19 +27,20 @@ public class BalancePresenter : TextCounter
 
     private void Start()
     {
-        VisualizedValue = LastPritnedBalance;
+        SetTextInternal(defaultColor, LastPritnedBalance);
+        _wallet.BalanceChanged.AddListener(RefreshBalance);
     }
 
     public void Print()
     {
-        VisualizedValue = LastPritnedBalance;
+        SetTextInternal(defaultColor, LastPritnedBalance);
     }
 
     public void RefreshBalance()
     {
-        Duration = 0.8f;
+        counterDuration = 0.8f;
 
-        StartCounting(_wallet.Balance);
+        PrintCounter(_wallet.Balance);
 
         // Stored right away, so the next print shows the target value even if the count animation
         // is still running.

@@ -25,7 +25,7 @@ public class CameraFollow : MonoBehaviour
 				// Only the first anchor added is used. Later anchors take effect once it is
 				// removed.
 				CameraAnchor anchor = _cameraAnchors.First();
-				pos = Vector3.Lerp(_player.position, anchor.transform.position, anchor.Intensity);
+				pos = Vector3.Lerp(_player.position, anchor.transform.position, anchor.Weight / 100f);
 			}
 			return pos;
 		}

@@ -15,7 +15,7 @@ public class Dino : MonoBehaviour
 	/// </summary>
 	public void Appear() 
 	{
-		_appearManager.Appear();
+		_appearManager.Enable(0f);
 		_appearParticle.Play();
 	}
 }

@@ -17,6 +17,6 @@ public class DinoAnimationOffset : MonoBehaviour
 
         // Restarts the current layer-0 state at a random point in [0,1], so copies of this
         // animation run out of step.
-        _animator.Play(stateInfo.fullPathHash, 0, Random.value);
+        _animator.Play(stateInfo.shortNameHash, 0, Random.value);
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using TranslatorProject;
+using DG.Tweening;
 using UnityEngine;
 
 public class DroppableItem : MonoBehaviour
@@ -34,12 +34,21 @@ public class DroppableItem : MonoBehaviour
     /// progress.
     /// </summary>
     public bool IsThrowing { get; private set; }
+    public ItemType ItemType { get; private set; }
+
+    public void Init(ItemType itemType)
+    {
+        ItemType = itemType;
+    }
 
     /// <summary>
     /// This overload describes the arc by launch angle and speed.
     /// </summary>
     public void Throw(Vector3 localPosition, Transform parent, float throwAngle, float throwSpeed, float pullingSpeed)
     {
+        (_currentLocalPosition, _currentParent, _throwAngle, _throwVelocity, _pullingSpeed) = (localPosition, parent, throwAngle, throwSpeed, pullingSpeed);
+        CalculateThrowTrajectory();
+        StartCoroutine(Throwing());
     }
 
     /// <summary>
@@ -47,21 +56,51 @@ public class DroppableItem : MonoBehaviour
     /// </summary>
     public void Throw(Vector3 localPosition, Transform parent, float throwDuration, float pullingSpeed)
     {
+        (_currentLocalPosition, _currentParent, _throwDuration, _pullingSpeed) = (localPosition, parent, throwDuration, pullingSpeed);
+        StartCoroutine(ThrowingDOTween());
     }
 
     private IEnumerator ThrowingDOTween()
     {
-        yield break;
+        IsThrowing = true;
+        Vector3 target = GetGlobalCurrentPosition();
+        yield return transform.DOJump(target, Vector3.Distance(transform.position, target) / 2f, 1, _throwDuration).WaitForCompletion();
+        yield return Pulling();
     }
 
     private void CalculateThrowTrajectory()
     {
-        
+        Vector3 start = transform.position;
+        Vector3 flat = GetGlobalCurrentPosition() - start;
+        flat.y = 0;
+        float angle = _throwAngle * Mathf.Deg2Rad;
+        _trajectory = new List<Subpoint>();
+
+        for (float time = _trajectoryTimeStep; ; time += _trajectoryTimeStep)
+        {
+            float distance = _throwVelocity * Mathf.Cos(angle) * time;
+            float height = _throwVelocity * Mathf.Sin(angle) * time - 9.81f * time * time / 2f;
+            _trajectory.Add(new Subpoint(start + flat.normalized * Mathf.Min(distance, flat.magnitude) + Vector3.up * height));
+
+            if (distance >= flat.magnitude)
+                break;
+        }
     }
 
     private IEnumerator Throwing()
     {
-        yield break;
+        IsThrowing = true;
+
+        foreach (Subpoint subpoint in _trajectory)
+        {
+            while (transform.position != subpoint.Position)
+            {
+                transform.position = Vector3.MoveTowards(transform.position, subpoint.Position, _throwVelocity * Time.deltaTime);
+                yield return null;
+            }
+        }
+
+        yield return Pulling();
     }
 
     private float GetDistancePercentage(Vector3 startPosition, Vector3 finalPosition)
@@ -81,12 +120,21 @@ public class DroppableItem : MonoBehaviour
 
     private IEnumerator Pulling()
     {
-        yield break;
+        while (IsInRange(Vector3.Distance(transform.position, GetGlobalCurrentPosition()), 0f, 0.01f) == false)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, GetGlobalCurrentPosition(), _pullingSpeed * Time.deltaTime);
+            yield return null;
+        }
+
+        transform.SetParent(_currentParent);
+        transform.localPosition = _currentLocalPosition;
+        IsThrowing = false;
+        Picked?.Invoke();
     }
 
     private Vector3 GetGlobalCurrentPosition()
     {
-        return Vector3.zero;
+        return _currentParent.TransformPoint(_currentLocalPosition);
     }
 
     internal static float GetRatio(float value, float calculated)
@@ -96,6 +144,6 @@ public class DroppableItem : MonoBehaviour
 
     internal static bool IsInRange(float comparedValue, float rangeValue, float range)
     {
-        return false;
+        return Mathf.Abs(comparedValue - rangeValue) <= range;
     }
 }

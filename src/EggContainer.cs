@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public partial class EggContainer : MonoBehaviour
@@ -7,7 +8,7 @@ public partial class EggContainer : MonoBehaviour
     [SerializeField] private Animator _animator;
     [SerializeField] private float _spawnDelay;
 
-    private int _throwHash;
+    private int _throwHash = Animator.StringToHash("Throw");
 
     public Coroutine GetEgg(DinoTypeSO dinoTypeSo, out Egg egg)
     {
@@ -20,5 +21,12 @@ public partial class EggContainer : MonoBehaviour
 
         // Returning the coroutine lets the caller yield on it to wait for the delayed spawn.
         return StartCoroutine(SpawnEggDelayed());
+    }
+
+    private IEnumerator SpawnEggDelayed()
+    {
+        _animator.SetTrigger(_throwHash);
+
+        yield return new WaitForSeconds(_spawnDelay);
     }
 }

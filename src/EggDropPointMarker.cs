@@ -16,6 +16,14 @@ public class EggDropPointMarker : UIMarker
         // dropped.
         _dinosManager.RemoveEggPoint(_markerCanvas);
         _dinosManager.RemoveEggPointIcon(_eggIcon);
+        _player.EggHolder.Collected.AddListener(OnEggCollected);
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+        // An egg landing in this point's trigger counts as dropped here.
+        if (other.GetComponent<Egg>() != null)
+            OnEggDropped();
     }
 
     private void OnEggDropped()

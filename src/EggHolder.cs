@@ -46,6 +46,7 @@ public class EggHolder : MonoBehaviour
         // Taking the egg also clears it, so a second call returns null.
         currentEgg = CurrentEgg;
         CurrentEgg = null;
+        Dropped?.Invoke();
 
         return currentEgg;
     }

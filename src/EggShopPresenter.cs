@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using PhotoSynthesis.RGR;
 
 public class EggShopPresenter : MonoBehaviour, ICostable
 {
@@ -23,28 +22,20 @@ public class EggShopPresenter : MonoBehaviour, ICostable
     [SerializeField] private Text _completedValue;
     [SerializeField] private GameObject _lockImage;
     [SerializeField] private GameObject _priceLockImage;
+    [SerializeField] private WalletSO _wallet;
     
 
-    /// <summary>
-    /// The type is taken from the current episode's egg package by sibling index. Reordering
-    /// children in the hierarchy changes which dino this presenter shows.
-    /// </summary>
-    public DinoTypeSO DinoType => GameController.Instance.Packages.FindEggPackage(GameController.Instance.Player.Episode.ID).Dinos[transform.GetSiblingIndex()];
+    public DinoTypeSO DinoType => DinoInfo.GetDinoTypeSO;
     public DinosManager.DinoInfo DinoInfo { get; private set; }
-    public int Price => Player.GetEggShopPrice(DinoInfo);
+    public int Price => DinoType.Price;
 
     public bool CanBuy
     {
         get
         {
-            bool isEpisodeDino = GameController.Instance.DinosManager.IsEpisodeDino(DinoInfo.TypeID);
-            // The dino is available when its state's episode number matches the episode of the
-            // current episode's last dino.
-            bool isAvailableByEpisode = GameController.Instance.Packages.FindEpisode(GameController.Instance.DinosManager.GetLastDinoByEpisode(GameController.Instance.Player.Episode.ID).State).Number == GameController.Instance.Packages.FindEpisode(DinoInfo.GetDinoTypeSO.State).Number;
-
             // Purchases stop at one million per dino. Init shows the price lock at the same limit,
             // so the two thresholds must stay equal.
-            return GameController.Instance.Player.Balance >= Price && (!isEpisodeDino || isAvailableByEpisode) && DinoInfo.PuchesedCount < 1000000;
+            return _wallet.Balance >= Price && DinoInfo.PuchesedCount < 1000000;
         }
     }
 
@@ -52,7 +43,7 @@ public class EggShopPresenter : MonoBehaviour, ICostable
 
     public void OnPurchased()
     {
-        Purchased.SafeInvoke(this);
+        Purchased?.Invoke(this);
     }
 
     public void OnPurchaseFailed()
@@ -66,13 +57,11 @@ public class EggShopPresenter : MonoBehaviour, ICostable
 
         // Price is computed from the DinoInfo just assigned above, so this line must stay after
         // that assignment.
-        _priceField.text = Price.ToMoney();
+        _priceField.text = StringTool.GetShortenStringValue(Price);
 
-        _lockImage.SetActive(!GameController.Instance.DinosManager.IsDinoAvailableByEpisode(DinoInfo.GetDinoTypeSO));
         _priceLockImage.SetActive(DinoInfo.PuchesedCount >= 1000000);
-        _progressBarView.Show(DinoType);
 
-        _icon.sprite = DinoType.IconDynamic;
+        _icon.sprite = DinoType.Icon;
 
         _name.text = DinoType.Name;
     }
@@ -85,6 +74,6 @@ public class EggShopPresenter : MonoBehaviour, ICostable
 
     public void Buy()
     {
-        BuyRequest.SafeInvoke(this);
+        BuyRequest?.Invoke(this);
     }
 }

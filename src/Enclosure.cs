@@ -8,6 +8,7 @@ public partial class Enclosure : MonoBehaviour
 {
     public UnityAction<Enclosure> OnBought = default;
     public UnityAction OnThrowStarted = default;
+    public UnityAction<Enclosure> Fed = default;
     [SerializeField, Header("Food Data")] private FoodPool _foodPool = default;
     [SerializeField] private float _throwPower = default;
     [SerializeField] private int _unlockVisitersRecord;
@@ -24,9 +25,9 @@ public partial class Enclosure : MonoBehaviour
     [SerializeField] private EnclosureModel _enclosureModel = default;
 
     public FoodType FoodType => _foodPool.FoodType;
-    public bool HasDinos => _dinoHolder.HasDinos;
+    public bool HasDinos => _dinoHolder.DinoAmount > 0;
     public float FoodPercentage { get; private set; }
-    public int DinoAmount => _dinoHolder.GetDinosAmount();
+    public int DinoAmount => _dinoHolder.DinoAmount;
     public float Satiety { get; private set; }
     public float ThrowingDelay => _enclosureInfo.DelayBetweenThrows;
     public bool IsThrowing => _throwingCoroutine != null;
@@ -48,25 +49,32 @@ public partial class Enclosure : MonoBehaviour
 
     private Coroutine _throwingCoroutine;
     private Coroutine _offWasteCoroutine;
-    private float _delayBetweenThrows;
     private bool _isWasting;
 
     public void ChangeSatiety(float newSatiety)
     {
         Satiety = newSatiety;
         UpdateFood();
+        Fed?.Invoke(this);
+    }
+
+    public void Purchase()
+    {
+        _buyable.IsPurchased = true;
+        _enclosureModel.SetUnlocked();
+        gameObject.SetActive(true);
     }
 
     public void StartThrowing()
     {
-        StartThrowing(_player.FStacker, _player.FThrower);
+        StartThrowing(_player.PlayerFoodStacker, _player.FoodThrower);
     }
 
     public void StartThrowing(FoodStacker playerFoodStacker, FoodThrower foodThrower)
     {
         // Repeated calls while a throw is running are ignored, so OnThrowStarted fires once per
         // run.
-        if (IsThrowing == true)
+        if (IsThrowing == true || HasDinos == false || playerFoodStacker.ActiveFoods.Count == 0)
         {
             return;
         }
@@ -123,6 +131,12 @@ public partial class Enclosure : MonoBehaviour
         }
     }
 
+    private void Awake()
+    {
+        InitializeComponents();
+        _buyable.Purchased.AddListener(BoughtHandler);
+    }
+
     public void LoadInfo(JsonEnclosure jsonEnclosure)
     {
         ChangeSatiety(jsonEnclosure.Satiety);
@@ -131,8 +145,9 @@ public partial class Enclosure : MonoBehaviour
     private void BoughtHandler()
     {
         // The handler unsubscribes itself, so OnBought fires at most once per subscription.
-        _buyable.OnBought -= BoughtHandler;
+        _buyable.Purchased.RemoveListener(BoughtHandler);
         OnBought?.Invoke(this);
+        StartCoroutine(AdjustBuyAnimation());
     }
 
     private IEnumerator AdjustBuyAnimation()
@@ -171,7 +186,7 @@ public partial class Enclosure : MonoBehaviour
         {
             while (currentFoodsCount < _currentFoods.Count)
             {
-                _currentFoods[^1].Food.Deactivate();
+                _currentFoods[^1].gameObject.SetActive(false);
                 _currentFoods.RemoveAt(_currentFoods.Count - 1);
             }
         }
@@ -186,13 +201,18 @@ public partial class Enclosure : MonoBehaviour
         UpdateFoodPercentege();
         UpdateVisualLevel();
         // The player's stacker is refreshed after every pile change.
-        _player.FStacker.UpdateFood();
+        _player.PlayerFoodStacker.UpdateFood();
     }
 
     public void UpdateVisualState()
     {
         UpdateFoodStackPoints();
         UpdateVisualLevel();
+    }
+
+    private void UpdateFoodPercentege()
+    {
+        FoodPercentage = (Satiety - Info.SatieteDiapasone.x) / (Info.SatieteDiapasone.y - Info.SatieteDiapasone.x);
     }
 
     private void UpdateVisualLevel()
@@ -221,58 +241,22 @@ public partial class Enclosure : MonoBehaviour
             _foodPoints[i].transform.localRotation = Quaternion.identity;
         }
 
-        for (int i = 0; i < _viewPoints.Points.Count; i++)
-        {
-            bool isAvailable = false;
-            // A view point is enabled only if one of its target food types matches this pen's
-            // food.
-            foreach (FoodType foodType in _viewPoints.Points[i].TargetFoodTypes)
-            {
-                if (foodType == FoodType)
-                {
-                    isAvailable = true;
-                }
-            }
-            _viewPoints.Points[i].ChangeAvailable(isAvailable);
-        }
-    }
-
-    private Transform GetTargetPoint()
-    {
-        var enclosureVisiterPoints = _viewPoints.Points;
-        var currentVisiter = _player;
-        if (currentVisiter == null)
-        {
-            // With no player, the first view point is used, so the list must not be empty.
-            return enclosureVisiterPoints[0].transform;
-        }
-
-        // The player's group index is used directly as an index into the view points. On a random
-        // roll it is replaced by a uniformly chosen group.
-        int groupIndex = currentVisiter.GroupInsideParent.Index;
-        if (GlobalRandom.TryChanse(1, 5))
-        {
-            groupIndex = GlobalRandom.Range(0, enclosureVisiterPoints.Count);
-        }
-
-        var pointsGroup = enclosureVisiterPoints[groupIndex];
-        return pointsGroup.EnterAccess;
     }
 
     private IEnumerator Throwing(FoodStacker foodStacker, FoodThrower foodThrower)
     {
-        if(_dinoHolder.HasDinos == false)
+        if(HasDinos == false)
         {
             yield break;
         }
 
         // One wait object is created and reused for every throw.
-        var delay = new WaitForSeconds(_delayBetweenThrows);
+        var delay = new WaitForSeconds(ThrowingDelay);
         while (foodStacker.ActiveFoods.Count > 0)
         {
             yield return delay;
-            Food food = foodStacker.ActiveFoods[^1];
-            foodThrower.Throw(_foodHelperDropPoint, food, _throwPower);
+            FoodInfo food = foodStacker.ActiveFoods[^1];
+            foodThrower.Throw(Vector3.zero, _foodHelperDropPoint, food.Type);
             // Waits until the thrower has taken this food off the stack. Otherwise the next pass
             // would pick the same top item again.
             while (foodStacker.ActiveFoods.Contains(food))
@@ -280,6 +264,8 @@ public partial class Enclosure : MonoBehaviour
                 yield return null;
             }
         }
+
+        _throwingCoroutine = null;
     }
 
     private IEnumerator OffWaste()
@@ -305,16 +291,16 @@ public partial class Enclosure : MonoBehaviour
         // world position.
         if(_currentFoods.Count > _foodPoints.Count)
         {
-            food.Transform.SetParent(null);
-            food.Transform.position = _foodPoints[0].position;
+            food.transform.SetParent(null);
+            food.transform.position = _foodPoints[0].position;
             return;
         }
 
         // Piles fill the points in list order. The nth pile takes the nth point.
         var foodPoint = _foodPoints[_currentFoods.Count - 1];
         var rotation = foodPoint.transform.localRotation;
-        food.Transform.SetParent(foodPoint.parent);
-        food.Transform.localPosition = foodPoint.localPosition;
-        food.Transform.localRotation = rotation;
+        food.transform.SetParent(foodPoint.parent);
+        food.transform.localPosition = foodPoint.localPosition;
+        food.transform.localRotation = rotation;
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
 using Zenject;
-using Dev.Utils;
 
 /// <summary>
 /// Holds an enclosure's dinosaurs grouped into per-type slots, spawns them from eggs or save data,
@@ -82,6 +81,7 @@ public class EnclosureDinoHolder : MonoBehaviour
 
     public EnclosureDinoInfo[] MainDinoInfos => _mainDinoInfos;
     public int DinoAmount => _mainDinoInfos.Sum(x => x.CurrentDinos?.Count ?? 0);
+    public bool HasDinos => DinoAmount > 0;
     public Transform DropPoint => _dropPoint;
     public float GrowingTimerEllapsed => _nest.GrowingTimerEllapsed;
 
@@ -102,13 +102,17 @@ public class EnclosureDinoHolder : MonoBehaviour
 
     private void OnPlayerDroppedEgg()
     {
-        _dropEggMark.Show();
-        _dropEggMarkCircle.Show();
+        _dropEggMark.Enable(0f);
+        _dropEggMarkCircle.Enable(0f);
     }
 
-    private void OnPlayerCollectedEgg()
+    /// <summary>
+    /// The enclosure takes the egg the player carries, unless it refuses it; a refused egg stays with the player.
+    /// </summary>
+    public void OnPlayerCollectedEgg()
     {
-        _player.CollectEgg(this);
+        if (_player.EggHolder.CurrentEgg != null && Add(_player.EggHolder.CurrentEgg))
+            _player.EggHolder.Get();
     }
     
     public void Load(JsonDinos[] jsonDinos)
@@ -117,27 +121,19 @@ public class EnclosureDinoHolder : MonoBehaviour
         {
             var jsonDino = jsonDinos[i];
             
-            if(jsonDino.SerializeType == null)
-                continue;
-            
-            var dinoTypeSo = jsonDino.SerializeType.Deserialize();
-            // Only the first slot matching the type is used; saved types with no slot here are
+            // Only the first slot matching the type name is used; saved types with no slot here are
             // dropped.
-            var enclosureInfo = _mainDinoInfos.FirstOrDefault(x => x.DinoType == dinoTypeSo);
+            var enclosureInfo = _mainDinoInfos.FirstOrDefault(x => x.DinoType.name == jsonDino.TypeName);
             if (enclosureInfo == null)
                 continue;
             
-            foreach (var dinoPosition in jsonDino.DinoPositions)
+            for (var j = 0; j < jsonDino.Amount; j++)
             {
-                // Extra saved positions beyond the slot's capacity are discarded.
+                // Extra saved dinos beyond the slot's capacity are discarded.
                 if(enclosureInfo.IsFull)
                     break;
                 
-                var dino = CreateDino(enclosureInfo);
-                dino.Load(dinoPosition);
-                // Set after Load so the saved local position is the one that stays, relative to
-                // the spawn point the dino is parented to.
-                dino.transform.localPosition = dinoPosition;
+                CreateDino(enclosureInfo);
             }
         }
     }
@@ -149,15 +145,7 @@ public class EnclosureDinoHolder : MonoBehaviour
             .Where(x => x.CurrentDinos != null)
             .Select(x =>
             {
-                var dinoPositions = x.CurrentDinos
-                    .Select(dino => dino.transform.localPosition)
-                    .ToArray();
-
-                var saveData = new JsonDinos
-                {
-                    SerializeType = GameSerializer.SerializeType(x.DinoType.GetType().FullName),
-                    DinoPositions = dinoPositions
-                };
+                var saveData = new JsonDinos(x.DinoType.name, x.CurrentDinos.Count);
 
                 return saveData;
             })
@@ -186,26 +174,25 @@ public class EnclosureDinoHolder : MonoBehaviour
         _nest.Take();
     }
 
-    public void Add(Egg egg)
+    public bool Add(Egg egg)
     {
-        // Eggs of a type with no slot, or for a full slot, are refused and the enclosure stat is
-        // returned instead of starting growth.
+        // Eggs of a type with no slot, for a full slot, or while the nest grows another egg, are
+        // refused and start no growth.
         var enclosureDinoInfo = _mainDinoInfos.FirstOrDefault(x => x.DinoType == egg.type);
 
         if (enclosureDinoInfo == null)
         {
-            Debug.LogError($"We do not have a holderInfo for type {egg.type}, so we return whole stat");
-            _player.data.EnclosureStat.Return(EnclosureStatus.Empty);
-            return;
+            Debug.LogError($"We do not have a holderInfo for type {egg.type}");
+            return false;
         }
         
-        if(enclosureDinoInfo.IsFull)
+        if(enclosureDinoInfo.IsFull || IsGrowingEgg)
         {
-            _player.data.EnclosureStat.Return(EnclosureStatus.OnlyFull);
-            return;
+            return false;
         }
         
         StartCoroutine(AddEgg(egg));
+        return true;
     }
 
     private bool IsWrongEgg(Egg egg)
@@ -225,15 +212,17 @@ public class EnclosureDinoHolder : MonoBehaviour
         _nest.DeactivateParticle();
 
         var info = _mainDinoInfos.FirstOrDefault(x => x.DinoType == egg.type);
-        // IsGrowingEgg stays true for the pull delay, which is what IsGrowingEgg and GrowingType
-        // report to callers.
+        // IsGrowingEgg stays true for the pull delay and the growing time, which is what
+        // IsGrowingEgg and GrowingType report to callers.
         info.IsGrowingEgg = true;
         
-        yield return YieldCache.WaitForSeconds(GlobalConstants.Timings.PULLING_EGG);
+        yield return new WaitForSeconds(_throwDuration);
+        yield return _nest.Grow();
 
         info.IsGrowingEgg = false;
         
-        yield return null;
+        TakeEgg();
+        CreateDino(info).Appear();
     }
 
     private Dino CreateDino(DinoTypeSO dinoTypeSo)

@@ -8,7 +8,7 @@ using UnityEngine;
 public class EnclosureInfoPanel : MonoBehaviour
 {
     [SerializeField] private Enclosure _enclosure;
-    [SerializeField] private EnclosureBuyButton _buyButton;
+    [SerializeField] private EnclosureButton _buyButton;
     [SerializeField] private SatietyPresenter _satietyPresenter;
     [SerializeField] private AppearManager _appearManager;
     [SerializeField, Space] private DinoIcon[] _dinoIcons;
@@ -22,6 +22,8 @@ public class EnclosureInfoPanel : MonoBehaviour
 
     public void Show()
     {
+        _appearManager.Enable(0f);
+
         // Full slots sort first; the ordering is lazy and is re-evaluated by each Count and
         // ElementAt call.
         var dinoHolderMainDinoInfos = _enclosure.GetComponentInChildren<EnclosureDinoHolder>()
@@ -33,8 +35,8 @@ public class EnclosureInfoPanel : MonoBehaviour
             if (i < _dinoIcons.Length)
             {
                 _dinoIcons[i].transform.parent.gameObject.SetActive(true);
-                _dinoIcons[i].Set(dinoHolderMainDinoInfos.ElementAt(i).DinoType.Sprite);
-                _dinoIcons[i].VisualHolder.TurnOn(!dinoHolderMainDinoInfos.ElementAt(i).IsFull);
+                _dinoIcons[i].Set(dinoHolderMainDinoInfos.ElementAt(i).DinoType.Icon);
+                _dinoIcons[i].VisualHolder.SetActive(!dinoHolderMainDinoInfos.ElementAt(i).IsFull);
             }
             else
             {
@@ -48,7 +50,7 @@ public class EnclosureInfoPanel : MonoBehaviour
 
     public void Hide()
     {
-        _appearManager.Hide();
+        _appearManager.Disable(0f);
     }
     
     private void UpdateIcons()
@@ -57,12 +59,11 @@ public class EnclosureInfoPanel : MonoBehaviour
         
         for (int i = 0; i < _dinoIcons.Length; i++)
         {
-            // Assumes at least two slots exist; fewer would index past the end of the slot array.
-            if (i < 2)
+            if (i < 2 && i < dinoList.Length)
             {
                 _dinoIcons[i].gameObject.transform.parent.gameObject.SetActive(true);
-                _dinoIcons[i].Set(dinoList[i].DinoType.Sprite);
-                _dinoIcons[i].VisualHolder.TurnOn(!dinoList[i].IsFull);
+                _dinoIcons[i].Set(dinoList[i].DinoType.Icon);
+                _dinoIcons[i].VisualHolder.SetActive(!dinoList[i].IsFull);
             }
             else
             {

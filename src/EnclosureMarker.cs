@@ -24,24 +24,24 @@ public class EnclosureMarker : MonoBehaviour
     private void SetActualIcon()
     {
         // Index 0 is meat, 1 fish and 2 grass. Any other index leaves the marker sprite unchanged.
-        switch (_enclosure.EnclosureIndex)
+        switch ((int)_enclosure.FoodType)
         {
             case 0:
-                _marker.RenderSprite = _meatSprite;
+                _marker.SetSprite(_meatSprite);
                 break;
             case 1:
-                _marker.RenderSprite = _fishSprite;
+                _marker.SetSprite(_fishSprite);
                 break;
             case 2:
-                _marker.RenderSprite = _grassSprite;
+                _marker.SetSprite(_grassSprite);
                 break;
         }
     }
 
     private void Update()
     {
-        // _alertSatiety is a percentage of MaxSatiety. The warning shows at or below it and is
+        // _alertSatiety is a percentage of the maximum satiety. The warning shows at or below it and is
         // rechecked every frame.
-        _allert.enabled = (_enclosure.Satiety / _enclosure.MaxSatiety * 100f <= _alertSatiety);
+        _allert.enabled = (_enclosure.Satiety / _enclosure.Info.SatieteDiapasone.y * 100f <= _alertSatiety);
     }
 }

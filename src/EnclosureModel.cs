@@ -1,8 +1,6 @@
 using System.Collections;
-using System.Linq;
 using DG.Tweening;
 using UnityEngine;
-using Lofelt.NiceVibrations;
 
 /// <summary>
 /// Switches an enclosure between its closed and unlocked models, and plays the unlock as a fade and
@@ -21,6 +19,7 @@ public class EnclosureModel : MonoBehaviour
     [SerializeField][Range(0, 1f)] private float _unclockFadeDuration;
     [SerializeField][Range(0, 1f)] private float _lockFadeDuration;
     [SerializeField][Space] private PunchAnimationSettings _endPunchSettings;
+    [SerializeField] private GameObject[] _levelModels;
 
     private Renderer _closedModelRenderer;
     private Renderer _unlockedModelRenderer;
@@ -50,14 +49,24 @@ public class EnclosureModel : MonoBehaviour
         _unlockedModel.SetActive(true);
     }
 
+    public void UpdateLevel(int level)
+    {
+        for (int i = 0; i < _levelModels.Length; i++)
+            _levelModels[i].SetActive(i == level - 1);
+    }
+
+    public void AdjustBuyAnimation()
+    {
+        SetLocked();
+        SetUnlockedAnimated();
+    }
+
     [ContextMenu("TestClosedClick")]
     public Coroutine SetUnlockedAnimated() => StartCoroutine(UnlockAnimation());
     private IEnumerator UnlockAnimation()
     {
         float timer = 0;
-        MaterialSetting[] closedModelMaterials = _closedModelRenderer.materials
-            .Select(x => new MaterialSetting(x))
-            .ToArray();
+        Material[] closedModelMaterials = _closedModelRenderer.materials;
 
         // The loop exits after the last frame pushes timer past Duration, so progress can go
         // slightly above 1; the Evaluate(1) after the loop puts the model at the exact final
@@ -69,7 +78,7 @@ public class EnclosureModel : MonoBehaviour
             float fadeValue = _closedPlatformDisappear.Curve.Evaluate(progress);
 
             foreach (var material in closedModelMaterials)
-                material.Color.a = fadeValue;
+                material.Fade(fadeValue);
 
             // Height is absolute: the curve value times Multiplier, e.g. curve 0.5 with Multiplier
             // -2 puts the model at y = -1, whatever its starting y.
@@ -119,10 +128,10 @@ public class EnclosureModel : MonoBehaviour
         // Stops any running tween with this id on the model so repeated unlocks do not stack
         // punches.
         _unlockedModel.StopDOTween(this);
-        HapticPatterns.PlayPreset(HapticPatterns.PresetType.MediumImpact);
+        VibrationController.PlayMedium();
 
         _unlockedModel.transform
-            .DOPunchScale(_endPunchSettings.Punch, _endPunchSettings.Duration, _endPunchSettings.Elasticity)
+            .DOPunchScale(_endPunchSettings.Punch, _endPunchSettings.Duration, _endPunchSettings.Vibrato, _endPunchSettings.Elasticity)
             .SetId(this);
     }
 }

@@ -1,17 +1,33 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Events;
 using System.Collections.Generic;
 
 public class EnclosuresManager : MonoBehaviour
 {
+    public UnityAction<Enclosure> EnclosureBought;
+    public UnityAction DinoStateChanged;
+
     public Enclosure[] Enclosures => _enclosures;
     /// <summary>
     /// Queries are lazy and re-run on every enumeration, so they follow live purchase and dino
     /// state.
     /// </summary>
-    public IEnumerable<Enclosure> PurchasedEnclosures => _enclosures.Where(x => x.IsPurchased);
-    public IEnumerable<Enclosure> PurchasedEnclosuresWithDinos => _enclosures.Where(x => x.IsDinoReady);
-    public int GetDinosAmount => _enclosures.Sum(x => x.DinosAmount);
+    public IEnumerable<Enclosure> PurchasedEnclosures => _enclosures.Where(x => x.Buyable.IsPurchased);
+    public IEnumerable<Enclosure> PurchasedEnclosuresWithDinos => _enclosures.Where(x => x.HasDinos);
+    public int GetDinosAmount => _enclosures.Sum(x => x.DinoAmount);
 
     [SerializeField] private Enclosure[] _enclosures;
+
+    private void Awake()
+    {
+        foreach (Enclosure enclosure in _enclosures)
+        {
+            enclosure.OnBought += x => EnclosureBought?.Invoke(x);
+            enclosure.DinoHolder.DinoStateChanged.AddListener(() => DinoStateChanged?.Invoke());
+        }
+    }
+
+    public Enclosure GetEnclosureByPosition(Vector3 position) =>
+        _enclosures.OrderBy(x => Vector3.Distance(x.transform.position, position)).First();
 }

@@ -17,30 +17,34 @@ public class EnclosuresSaver : MonoBehaviour
         // progress with default, unpurchased state.
         if (!_isInfoLoaded) return;
 
-        Saver<JsonEnclosures>.Save(CreateJsonEnclosures(), FILE_NAME);
+        JsonSaver.Save(CreateJsonEnclosures(), FILE_NAME);
     }
 
     public void Load()
     {
-        var jsonEnclosures = Saver<JsonEnclosures>.Load(FILE_NAME);
+        var jsonEnclosures = JsonSaver.Load<JsonEnclosures>(FILE_NAME);
         
-        // Saved entries are matched by Type, not by position; an entry with no matching enclosure
-        // is skipped, and unpurchased entries leave the enclosure as it is.
-        for (var i = 0; i < jsonEnclosures.Enclosures.Length; i++)
+        // Saved entries are matched by Key, not by position; an entry with no matching enclosure
+        // is skipped, and unpurchased entries leave the enclosure as it is. With no save file
+        // there are no entries.
+        for (var i = 0; i < (jsonEnclosures.JsonEnclosureInfos?.Length ?? 0); i++)
         {
-            var enclosureInfo = jsonEnclosures.Enclosures[i];
-            var enclosure = Enclosures.FirstOrDefault(x => x.Type == enclosureInfo.Type);
+            var enclosureInfo = jsonEnclosures.JsonEnclosureInfos[i];
+            var enclosure = Enclosures.FirstOrDefault(x => x.SaveKey == enclosureInfo.Key);
             if (enclosure != null && enclosureInfo.IsPurchased)
             {
                 // Purchase comes before restoring satiety, so the level is applied to an already
                 // purchased enclosure.
                 enclosure.Purchase();
-                enclosure.SetSatietyLevel(enclosureInfo.SatietyLevel);
+                enclosure.LoadInfo(enclosureInfo);
+                enclosure.DinoHolder.Load(enclosureInfo.Dinos);
             }
         }
 
         _isInfoLoaded = true;
     }
+
+    private void Start() => Load();
 
     private void Awake()
     {
@@ -49,7 +53,7 @@ public class EnclosuresSaver : MonoBehaviour
         for (var i = 0; i < Enclosures.Length; i++)
         {
             var enclosure = Enclosures[i];
-            enclosure.OnUpgraded += OnEnclosureUpgraded;
+            enclosure.OnBought += OnEnclosureUpgraded;
         }
     }
 
@@ -57,7 +61,7 @@ public class EnclosuresSaver : MonoBehaviour
     
     private JsonEnclosures CreateJsonEnclosures()
     {
-        var jsonEnclosures = new JsonEnclosures();
+        var jsonEnclosures = new JsonEnclosures(new JsonEnclosure[Enclosures.Length]);
         
         for (var i = 0; i < Enclosures.Length; i++)
         {
@@ -65,14 +69,15 @@ public class EnclosuresSaver : MonoBehaviour
 
             var jsonEnclosure = new JsonEnclosure
             {
-                IsPurchased = enclosure.IsPurchased,
-                SatietyLevel = enclosure.SatietyLevel,
-                Type = enclosure.Type,
+                IsPurchased = enclosure.Buyable.IsPurchased,
+                Satiety = enclosure.Satiety,
+                Key = enclosure.SaveKey,
+                Dinos = enclosure.DinoHolder.GetSaveData(),
             };
             
             // Writes by index into the array JsonEnclosures creates, so that array must hold at
             // least as many slots as there are enclosures.
-            jsonEnclosures.Enclosures[i] = jsonEnclosure;
+            jsonEnclosures.JsonEnclosureInfos[i] = jsonEnclosure;
         }
 
         return jsonEnclosures;

@@ -9,6 +9,12 @@ public class EnterTicketPay : MonoBehaviour
     [SerializeField] private MoneyStack _moneyStack;
     [SerializeField] private WadOfMoneyPool _wadOfMoneyPool;
     [SerializeField] private UpgradableValue _ticketCost;
+    [Inject] private Player _player;
+
+    private void Start()
+    {
+        _moneyStack.Init(_player.MoneyPicker);
+    }
 
     private void OnTriggerEnter(Collider other)
     {
@@ -24,12 +30,13 @@ public class EnterTicketPay : MonoBehaviour
         WadOfMoney money = GetMoney(visiter.transform.position);
         // The fee is read when the visitor arrives, so a fee upgrade applies to later visitors
         // only.
-        money.Show(_moneyStack.AddMoney(_ticketCost.Value));
+        money.Init((int)_ticketCost.Value);
+        _moneyStack.Add(money);
     }
 
     private WadOfMoney GetMoney(Vector3 from)
     {
-        WadOfMoney money = _wadOfMoneyPool.GetObjectFromPool();
+        WadOfMoney money = _wadOfMoneyPool.GetObject();
 
         // The pooled wad starts at the visitor's position, wherever it was last left.
         money.transform.position = from;

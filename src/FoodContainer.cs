@@ -1,6 +1,5 @@
 using System.Collections;
 using Gameplay.Context;
-using Scripts.CollectablePosition;
 using UnityEngine;
 using UnityEngine.Events;
 using Zenject;
@@ -30,7 +29,7 @@ public class FoodContainer : MonoBehaviour
     
     public Transform StandPoint => _standPoint;
     public FoodType FoodType => _pool.FoodType;
-    public float ThrowingDelay => _foodDropSpeed.CurrentValue;
+    public float ThrowingDelay => _foodDropSpeed.Value;
     public bool IsThrowing { get; private set; }
     public bool IsThrowingToPlayer { get; private set; }
 
@@ -54,7 +53,7 @@ public class FoodContainer : MonoBehaviour
         IsThrowingToPlayer = false;
         IsThrowing = true;
         OnThrowStarted.Invoke(false);
-        StartCoroutine(Spawning(_player.FoodStacker, false));
+        StartCoroutine(Spawning(_player.PlayerFoodStacker, false));
         StartCoroutine(Timer());
     }
 
@@ -115,7 +114,7 @@ public class FoodContainer : MonoBehaviour
             if (food.Type != FoodType.Badge)
             {
                 if (isPlayer)
-                    food.OnMove += _player.FoodStacker.TryAdd;
+                    food.OnMove += _player.PlayerFoodStacker.TryAdd;
                 else
                     food.OnMove += playerFoodStacker.TryAdd;
             }
@@ -153,7 +152,7 @@ public class FoodContainer : MonoBehaviour
             if (food.Type != FoodType.Badge)
             {
                 if (isPlayer)
-                    food.OnMove += _player.FoodStacker.TryAdd;
+                    food.OnMove += _player.PlayerFoodStacker.TryAdd;
                 else
                     food.OnMove += playerFoodStacker.TryAdd;
             }
@@ -190,7 +189,7 @@ public class FoodContainer : MonoBehaviour
             if (food.Type != FoodType.Badge)
             {
                 if (isPlayer)
-                    food.OnMove += _player.FoodStacker.TryAdd;
+                    food.OnMove += _player.PlayerFoodStacker.TryAdd;
                 else
                     food.OnMove += playerFoodStacker.TryAdd;
             }

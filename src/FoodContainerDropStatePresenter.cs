@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Its handlers have empty bodies, so _canDropEffect is never shown or hidden and the container's
-/// state is never read.
+/// Shows _canDropEffect while the player's stack still has room for the container's food.
 /// </summary>
 public class FoodContainerDropStatePresenter : MonoBehaviour
 {
@@ -12,14 +11,18 @@ public class FoodContainerDropStatePresenter : MonoBehaviour
 
     private void OnEnable()
     {
+        _foodContainer.Player.PlayerFoodStacker.AmountChanged += UpdateVisualDropState;
+        UpdateVisualDropState();
     }
 
     private void OnDisable()
     {
+        _foodContainer.Player.PlayerFoodStacker.AmountChanged -= UpdateVisualDropState;
     }
 
     private void UpdateVisualDropState()
     {
+        _canDropEffect.SetActive(_foodContainer.Player.PlayerFoodStacker.NotFull(_foodContainer.FoodType));
     }
 
     private void OnValidate()

@@ -7,8 +7,8 @@ using UnityEngine.AI;
 using UnityEngine.Events;
 
 /// <summary>
-/// Helper that loops claiming a target enclosure, walks its entrance then its exit, and when no
-/// target is left takes a free stand point and idles there.
+/// Helper that loops claiming a target enclosure, takes its food at a container and throws it in,
+/// and when no target is left takes a free stand point and idles there until one appears.
 /// </summary>
 public class FoodHelper : MonoBehaviour, IFoodHelper
 {
@@ -50,19 +50,20 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
 
     private void AdjustCurrentSpeed()
     {
-        float maxSpeed = (float) _upgradableSpeed.CurrentValue;
+        float maxSpeed = _upgradableSpeed.Value;
         float currentXZSpeed = _animatorController.CurrentXZSpeed;
         // Agent speed is scaled by the animated XZ speed: at rest it is 1, near the top speed it
         // approaches maxSpeed / currentXZSpeed. With max 4 and current 2 (max value 4), t = 4/16 =
         // 0.25, giving 1 + 0.25 * (2 - 1) = 1.25.
-        _agent.speed = Mathf.Lerp(1f, maxSpeed / currentXZSpeed, currentXZSpeed * currentXZSpeed / _maxSpeedSqr);
+        _agent.speed = Mathf.Lerp(1f, currentXZSpeed > 0f ? maxSpeed / currentXZSpeed : 1f, currentXZSpeed * currentXZSpeed / _maxSpeedSqr);
     }
 
     private void Awake()
     {
         _agent = GetComponentInChildren<NavMeshAgent>();
         _standPoint = null;
-        _animatorController = new VisiterAnimatorController(_animator);
+        _animatorController = GetComponent<VisiterAnimatorController>();
+        _animatorController.SetAnimator(_animator);
         // Cached once, so later changes to MaxValue are not reflected in the lerp factor.
         _maxSpeedSqr = (float) (_upgradableSpeed.MaxValue * _upgradableSpeed.MaxValue);
         _upgradableSpeed.ValueChanged += AdjustCurrentSpeed;
@@ -78,26 +79,47 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
 
     private IEnumerator PatrolZoo()
     {
-        // The loop ends only when the distributor returns null; the helper then stands until
-        // Update sees it moving again.
-        while ((_target = _targetsDistributor.TakeTarget(this)) != null)
+        // The inner loop ends when the distributor returns null; the helper then stands until a
+        // target appears again.
+        while (true)
         {
-            _targetEnclosure = _target.Enclosure;
-            yield return StartCoroutine(WalkToPoint(_targetEnclosure.FoodHelperEntranceHandler.Point));
-            yield return StartCoroutine(WalkToPoint(_targetEnclosure.FoodHelperExitHandler.Point));
-            // Frees through the distributor with no argument, so the distributor must track which
-            // target this helper holds.
-            _targetsDistributor.FreeTarget();
-            _targetEnclosure = null;
-        }
+            while ((_target = _targetsDistributor.GetFreeTarget()) != null)
+            {
+                _target.Take(this);
+                _targetEnclosure = _target.Enclosure;
+                FoodContainer container = GetFoodContainer(_targetEnclosure.FoodType);
+                if (container != null)
+                {
+                    yield return StartCoroutine(WalkToPoint(container.StandPoint));
+                    yield return new WaitForSeconds(_getFoodDelay);
+                    container.ThrowItems(_foodStacker, _foodStacker.MaxStackCapacity, false);
+                    yield return new WaitWhile(() => container.IsThrowing);
+                    yield return new WaitForSeconds(_delayAfterFoodRecieve);
+                    yield return StartCoroutine(WalkToPoint(_targetEnclosure.FoodHelperDropPoint));
+                    yield return new WaitWhile(() => _targetEnclosure.IsThrowing);
+                    _targetEnclosure.StartThrowing(_foodStacker, _foodThrower);
+                    yield return new WaitWhile(() => _targetEnclosure.IsThrowing);
+                    yield return new WaitForSeconds(_delayAfterFoodDrop);
+                }
+                _target.Free();
+                _targetEnclosure = null;
+                yield return null;
+            }
 
-        FreeStandPoint();
-        Stand();
+            FreeStandPoint();
+            Stand();
+            yield return new WaitUntil(() => _targetsDistributor.GetFreeTarget() != null);
+            if (_standCoroutine != null)
+                StopStandCoroutine();
+        }
     }
 
     private void Stand()
     {
-        _standPoint = _standPoints.TakeFreeStandPoint();
+        _standPoint = _standPoints.GetFreePoint();
+        if (_standPoint == null)
+            return;
+        _standPoint.Take();
         Vector3 position = _standPoint.Point.position;
         // Duration grows with squared distance, so a point twice as far takes four times as long
         // to jump to.
@@ -135,7 +157,7 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
 
     private FoodContainer GetFoodContainer(FoodType foodType)
     {
-        return Array.Find(_foodContainers, x => x.Empty == false && x.FoodType == foodType);
+        return Array.Find(_foodContainers, x => x.IsThrowing == false && x.FoodType == foodType);
     }
 
     private IEnumerator WalkToPoint(Transform point, bool rotate = false)

@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using UnityEngine;
 using Zenject;
@@ -17,12 +18,12 @@ public class FoodHelperSpawner : MonoBehaviour
     /// <summary>
     /// Recomputed on every access, so TargetAmount follows enclosures opened later.
     /// </summary>
-    private Enclosure[] Enclosures => _enclosuresManager.GetOpenedMovable();
+    private Enclosure[] Enclosures => _enclosuresManager.PurchasedEnclosures.ToArray();
     /// <summary>
-    /// Helper count never exceeds the number of opened movable enclosures, even if the upgrade
+    /// Helper count never exceeds the number of bought enclosures, even if the upgrade
     /// allows more.
     /// </summary>
-    private int TargetAmount => Mathf.Min((int) _foodHelpersAmount.CurrentValue, Enclosures.Length);
+    private int TargetAmount => Mathf.Min((int) _foodHelpersAmount.Value, Enclosures.Length);
     private List<FoodHelper> _helpers;
     private FoodContainer[] _foodContainers;
     private bool _isSpawning;
@@ -32,6 +33,7 @@ public class FoodHelperSpawner : MonoBehaviour
         _helpers = new List<FoodHelper>();
         _foodContainers = _foodContainersParent.GetComponentsInChildren<FoodContainer>();
         _foodHelpersAmount.ValueChanged += OnFoodHelpersAmountChanged;
+        _enclosuresManager.EnclosureBought += enclosure => OnFoodHelpersAmountChanged();
     }
 
     private void OnFoodHelpersAmountChanged()
@@ -86,9 +88,9 @@ public class FoodHelperSpawner : MonoBehaviour
         _isSpawning = true;
         FoodHelper helper = Instantiate(_helperPrefab, _spawnPoint.position, _spawnPoint.rotation);
         const float moveDuration = 0.5f;
-        // Each new helper slides from the spawn point to the farm stand position over half a
+        // Each new helper slides from the spawn point to the first stand point over half a
         // second.
-        helper.transform.DOMove(_standPoints.Farm.position, moveDuration).SetEase(Ease.Linear);
+        helper.transform.DOMove(_standPoints.GetPoint(0).Point.position, moveDuration).SetEase(Ease.Linear);
         return helper;
     }
 }

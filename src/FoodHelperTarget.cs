@@ -9,10 +9,10 @@ using Random = UnityEngine.Random;
 /// A target is free while no helper holds it; taking it again replaces the previous holder without
 /// a check.
 /// </summary>
-public class FoodHelperTarget
+public class FoodHelperTarget : MonoBehaviour
 {
     private IFoodHelper _targetHandler;
-    private Enclosure _enclosure;
+    [SerializeField] private Enclosure _enclosure;
     public bool IsFree => _targetHandler == null;
     public Enclosure Enclosure => _enclosure;
 

@@ -20,10 +20,10 @@ public class FoodHelperTargetsDistributor : MonoBehaviour
 
     public FoodHelperTarget GetFreeTarget()
     {
-        // Skips occupied spots and spots whose enclosure has no animals. Ties go to the spot with
-        // the fewest remaining food items. Returns null when none qualify.
-        var freeTargets = _targets.Where(x => !x.Occupied).Where(x => _enclosuresManager.GetEnclosureByPosition(x.transform.position).AnimalCount > 0);
+        // Skips occupied spots and spots whose enclosure has no animals. Ties go to the spot whose
+        // enclosure has the lowest satiety. Returns null when none qualify.
+        var freeTargets = _targets.Where(x => x.IsFree).Where(x => _enclosuresManager.GetEnclosureByPosition(x.transform.position).DinoAmount > 0);
 
-        return freeTargets.Count() > 0 ? freeTargets.OrderBy(x => x.GetRemainingFoodItemCount()).First() : null;
+        return freeTargets.Count() > 0 ? freeTargets.OrderBy(x => x.Enclosure.Satiety).First() : null;
     }
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Collections;
+using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
@@ -13,7 +15,10 @@ public class FoodInfo : MonoBehaviour
     [Space]
     [SerializeField] private float _flyCollisionEnableDelay;
 
+    public Action<FoodInfo> OnMove;
+
     public FoodType Type => _type;
+    public bool IsBusy { get; private set; }
     public Rigidbody Rigidbody { get; private set; }
     public DroppableItem DroppableItem => _droppableItem;
 
@@ -25,13 +30,12 @@ public class FoodInfo : MonoBehaviour
 
     public void StackState()
     {
-        _appearManager.AddEffect(EffectType.Scale, new(Vector3.zero, 0, true, AppearType.HotPot));
         gameObject.layer = 3;
     }
 
     public void EnclosureState()
     {
-        _appearManager.MoveTo(AppearType.HotPot);
+        _appearManager.Disable(0f);
         gameObject.layer = 0;
     }
 
@@ -42,12 +46,51 @@ public class FoodInfo : MonoBehaviour
 
     public void Enable(float delay)
     {
-        _appearManager.MoveTo(AppearType.Main, left: false, delay);
+        _appearManager.Enable(delay);
     }
 
     public void Disable(float delay)
     {
-        _appearManager.MoveTo(AppearType.Destroy, left: false, delay);
+        _appearManager.Disable(delay);
+    }
+
+    public void MoveFromToOnJumpingCurve(Vector3 from, Vector3 peak, Vector3 to, float duration, float resolution, bool isLocal)
+    {
+        IsBusy = true;
+        Vector3[] path = new Vector3[(int)resolution];
+        for (int i = 0; i < path.Length; i++)
+        {
+            float t = (i + 1) / (float)path.Length;
+            path[i] = Vector3.Lerp(Vector3.Lerp(from, peak, t), Vector3.Lerp(peak, to, t), t);
+            if (isLocal) path[i] = transform.parent.TransformPoint(path[i]);
+        }
+
+        transform.DOPath(path, duration).OnComplete(() =>
+        {
+            IsBusy = false;
+            Action<FoodInfo> onMove = OnMove;
+            OnMove = null;
+            onMove?.Invoke(this);
+        });
+    }
+
+    public void SetParent(Transform parent, Vector3 localPosition)
+    {
+        Rigidbody.isKinematic = true;
+        transform.SetParent(parent);
+        transform.localPosition = localPosition;
+    }
+
+    public void SwapParent(Transform parent, int index)
+    {
+        transform.SetParent(parent, false);
+        transform.SetSiblingIndex(index);
+    }
+
+    public void Clear()
+    {
+        OnMove = null;
+        gameObject.SetActive(false);
     }
 
     /// <summary>

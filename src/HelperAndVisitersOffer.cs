@@ -5,9 +5,6 @@ using Zenject;
 
 public class HelperAndVisitersOffer : MonoBehaviour
 {
-    [SerializeField] private VisitersRewardPresenter _visitersRewardPresenter;
-    [SerializeField] private SuperHelperPresenter _helperRewardPresenter;
-    [SerializeField] private SuperHelperSpawner _superHelperSpawner;
     [SerializeField] private RewardPresenter[] _rewardPresenters;
     [Space, SerializeField] private float _lifetime;
     [SerializeField] private float _defaultCooldown;
@@ -24,17 +21,14 @@ public class HelperAndVisitersOffer : MonoBehaviour
     /// </summary>
     public void Enable()
     {
-        if (LevelProgressSaver.Level >= LevelManager.Instance.SuperHelperUnlockLevel)
-            _superHelperSpawner.Show();
-        
         _enclosuresManager.EnclosureBought += OnEnclosureBought;
-        DinosaursManager.OnDinoStateSchanged.AddListener(OnDinoStateSchanged);
+        _enclosuresManager.DinoStateChanged += OnDinoStateSchanged;
     }
 
     public void Disable()
     {
         _enclosuresManager.EnclosureBought -= OnEnclosureBought;
-        DinosaursManager.OnDinoStateSchanged.RemoveListener(OnDinoStateSchanged);
+        _enclosuresManager.DinoStateChanged -= OnDinoStateSchanged;
         
         if (_cooldownCoroutine != null)
             StopCoroutine(_cooldownCoroutine);
@@ -68,17 +62,11 @@ public class HelperAndVisitersOffer : MonoBehaviour
     {
         yield return new WaitForSeconds(delay);
         
-        // Alternates between presenters 0 and 1; the helper panel appears only with presenter 0.
+        // Alternates between presenters 0 and 1, each shown for the offer's lifetime.
         RewardPresenter rewwardPresenter = _rewardPresenters[_lastShowedReawardIndex];
 
-        rewwardPresenter.Show();
-        _visitersRewardPresenter.ShowForTime(_lifetime);
+        rewwardPresenter.ShowForTime(_lifetime);
 
-        if (_lastShowedReawardIndex == 0)
-            _helperRewardPresenter.Show();
-        else
-            _helperRewardPresenter.Hide();
-            
         _lastShowedReawardIndex = _lastShowedReawardIndex == 0 ? 1 : 0;
         
         // After the offer has run its full time, the loop repeats with the default cooldown until

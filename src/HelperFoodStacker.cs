@@ -11,8 +11,8 @@ public class HelperFoodStacker : FoodStacker
     /// <summary>
     /// Truncates the upgraded value, so 3.9 gives a cap of 3.
     /// </summary>
-    public int MaxStackCapacity => (int)_upgradableCapacity.CurrentValue;
-    private Stack<FoodInfo> _primaryStack;
+    public int MaxStackCapacity => (int)_upgradableCapacity.Value;
+    private Stack<FoodInfo> _primaryStack = new();
 
     public override void Clear()
     {

@@ -7,29 +7,25 @@ public class HelperMoneyPicker : MoneyPicker
     [SerializeField] private MoneyHelper _moneyHelper;
     [SerializeField] private float _pullingSpeed;
     [SerializeField] private float _acceleration;
-    private int _moneyAmount;
 
-    private Transform Bagpack => 
-        _moneyHelper.Pull(_pullingSpeed, _acceleration);
+    private Transform Bagpack => _moneyHelper.DropPoint;
 
     /// <summary>
-    /// Returns the wad to the shared pool and counts it; expected to run only after the wad has
-    /// landed on the backpack.
+    /// Hands the wad to the helper, which hides and counts it; expected to run only after the wad
+    /// has landed on the backpack.
     /// </summary>
     public override void Pick(WadOfMoney money)
     {
-        WadOfMoneyPool.System.Release(money);
-        _moneyAmount++;
+        _moneyHelper.Collect(money);
     }
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.TryGetComponent(out WadOfMoney money) == false || enabled == false)
+        // A full backpack takes no more wads.
+        if (other.TryGetComponent(out WadOfMoney money) == false || enabled == false || money.IsPicked || _moneyHelper.IsFullyCollected)
             return;
 
-        // The required amount is raised on contact, before the fly-in animation finishes, so the
-        // helper's total updates immediately.
-        _moneyHelper.AddRequiredAmount(_moneyHelper.MoneyCalculation(money.Value));
+        money.Pick();
         StartCoroutine(CollectAnimated(money));
     }
 
@@ -39,6 +35,7 @@ public class HelperMoneyPicker : MoneyPicker
         money.transform.SetParent(null);
 
         var timer = 0f;
+        var speed = _pullingSpeed;
         const float landingTime = .35f;
 
         Vector3 helperPosition = helperTransform.position;
@@ -47,11 +44,9 @@ public class HelperMoneyPicker : MoneyPicker
         // seconds.
         while (timer <= landingTime)
         {
-            // Reading Bagpack calls Pull with the speed and acceleration every time, so each
-            // access here advances the pull.
-            Bagpack.position = helperPosition;
-            money.MoveTo(helperPosition);
-            money.RotateTo(helperTransform.rotation);
+            money.transform.position = Vector3.MoveTowards(money.transform.position, helperPosition, speed * Time.deltaTime);
+            money.transform.rotation = helperTransform.rotation;
+            speed += _acceleration * Time.deltaTime;
 
             helperPosition = _moneyHelper.transform.position;
             
@@ -60,7 +55,7 @@ public class HelperMoneyPicker : MoneyPicker
             yield return null;
         }
         
-        money.SetParent(Bagpack);
-        money.AddCallback(() => Pick(money));
+        money.transform.SetParent(Bagpack);
+        Pick(money);
     }
 }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using PhotoSynthesis.RGR;
 
 public class HybridEggPresenter : MonoBehaviour, ICostable
 {
@@ -22,27 +21,29 @@ public class HybridEggPresenter : MonoBehaviour, ICostable
     [SerializeField] private GameObject _lockImage;
     [SerializeField] private GameObject _priceLockImage;
 
+    private WalletSO _wallet;
+    private DinosManager _dinosManager;
+
     public DinoTypeSO HybridType { get; private set; }
     public DinosManager.DinoInfo HybridDinoInfo { get; private set; }
     /// <summary>
     /// The hybrid egg price is fixed. It does not depend on how many have been bought.
     /// </summary>
     public int Price => 15000;
+    public Button PurchaseButton => _button.GetComponent<Button>();
 
     public bool CanBuy
     {
         get
         {
-            // Both parents must have at least one dino. The number of owned hybrids of this type
-            // may be at most the purchased count, for example 2 owned against 2 purchased still
-            // allows one more.
-            return GameController.Instance.Player.Balance >= Price && _secondParentPresenter.DinoCount > 0 && _mainParentPresenter.DinoCount > 0 && GameController.Instance.DinosManager.GetPlayerHybrids().FindAll(h => h.DinoTypeInfo.GetDinoTypeSO.ID == HybridType.ID).Count < HybridDinoInfo.PuchesedCount + 1;
+            // Both parents must have at least one dino.
+            return _wallet.Balance >= Price && _secondParentPresenter.DinoCount > 0 && _mainParentPresenter.DinoCount > 0;
         }
     }
 
     public void OnPurchased()
     {
-        Purchased.SafeInvoke(this);
+        Purchased?.Invoke(this);
     }
 
     public void OnPurchaseFailed()
@@ -50,27 +51,30 @@ public class HybridEggPresenter : MonoBehaviour, ICostable
 
     }
 
-    public void Init(DinosManager.DinoInfo dinoInfo)
+    public void Init(WalletSO wallet, DinosManager dinosManager)
     {
-
+        _wallet = wallet;
+        _dinosManager = dinosManager;
     }
 
     public void Print(HybridDinoInfo hybridDinoInfo, bool canBuy)
     {
         PrintHybridInfo(hybridDinoInfo, canBuy);
+        PrintParentInfo(_mainParentPresenter, hybridDinoInfo.MainParentInfo);
+        PrintParentInfo(_secondParentPresenter, hybridDinoInfo.SecondParentInfo);
     }
 
     private void PrintHybridInfo(HybridDinoInfo hybridDinoInfo, bool canBuy)
     {
-        HybridType = hybridDinoInfo.HybridType;
+        HybridType = hybridDinoInfo.HybridInfo.GetDinoTypeSO;
         _icon.sprite = HybridType.Icon;
-        _name.text = HybridType.FullName;
-        _priceField.text = Price.ToMoney();
+        _name.text = HybridType.Name;
+        _priceField.text = StringTool.GetShortenStringValue(Price);
 
         // The Available info is looked up only once. Later prints keep the first value even if
         // HybridType changes, and CanBuy fails on null until this has run.
         if (HybridDinoInfo == null)
-            HybridDinoInfo = GameController.Instance.DinosManager.GetDinoInfo(DinoStatus.Available, hybridDinoInfo.HybridType.ID);
+            HybridDinoInfo = _dinosManager.GetDinoInfo(DinoStatus.Available, HybridType.ID);
     }
 
     private void PrintParentInfo(DinoIcon parentPresenter, DinosManager.DinoInfo parentInfo)
@@ -80,6 +84,6 @@ public class HybridEggPresenter : MonoBehaviour, ICostable
 
     public void Buy()
     {
-        BuyRequest.SafeInvoke(this);
+        BuyRequest?.Invoke(this);
     }
 }

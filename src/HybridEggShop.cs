@@ -20,10 +20,9 @@ public class HybridEggShop : Shop
     
 
     /// <summary>
-    /// Open only when at least one presenter is in the Buy state; with no presenters created this
-    /// is false.
+    /// Open only when at least one presenter can buy; with no presenters created this is false.
     /// </summary>
-    public override bool CanBeOpened => _presenters.Any(x => x.CurrentState == UpgradePresenter.State.Buy) == true;
+    public override bool CanBeOpened => _presenters.Any(x => x.CanBuy) == true;
     
     protected override void UpdateCanBuyVisual()
     {
@@ -40,12 +39,13 @@ public class HybridEggShop : Shop
 
     public override bool CanBuySomething()
     {
-        return _presenters.Any(x => x.CurrentState == UpgradePresenter.State.Buy);
+        return _presenters.Any(x => x.CanBuy);
     }
 
     protected override void OnBalanceChanged()
     {
-        _presenters.ForEach(x => x.UpdateView());
+        for (int i = 0; i < _presenters.Count; i++)
+            _presenters[i].Print(_dinoInfos[i], _presenters[i].CanBuy);
     }
 
     public override void CreateUpgradePresenters()
@@ -54,9 +54,14 @@ public class HybridEggShop : Shop
 
         // One presenter per combination, created in array order, so presenter order matches
         // _hybridDinoCombinations order.
-        foreach (var eggShopPresenter in combinations.Select(combination => Instantiate(_presenterPrefab, presentersParent)))
+        foreach (var combination in combinations)
         {
+            var eggShopPresenter = Instantiate(_presenterPrefab, presentersParent);
+            var hybridDinoInfo = new HybridDinoInfo(GetDinoInfo(combination.MainParent), GetDinoInfo(combination.SecondParent), GetDinoInfo(combination.Hybrid));
+
             eggShopPresenter.Init(wallet, _dinosManager);
+            eggShopPresenter.Print(hybridDinoInfo, false);
+            _dinoInfos.Add(hybridDinoInfo);
             // The lambda captures the loop variable; each listener gets its own presenter because
             // foreach declares it per iteration.
             eggShopPresenter.PurchaseButton.onClick.AddListener(delegate { OnPurchased(eggShopPresenter); });
@@ -69,8 +74,15 @@ public class HybridEggShop : Shop
     {
     }
 
+    private DinosManager.DinoInfo GetDinoInfo(DinoTypeSO dinoType) =>
+        _dinosManager.GetDinoInfo(DinoStatus.Available, dinoType.ID) ?? _dinosManager.SetAvailableDinoEgg(dinoType, 0);
+
     private void OnPurchased(HybridEggPresenter eggShopPresenter)
     {
+        // Nothing is sold without the money and both parents.
+        if (eggShopPresenter.CanBuy == false)
+            return;
+
         // The coroutine starts before Buy, so it reads the presenter state from before the count
         // increment and withdrawal.
         StartCoroutine(SpitEgg(eggShopPresenter));
@@ -80,41 +92,18 @@ public class HybridEggShop : Shop
 
     private IEnumerator SpitEgg(HybridEggPresenter eggShopPresenter)
     {
-        var hybridDino = eggShopPresenter.Hybrid;
-        // Only the first share of combinations is searched, e.g. 0.5 with 6 combinations gives
-        // maxIndex 3.
-        var maxIndex = Mathf.RoundToInt(hybridDino.LevelPercentForOpenVersion * _hybridDinoCombinations.Length);
+        var hybridDino = eggShopPresenter.HybridType;
 
-        var index = _hybridDinoCombinations.Where((x, i) => i < maxIndex).Select(x => x.GetDino()).FirstOrDefault(x => x == hybridDino.Id);
+        VibrationController.Play(HapticPatterns.PresetType.Success);
 
-        // First throws if _dinoInfos holds no entry with this id.
-        var hybridDinoInfo = _dinoInfos.First(x => x.HybridInfo.Id == index);
-
-        var egg = Instantiate(_eggContainer.GetEgg(index), Vector3.one * 1.5f, Quaternion.identity);
-        
-        var timeout = 15f;
-        var borderTimer = 0.2f;
-        // The wait covers the border time as well, so the loop runs 15.2 seconds before the extra
-        // 0.2 second delay.
-        timeout += borderTimer;
-        var time = Time.unscaledTime;
-        
-        HapticController.Play(HapticPatterns.PresetType.Success);
-        
-        // Unscaled time keeps the wait running when timeScale is zero.
-        while (Time.unscaledTime - time < timeout)
-            yield return null;
-
-        yield return YieldHelper.Delay(borderTimer);
-
-        _player.EggCollected?.Invoke(hybridDinoInfo.HybridInfo.Id);
+        // The egg hatches once the player carries it to an enclosure, as a bought egg does.
+        yield return _eggContainer.GetEgg(hybridDino, out var egg);
     }
 
     private void Buy(HybridEggPresenter shopPresenter)
     {
-        shopPresenter.CurrentUpgradeCount++;
-        // The price is read after the count increment, so it is whatever CurrentPrice returns for
-        // the new count.
-        _player.Curreny.WithdrawMoney(shopPresenter.CurrentPrice);
+        shopPresenter.HybridDinoInfo.PuchesedCount++;
+        // The price is fixed, so the count increment does not change it.
+        wallet.Purchase(shopPresenter);
     }
 }

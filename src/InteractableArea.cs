@@ -12,12 +12,18 @@ public class InteractableArea : MonoBehaviour
     private void OnTriggerStay(Collider other)
     {
         // Only the player's own Movement counts; other moving bodies do nothing here.
-        if (other.TryGetComponent(out Movement movement) && movement.gameObject == _player.gameObject)
+        if (other.TryGetComponent(out PlayerMovementController movement) && movement.gameObject == _player.gameObject)
         {
             // OnTriggerStay runs on every physics step, so the actions repeat while the player
             // stays inside.
             Activate();
         }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.TryGetComponent(out PlayerMovementController movement) && movement.gameObject == _player.gameObject)
+            Deactivate();
     }
 
     private void Activate()

@@ -4,6 +4,7 @@ public class InteractableMark : MonoBehaviour
 {
     [SerializeField] private AppearManager _stateAppearance;
     [SerializeField] private Collider _collider;
+    [SerializeField] private GameObject _redDot;
 
     /// <summary>
     /// Turning the collider off stops its trigger and collision events without hiding the mark.
@@ -20,11 +21,21 @@ public class InteractableMark : MonoBehaviour
     
     public void PressedState()
     {
-        _stateAppearance.PressedState();
+        _stateAppearance.Disable(0f);
     }
 
     public void DefaultState()
     {
-        _stateAppearance.DefaultState();
+        _stateAppearance.Enable(0f);
+    }
+
+    public void EnableRedDot()
+    {
+        _redDot.SetActive(true);
+    }
+
+    public void DisableRedDot()
+    {
+        _redDot.SetActive(false);
     }
 }

@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using System.Net.Sockets;
+using System.Net.NetworkInformation;
 using UnityEngine;
 
 public static class InternetConnectionChecker
@@ -16,9 +16,9 @@ public static class InternetConnectionChecker
                 Dns.GetHostEntry("google.com");
                 IPAddress[] addresses = Dns.GetHostAddresses("google.com");
 
-                Ping ping = new Ping(addresses[0].ToString());
+                Ping ping = new Ping();
 
-                return ping.isDone;
+                return ping.Send(addresses[0], 1000).Status == IPStatus.Success;
             }
             catch (Exception exception)
             {

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
@@ -12,4 +13,18 @@ public struct JsonMoneyStack
          => _monies = monies;
 
     public JsonMoney[] Monies => _monies;
+
+    public List<WadOfMoney> GetWadOfMonies(WadOfMoneyPool pool)
+    {
+        List<WadOfMoney> wadOfMonies = new List<WadOfMoney>();
+
+        foreach (JsonMoney money in _monies)
+        {
+            WadOfMoney wadOfMoney = pool.GetObject();
+            wadOfMoney.Init(money.MoneyAmount);
+            wadOfMonies.Add(wadOfMoney);
+        }
+
+        return wadOfMonies;
+    }
 }

@@ -10,5 +10,9 @@ public class ModelRandomiser : MonoBehaviour
 
     public void SelectModel()
     {
+        int index = Random.Range(0, _models.Length);
+
+        for (int i = 0; i < _models.Length; i++)
+            _models[i].SetActive(i == index);
     }
 }

@@ -21,13 +21,16 @@ public class MoneyDropper : MonoBehaviour
     public void Drop(Transform thrower, int moneyAmount)
     {
         Vector3 from = thrower.position;
-        WadOfMoney money = _wadOfMoneyPool.Get(thrower.rotation, transform);
+        WadOfMoney money = _wadOfMoneyPool.GetObject();
+        money.transform.SetParent(transform);
+        money.transform.rotation = thrower.rotation;
 
         StartCoroutine(DropWadOfMoney(money, from, moneyAmount));
     }
 
     private IEnumerator DropWadOfMoney(WadOfMoney money, Vector3 from, int moneyAmount)
     {
+        money.Init(moneyAmount);
         var distance = 1;
 
         Vector3 to = from + transform.TransformDirection(Vector3.forward) * distance;
@@ -60,6 +63,6 @@ public class MoneyDropper : MonoBehaviour
         yield return animationSequence.WaitForCompletion();
 
         // Subtracting Vector3.down / 4 adds 0.25 on y, a small final lift after landing.
-        money.MoveTo(money.transform.localPosition - Vector3.down / 4);
+        money.transform.localPosition = money.transform.localPosition - Vector3.down / 4;
     }
 }

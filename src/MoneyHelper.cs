@@ -8,7 +8,7 @@ using UnityEngine.Events;
 
 public class MoneyHelper : MonoBehaviour, IMoneyHelper
 {
-	public UnityAction CollectedAmountChanged;
+	public event UnityAction CollectedAmountChanged;
 	[SerializeField] private Transform _dropPoint;
 	[SerializeField] private Vector2Int _wadMoneyDropAmount;
 	[SerializeField] private float _collectSpeedModify;
@@ -29,6 +29,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	private Coroutine _standCoroutine;
 
 	private int _collectedMoney;
+	private Stack<WadOfMoney> _collectedWads = new Stack<WadOfMoney>();
 	private float _maxSpeedSqr;
 	private float _defaultSpeed;
 	private DG.Tweening.Tweener _speedChangeTweener;
@@ -48,12 +49,13 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	/// The upgraded capacity is truncated to int. For example, additive 2 plus base 5 times factor
 	/// 1.5 gives 9.
 	/// </summary>
-	private int Capacity => (int)(_upgradableCapacity.AdditiveModifier + _upgradableCapacity.BaseValue * _upgradableCapacity.Factor);
+	public int Capacity => (int)(_upgradableCapacity.AdditiveModifier + _upgradableCapacity.BaseValue * _upgradableCapacity.Factor);
 	/// <summary>
 	/// The integer Random.Range excludes its max, so the Vector2Int (2,5) yields 2 to 4 wads.
 	/// </summary>
 	private int WadOfMoneysToDrop => Random.Range(_wadMoneyDropAmount.x, _wadMoneyDropAmount.y);
 	public Transform DropPoint => _dropPoint;
+	public int CollectedMoney => _collectedMoney;
 
 	public Player Player { get; private set; }
 
@@ -66,6 +68,8 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 		_dropMoneyPoint = moneyDropPoint;
 		_wadOfMoneyPool = wadOfMoneyPool;
 
+		if (_collectPresenter)
+			_collectPresenter.Init(this, player);
 		CommonState();
 	}
 
@@ -81,7 +85,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	public void CollectState()
 	{
 		_agent.isStopped = false;
-		_animatorController.RunAnimate(true);
+		_animatorController.SetSpeed(1f);
 
 		// This halts patrol and dropping but does not free held patrol or stand points.
 		StopAllCoroutines();
@@ -90,7 +94,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	public void CommonState()
 	{
 		_agent.isStopped = false;
-		_animatorController.RunAnimate(true);
+		_animatorController.SetSpeed(1f);
 		StopAllCoroutines();
 		// The handle is not kept, so only StopAllCoroutines ends this loop.
 		StartCoroutine(DropMoney());
@@ -111,18 +115,16 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 
 		_animatorController = GetComponentInChildren<MoneyHelperAnimController>();
 
-		_upgradableSpeed.Init(SaveNamesConstants.MoneyCollectorMovementSpeedUpgradeLevel, AdjustCurrentSpeed);
-		_upgradableCapacity.Init(SaveNamesConstants.MoneyCollectorCapacityUpgradeLevel, null);
+		_upgradableSpeed.ValueChanged += AdjustCurrentSpeed;
 	}
 
 	public void Collect(WadOfMoney money)
 	{
-		_wadOfMoneyPool.DeactivateWadOfMoney(money);
+		money.Disable();
+		money.gameObject.SetActive(false);
+		_collectedWads.Push(money);
 		_collectedMoney++;
 		CollectedAmountChanged?.Invoke();
-
-		if (_collectPresenter)
-			_collectPresenter.UpdateValue(_collectedMoney, Capacity);
 	}
 
 	private void ChangeSpeed(float newSpeed)
@@ -136,23 +138,18 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 
 	private void DropCollectedMoney()
 	{
-		// The drop size is capped by the counter. The loop also stops early if the stack runs out,
-		// and the counter drops only for wads actually taken.
+		// The drop size is capped by the counter; each carried wad goes onto the money stack,
+		// where the player takes it.
 		int wadsToDrop = Mathf.Min(WadOfMoneysToDrop, _collectedMoney);
 
 		for (int i = 0; i < wadsToDrop; i++)
 		{
-			var obj = _moneyStack.TakeWad();
-			if (obj == null)
-				break;
+			var obj = _collectedWads.Pop();
 			_collectedMoney--;
-			obj.transform.parent = null;
-			obj.transform.position = Vector3.up + Extensions.RandomCoordsAround(_dropMoneyPoint.transform.position, 3f);
+			obj.gameObject.SetActive(true);
+			_moneyStack.Add(obj);
 		}
 		CollectedAmountChanged?.Invoke();
-
-		if (_collectPresenter)
-			_collectPresenter.UpdateValue(_collectedMoney, Capacity);
 	}
 
 	private IEnumerator DropMoney()
@@ -177,25 +174,23 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	{
 		while (gameObject.activeInHierarchy)
 		{
-			// This takes the first free point in list order and walks there, then frees it again.
-			// Nothing here marks the point occupied.
-			_targetPoint = _patrolPoints.Find(point => !point.Occupied);
+			// This takes the first point with money in list order and walks there, then frees it
+			// again. Nothing here marks the point occupied.
+			_targetPoint = _patrolPoints.Find(point => !point.IsFree);
 			if (_targetPoint)
 			{
-				yield return StartCoroutine(WalkToPoint(_targetPoint.GetClientTrans()));
+				FreeStandPoint();
+				yield return StartCoroutine(WalkToPoint(_targetPoint.transform));
 				_targetPoint.Free();
 				_targetPoint = null;
 			}
-
-			_standPoint = _standPoints.TryGetPoint();
-			if (_standPoint)
+			else if (_standPoint == null && (_standPoint = _standPoints.GetFreePoint()) != null)
 			{
-				yield return StartCoroutine(WalkToPoint(_standPoint.GetClientTrans(), true));
-				_standPoint.Occupy(this);
-				_animatorController.RunAnimate(false);
-				// Patrol ends once a stand is held, and the helper stays idle until CommonState
-				// restarts it.
-				yield break;
+				_standPoint.Take();
+				yield return StartCoroutine(WalkToPoint(_standPoint.Point, true));
+				_animatorController.SetSpeed(0f);
+				// The helper stays idle at its stand until money lands on a point again.
+				yield return new WaitUntil(() => _patrolPoints.Exists(point => !point.IsFree));
 			}
 
 			yield return null;
@@ -209,7 +204,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 
 	private void FreeStandPoint()
 	{
-		if (_standPoint)
+		if (_standPoint != null)
 		{
 			_standPoint.Free();
 			_standPoint = null;
@@ -239,7 +234,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 		// Snapping the simulated position to the transform before moving keeps the agent from
 		// jumping.
 		_agent.nextPosition = transform.position;
-		_animatorController.RunAnimate(true);
+		_animatorController.SetSpeed(1f);
 
 		// remainingDistance can read zero before the path is computed, which would end the loop at
 		// once.

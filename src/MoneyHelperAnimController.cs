@@ -4,11 +4,8 @@ public class MoneyHelperAnimController : MonoBehaviour
 {
 	[SerializeField]
 	private Animator _animator;
-	/// <summary>
-	/// The hash is never assigned here, so it stays 0 unless set elsewhere.
-	/// </summary>
-	private int _collectiongHash;
-	private int _speedHash;
+	private int _collectiongHash = Animator.StringToHash("Collect");
+	private int _speedHash = Animator.StringToHash("Speed");
 
 	public void Collect()
 	{
@@ -25,5 +22,6 @@ public class MoneyHelperAnimController : MonoBehaviour
 	
 	public void SetSpeed(float speed)
 	{
+		_animator.SetFloat(_speedHash, speed);
 	}
 }

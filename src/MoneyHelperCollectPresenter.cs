@@ -19,10 +19,11 @@ public class MoneyHelperCollectPresenter : MonoBehaviour
 	public void Init(IMoneyHelper moneyHelper, Player player)
 	{
 		_moneyHelper = moneyHelper;
+		_marker.Init(player);
 		UpdateInfo();
 		// Subscribes after the first UpdateInfo call, so the view is correct before any change
 		// arrives.
-		_moneyHelper.Changed += UpdateInfo;
+		_moneyHelper.CollectedAmountChanged += UpdateInfo;
 	}
 
 	public void UpdateInfo()
@@ -38,14 +39,15 @@ public class MoneyHelperCollectPresenter : MonoBehaviour
 		_bagpackTweener.CompleteIfPlaying();
 
 		var weight = _bagpack.GetBlendShapeWeight(0);
-		// Animates blend shape 0 from its current weight to the helper's Weight, so the backpack
-		// grows or shrinks smoothly.
-		_bagpackTweener = DOTween.To(() => weight, (float x) => { weight = x; _bagpack.SetBlendShapeWeight(0, weight); }, _moneyHelper.Weight, _bagpackTweenSettings.Duration)
+		// Animates blend shape 0 from its current weight to the helper's fill (0 to 100), so the
+		// backpack grows or shrinks smoothly.
+		_bagpackTweener = DOTween.To(() => weight, (float x) => { weight = x; _bagpack.SetBlendShapeWeight(0, weight); }, _moneyHelper.CollectProgress * 100f, _bagpackTweenSettings.Duration)
 			.SetEase(_bagpackTweenSettings.EaseType);
 	}
 
 	private void UpdateMarker()
 	{
-		_marker.SetValue(0, _moneyHelper.MoneyAmount, _moneyHelper.Weight);
+		_marker.PrintCounter(_moneyHelper.CollectedMoney);
+		_marker.SetProgress(_moneyHelper.CollectProgress, _bagpackTweenSettings.Duration);
 	}
 }

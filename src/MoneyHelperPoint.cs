@@ -10,6 +10,9 @@ public class MoneyHelperPoint : MonoBehaviour
 	/// Each back is worth 20, so 3 backs give 60.
 	/// </summary>
 	public int MoneyAmount => _backs * 20;
+	/// <summary>
+	/// False once a wad lands here, until a helper that came for it frees the point.
+	/// </summary>
 	public bool IsFree { get; private set; } = true;
 	public int Backs => _backs;
     

@@ -47,7 +47,7 @@ public class MoneyHelpersSpawner : MonoBehaviour
 			_patrolPoints.Add(patrolPoint);
 		}
 
-		_moneyHelpersAmount.Changed += OnMoneyHelpersAmountChanged;
+		_moneyHelpersAmount.ValueChanged += OnMoneyHelpersAmountChanged;
 	}
 
 	private void OnMoneyHelpersAmountChanged()
@@ -64,6 +64,7 @@ public class MoneyHelpersSpawner : MonoBehaviour
 
 	private void Start()
 	{
+		Spawn();
 	}
 
 	public void Spawn()
@@ -91,7 +92,7 @@ public class MoneyHelpersSpawner : MonoBehaviour
 	private MoneyHelper SpawnHelper()
 	{
 		MoneyHelper helper = Instantiate(_helperPrefab, _spawnPoint.position, _spawnPoint.rotation, this.transform);
-		helper.Init(_standPoints, _patrolPoints, _moneyStack, _moneyStackStopPoint, _wadOfMoneyPool, _player.Camera);
+		helper.Init(_patrolPoints, _moneyStack, _moneyStackStopPoint, _wadOfMoneyPool, _player, _standPoints);
 
 		// Helpers are counted right after spawning so the next Spawn call sees them.
 		_helpers.Add(helper);

@@ -27,7 +27,7 @@ public class MoneyPickAnimation : MonoBehaviour
 
     private IEnumerator PickAnimation(Vector3 from)
     {
-        Transform wadOfMoney = _wadOfMoneyUIPool.GetObject();
+        Transform wadOfMoney = _wadOfMoneyUIPool.GetObject().transform;
         wadOfMoney.SetParent(_moneyCanvas);
 
         // The viewport point runs from 0 to 1, so it is mapped onto canvas units centred on the

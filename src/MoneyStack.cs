@@ -25,7 +25,7 @@ public class MoneyStack : MonoBehaviour
     public UnityEvent Picked;
     
     /// <summary>
-    /// Sums MaxAmount, not CurrentAmount, so a partly spent wad still counts at full value.
+    /// Sums MoneyAmount, so the total is what the player gets for the whole stack.
     /// </summary>
     public int AllMoneyAmount
     {
@@ -34,7 +34,7 @@ public class MoneyStack : MonoBehaviour
             int amount = 0;
 
             foreach (WadOfMoney wadOfMoney in _wadOfMonies)
-                amount += wadOfMoney.MaxAmount;
+                amount += wadOfMoney.MoneyAmount;
 
             return amount;
         }
@@ -54,7 +54,7 @@ public class MoneyStack : MonoBehaviour
 
     public JsonMoneyStack GetSaveData()
     {
-        JsonMoneyStack jsonMoneyStack = new JsonMoneyStack(_wadOfMonies);
+        JsonMoneyStack jsonMoneyStack = new JsonMoneyStack(_wadOfMonies.Select(x => new JsonMoney(x.MoneyAmount)).ToArray());
         return jsonMoneyStack;
     }
 
@@ -66,8 +66,8 @@ public class MoneyStack : MonoBehaviour
     {
         Clear();
         List<WadOfMoney> wadOfMonies = jsonMoneyStack.GetWadOfMonies(poolFromLoad);
-        // Ascending by CurrentAmount, so smaller wads are paid first.
-        wadOfMonies = wadOfMonies.OrderBy(x => x.CurrentAmount).ToList();
+        // Ascending by MoneyAmount, so smaller wads are paid first.
+        wadOfMonies = wadOfMonies.OrderBy(x => x.MoneyAmount).ToList();
 
         foreach (WadOfMoney wadOfMoney in wadOfMonies)
         {
@@ -136,19 +136,13 @@ public class MoneyStack : MonoBehaviour
     }
     
     /// <summary>
-    /// Keeps a wad next to the entry returned by GetMaxWad, so matching wads stay grouped in the
-    /// list.
+    /// Adds the wad at the end of the list, so the last wad is always the top of the stack.
     /// </summary>
     private IEnumerator AddMoney(WadOfMoney money)
     {
-        int indexBeforeAdd = _wadOfMonies.IndexOf(money.GetMaxWad());
         _wadOfMonies.Add(money);
-        int resultIndex = _wadOfMonies.IndexOf(money.GetMaxWad());
         
-        if (indexBeforeAdd != resultIndex)
-            _wadOfMonies.Move(resultIndex, indexBeforeAdd);
-        
-        // The target point is the running sum of MaxAmount up to and including this wad, e.g.
+        // The target point is the running sum of MoneyAmount up to and including this wad, e.g.
         // amounts 2 and 3 give index 5. It needs more stack points than that sum or indexing
         // throws.
         int wadIndexObPoint = _wadOfMonies.IndexOf(money);
@@ -157,7 +151,7 @@ public class MoneyStack : MonoBehaviour
 
         for (int wad = 0; wad <= wadIndexObPoint; wad++)
         {
-            pointIndexByWadIndex += _wadOfMonies[wad].MaxAmount;
+            pointIndexByWadIndex += _wadOfMonies[wad].MoneyAmount;
         }
         
         // The index only grows here, so a wad slotted in lower never pulls the top back down.
@@ -170,7 +164,7 @@ public class MoneyStack : MonoBehaviour
 
         Transform currentPoint = GetCurrentStackPoint();
         
-        money.SetParent(_pointsParent);
+        money.transform.SetParent(_pointsParent);
         
         // Starts the jump from the stack's own position, not from where the wad was.
         money.transform.position = transform.position;
@@ -200,15 +194,15 @@ public class MoneyStack : MonoBehaviour
         
         while (_wadOfMonies.Count > 0)
         {
-            yield return StartCoroutine(Pick(_wadOfMonies[_wadOfMonies.Count - 1]));
+            yield return Pick(_wadOfMonies[_wadOfMonies.Count - 1]);
             yield return pickDelay;
         }
     }
 
     private IEnumerator Pick(WadOfMoney money)
     {
-        money.Collider.enabled = false;
-        money.SetParent(_playerMoneyPicker.transform);
+        money.GetComponent<Collider>().enabled = false;
+        money.transform.SetParent(_playerMoneyPicker.transform);
         
         Sequence sequence = DOTween.Sequence();
         
@@ -219,8 +213,8 @@ public class MoneyStack : MonoBehaviour
         
         _playerMoneyPicker.Pick(money);
 
-        // Lowers the top of the stack by the same MaxAmount that raised it when the wad was added.
-        _stackPointIndex -= money.MaxAmount;
+        // Lowers the top of the stack by the same MoneyAmount that raised it when the wad was added.
+        _stackPointIndex -= money.MoneyAmount;
         
         UpdatePoints();
     }

@@ -1,3 +1,5 @@
+using System.Collections;
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Events;
 
@@ -26,7 +28,7 @@ public class MoneyStackReward : Reward
     {
         get
         {
-            int dinosAmount = _enclosuresManager.DinosAmount;
+            int dinosAmount = _enclosuresManager.GetDinosAmount;
 
             int money;
 
@@ -46,41 +48,51 @@ public class MoneyStackReward : Reward
     {
         _enclosuresManager = enclosuresManager;
         _wadOfMoneyPool = wadOfMoneyPool;
+        _moneyStack.Init(player.MoneyPicker);
     }
 
     public override void ApplyReward()
     {
-        // Takes _wadsAmountToSpawn wads from the pool for the stack's visuals, then centres the
-        // pivot so the punch animation scales around the middle.
-        _moneyStack.SetSprites(_wadOfMoneyPool.Get(_wadsAmountToSpawn));
-        _moneyStack.SetPivotToCenter();
-        _moneyStack.PlayAppearAnimation(_appearSettings.DurationInSeconds, _appearSettings.PunchValue, _appearSettings.Elasticity, _appearSettings.Vibrato);
+        // Takes _wadsAmountToSpawn wads from the pool, sharing the current reward between them; the
+        // offer area is closed so the stack pays once.
+        _collider.enabled = false;
+
+        for (int i = 0; i < _wadsAmountToSpawn; i++)
+        {
+            WadOfMoney wadOfMoney = _wadOfMoneyPool.GetObject();
+            wadOfMoney.Init(CurrentReward / _wadsAmountToSpawn);
+            _moneyStack.Add(wadOfMoney);
+        }
+
+        _moneyStack.transform.DOPunchScale(_appearSettings.Punch, _appearSettings.Duration, _appearSettings.Vibrato, _appearSettings.Elasticity);
+        StartCoroutine(WaitForPicked());
     }
 
     protected override void Awake()
     {
-        // Awake reads CurrentReward, so the enclosures manager must already be assigned when this
-        // runs.
-        _moneyStack.Init(CurrentReward);
+        base.Awake();
+        _rewardPresenter = _stackRewardPresenter;
     }
 
     private void OnEnable()
     {
     }
 
-    private void Start()
-    {
-        _moneyStack.Load();
-    }
-
     private JsonMoneyStack GetJsonMoneyStack()
     {
-        JsonMoneyStack jsonMoneyStack = new JsonMoneyStack(CurrentReward);
+        JsonMoneyStack jsonMoneyStack = new JsonMoneyStack(new[] { new JsonMoney(CurrentReward) });
         return jsonMoneyStack;
+    }
+
+    private IEnumerator WaitForPicked()
+    {
+        yield return new WaitUntil(() => _moneyStack.WadOfMonies.Count == 0);
+        OnPicked();
     }
 
     private void OnPicked()
     {
         Picked?.Invoke(this);
+        Destroy(gameObject);
     }
 }

@@ -15,13 +15,13 @@ public class MoneyStackRewardPresenter : RewardPresenter
     /// </summary>
     public override void Show()
     {
-        _appearManager.Show();
+        _appearManager.Enable(0f);
         // Reads the reward when shown, so the text matches the dino count at that moment.
         _rewardField.text = _prefix + _moneyStackReward.CurrentReward + _postfix;
     }
 
     public override void Hide()
     {
-        _appearManager.Hide();
+        _appearManager.Disable(0f);
     }
 }

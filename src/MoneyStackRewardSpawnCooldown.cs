@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using Zenject;
 
@@ -24,17 +25,17 @@ public class MoneyStackRewardSpawnCooldown : MonoBehaviour
 
         // With no enclosures open, no spawn is scheduled yet; the next bought enclosure or dino
         // change starts one.
-        if (_enclosuresManager.OpennedEnclosuresCount == 0)
+        if (_enclosuresManager.PurchasedEnclosures.Count() == 0)
         {
             _spawnCoroutine = null;
         }
-        else if (_enclosuresManager.OpennedEnclosuresCount == 1)
+        else if (_enclosuresManager.PurchasedEnclosures.Count() == 1)
         {
             cooldown = _enclosureBuyCooldown;
 
             // With a single, empty enclosure the stack waits for the buy cooldown; otherwise it
             // waits for the dino-appear cooldown.
-            if (_enclosuresManager.Get(0).State == EnclosureState.Empty)
+            if (_enclosuresManager.PurchasedEnclosures.First().HasDinos == false)
                 Spawn(cooldown);
             else
                 cooldown = _dinoAppearCooldown;

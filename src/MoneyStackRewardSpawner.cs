@@ -22,19 +22,19 @@ public class MoneyStackRewardSpawner : MonoBehaviour
 
     /// <summary>
     /// The limit rises with the dino count, so lowering the count never removes stacks already
-    /// placed.
+    /// placed; with no dinos no stack is placed.
     /// </summary>
-    private bool CanSpawnStack => _points.Count < MaxStacksAmount;
+    private bool CanSpawnStack => _enclosuresManager.GetDinosAmount > 0 && _points.Count < MaxStacksAmount;
 
     private int MaxStacksAmount
     {
         get
         {
-            int dinosAmount = _enclosuresManager.DinosAmount;
+            int dinosAmount = _enclosuresManager.GetDinosAmount;
             int count;
 
             // Same scaling as MoneyStackReward.CurrentReward: past the table, the last entry is
-            // multiplied by dinosAmount / (Length - 1) with integer division; zero dinos throws.
+            // multiplied by dinosAmount / (Length - 1) with integer division.
             if (dinosAmount > _stacksPerDinoAmount.Length - 1)
                 count = _stacksPerDinoAmount[_stacksPerDinoAmount.Length - 1] * (dinosAmount / (_stacksPerDinoAmount.Length - 1)); 
             else
@@ -49,10 +49,11 @@ public class MoneyStackRewardSpawner : MonoBehaviour
     {
         Transform point = GetFreePoint();
 
-        if (point == null)
+        if (point == null || CanSpawnStack == false)
             return;
 
         Spawn(point);
+        Save();
     }
 
     public void Spawn(Transform point)

@@ -26,7 +26,7 @@ public class MoneyStackSaver : MonoBehaviour
 
         StreamWriter writer = new StreamWriter(fileStream);
 
-        writer.WriteLine(jsonMoneyStack.ToJson());
+        writer.WriteLine(JsonUtility.ToJson(jsonMoneyStack));
         writer.Close();
 
         fileStream.Close();

@@ -32,6 +32,7 @@ public class MoodController : MonoBehaviour
     private void Awake()
     {
         CheckCurrentMoodActual();
+        _averageSatietyCounter.OnSatietyChanged += CheckCurrentMoodActual;
     }
 
     /// <summary>
@@ -47,14 +48,14 @@ public class MoodController : MonoBehaviour
 
     /// <summary>
     /// Moods must be ordered by rising SatietyPercent: the first whose threshold is at least the
-    /// average satiety wins, e.g. thresholds 30, 60, 100 with satiety 45 give index 1. Above every
+    /// average satiety in percent wins, e.g. thresholds 30, 60, 100 with satiety 45 give index 1. Above every
     /// threshold the last mood is used.
     /// </summary>
     private int GetActualMoodIndex()
     {
         for (int i = 0; i < _availableMoods.Length; i++)
         {
-            if (_availableMoods[i].SatietyPercent >= _averageSatietyCounter.Satiety)
+            if (_availableMoods[i].SatietyPercent >= _averageSatietyCounter.Satiety * 100f)
                 return i;
         }
         return _availableMoods.Length - 1;

@@ -28,12 +28,15 @@ public class MoodEmojiShower : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the emoji and clears the animation on each enable, so a reused visitor starts blank.
+    /// Hides the emoji and clears the animation on each enable, so a reused visitor starts blank,
+    /// then shows it after a random delay.
     /// </summary>
     private void OnEnable()
     {
         _animation.gameObject.SetActive(false);
         _animation.AnimationName = null;
+
+        StartCoroutine(ShowDelayed());
     }
 
     private void OnDisable()
@@ -55,7 +58,7 @@ public class MoodEmojiShower : MonoBehaviour
     public void Show()
     {
         // Needs Init to have been called first; the icon comes from the current mood.
-        _moodIcon.sprite = _moodController.Icon;
+        _moodIcon.sprite = _moodController.CurrentMood.Icon;
 
         _animation.gameObject.SetActive(true);
         
@@ -69,7 +72,7 @@ public class MoodEmojiShower : MonoBehaviour
 
     public void Hide()
     {
-        gameObject.SetActive(false);
+        _animation.gameObject.SetActive(false);
     }
 
     public void Idle()

@@ -28,6 +28,7 @@ public class ObjectsPool<T>:MonoBehaviour where T:Component
 
         T newObject = Instantiate(_prefab, transform.position, Prefab.transform.rotation, transform);
         _objects.Add(newObject);
+        OnGetObject(newObject);
         return newObject;
     }
 

@@ -16,12 +16,12 @@ public class PickedMoneyPresenter : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows MaxAmount with the currency symbol in its own rich-text colour and the number in
+    /// Shows MoneyAmount with the currency symbol in its own rich-text colour and the number in
     /// _mainColor.
     /// </summary>
     private void OnPicked(WadOfMoney wadOfMoney)
     {
-        string moneyText = wadOfMoney.MaxAmount + $"<#{_currencyHTMLColor}> {CurrencySymbols.Dollar}";
+        string moneyText = wadOfMoney.MoneyAmount + $"<#{_currencyHTMLColor}> {CurrencySymbols.Dollar}";
         
         _floatTextPresenter.Present(moneyText, _mainColor);
     }

@@ -19,4 +19,5 @@ public class Player : MonoBehaviour
     public EggHolder EggHolder => _eggHolder;
     public CameraFollow CameraFollow => _cameraFollow;
     public MoneyPicker MoneyPicker => _moneyPicker;
+    public int SpentMoneyAmount { get; set; }
 }

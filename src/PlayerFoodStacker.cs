@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -22,6 +23,7 @@ public class PlayerFoodStacker : FoodStacker
 
     public Stack<FoodInfo> PrimaryStack => _primaryStack;
     public Stack<FoodInfo> SecondaryStack => _secondaryStack;
+    public override List<FoodInfo> ActiveFoods => _secondaryStack.Reverse().Concat(_primaryStack.Reverse()).ToList();
 
     /// <summary>
     /// Counts every carried item whatever the requested type, so callers get the total load.
@@ -66,13 +68,13 @@ public class PlayerFoodStacker : FoodStacker
     {
         for (int i = 0; i < _primaryStack.Count; i += 1)
         {
-            if (_primaryStack.Peek().Equal(foodType))
+            if (_primaryStack.Peek().Type == foodType)
                 return true;
         }
 
         for (int i = 0; i < _secondaryStack.Count; i += 1)
         {
-            if (_secondaryStack.Peek().Equal(foodType))
+            if (_secondaryStack.Peek().Type == foodType)
                 return true;
         }
 
@@ -125,7 +127,7 @@ public class PlayerFoodStacker : FoodStacker
     public override void AddFood(FoodInfo food)
     {
         // Busy items and a full carrier are ignored without any signal to the caller.
-        if (food.IsBusy || NotFull(null) == false) return;
+        if (food.IsBusy || NotFull(food.Type) == false) return;
 
         if (_enabledDoubleStack == false)
         {

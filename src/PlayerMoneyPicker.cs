@@ -8,14 +8,16 @@ public class PlayerMoneyPicker : MoneyPicker
     [SerializeField] private MoneyPickAnimation _moneyPickAnimation;
     
     /// <summary>
-    /// Pays MaxAmount, matching AllMoneyAmount, not CurrentAmount.
+    /// Pays MoneyAmount, matching AllMoneyAmount.
     /// </summary>
     public override void Pick(WadOfMoney money)
     {
-        money.SetParent(transform);
+        money.transform.SetParent(transform);
 
-        _moneyPickAnimation.StartAnimation();
-        _wallet.AddToBalance(money.MaxAmount);
+        _moneyPickAnimation.PlayPickAnimation(money.transform.position);
+        _wallet.Replenish(money.MoneyAmount);
+        WadPicked?.Invoke(money);
+        money.gameObject.SetActive(false);
     }
 
     /// <summary>
@@ -64,7 +66,7 @@ public class PlayerMoneyPicker : MoneyPicker
     {
         // Turning off the collider keeps the flying wad from touching the player again and
         // starting a second pick of it.
-        money.Collider.enabled = false;
+        money.GetComponent<Collider>().enabled = false;
 
         Sequence sequence = DOTween.Sequence();
 

@@ -80,7 +80,7 @@ public class PlayerMovementController : MonoBehaviour
         if (_toMove)
         {
             // Animator speed comes from the configured ratio, not from the joystick depth.
-            _animator.SetFloat(ANIMATOR_VELOCITY_NAME, _speedRatio.MovementSpeed.Ratio);
+            _animator.SetFloat(ANIMATOR_VELOCITY_NAME, _speedRatio.GetAnimationSpeed(_movementSpeed));
 
             // Zero input would give a zero look direction; movement stops before that reaches
             // here.
@@ -96,7 +96,7 @@ public class PlayerMovementController : MonoBehaviour
             _body.rotation = Quaternion.Slerp(
                 _body.rotation,
                 targetRotation,
-                _speedRatio.RotationSpeed.Ratio * _rotationSpeed * Time.fixedDeltaTime
+                _speedRatio.RotationSpeedRatio * _rotationSpeed * Time.fixedDeltaTime
             );
         }
         else

@@ -35,21 +35,34 @@ public class ProgressBarView : MonoBehaviour
 	/// </summary>
 	public void PrintProgress(float from, float to, float duration, bool useEndPunch = true)
 	{
+		_fillTweener?.Kill();
+		_image.fillAmount = from;
+		_fillTweener = _image.DOFillAmount(to, duration).SetEase(_ease);
+
+		if (useEndPunch)
+			_fillTweener.OnComplete(PlayPunch);
 	}
 
 	public void PrintProgress(float to)
 	{
+		_fillTweener?.Kill();
+		_image.fillAmount = to;
 	}
 
 	private void PlayPunch()
 	{
+		_scaleTweener?.Complete();
+		_scaleTweener = transform.DOPunchScale(Vector3.one * _completePunchStrength, _punchDuration);
 	}
 
 	public void Enable()
 	{
+		gameObject.SetActive(true);
+		_appearSettings.Play((RectTransform)transform, null, null);
 	}
 
 	public void Disable()
 	{
+		_disappearSettings.Play((RectTransform)transform, null, () => gameObject.SetActive(false));
 	}
 }

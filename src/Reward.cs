@@ -10,6 +10,7 @@ public abstract class Reward : MonoBehaviour
     [SerializeField] private string _rewardName;
     protected SDKEventsRaiser _sdkEventsRaiser;
     private RewardsInit _rewardsInit;
+    protected RewardPresenter _rewardPresenter;
 
     /// <summary>
     /// Filled by Zenject for scene objects; spawned instances call these setters directly.
@@ -24,13 +25,20 @@ public abstract class Reward : MonoBehaviour
 
     protected virtual void Awake()
     {
+        MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent += OnRewardWatched;
+    }
+
+    private void OnDestroy()
+    {
+        MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent -= OnRewardWatched;
     }
 
     protected void RewardOfferReport()
     {
+        _sdkEventsRaiser.ReportOnRewardOffer(_rewardName);
     }
 
-    private void OnRewardWatched(MaxSdkBase.Reward arg0, MaxSdkBase.AdInfo arg1)
+    private void OnRewardWatched(string adUnitId, MaxSdkBase.Reward arg0, MaxSdkBase.AdInfo arg1)
     {
         // The ad callback is shared by every reward; only the currently chosen reward pays out.
         if (_rewardsInit.CurrentReward == this)
@@ -41,12 +49,15 @@ public abstract class Reward : MonoBehaviour
 
     public void Watch()
     {
+        RewardOfferReport();
+        _rewardsInit.ShowRewardedAd(this);
     }
 
     private void ShowReward()
     {
         // The reward is applied before listeners on Applied are told.
         ApplyReward();
+        _rewardPresenter.Hide();
         Applied?.Invoke();
     }
 }

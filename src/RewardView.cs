@@ -10,6 +10,13 @@ public class RewardView : MonoBehaviour
     [SerializeField] private Text _text;
     [SerializeField] private string _prefix;
     [SerializeField] private string _postfix;
+    [SerializeField] private Button _submit;
+    [SerializeField] private Text _tipText;
+    [SerializeField] private Text _multAmount;
+
+    public Button Submit => _submit;
+    public Text TipText => _tipText;
+    public Text MultAmount => _multAmount;
 
     public void PrintAddValue(float value)
     {

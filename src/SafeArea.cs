@@ -12,9 +12,14 @@ public class SafeArea : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
+		_rectTransform = (RectTransform)transform;
+		UpdateSafeArea();
 	}
 
 	private void UpdateSafeArea()
 	{
+		Rect safeArea = Screen.safeArea;
+		_rectTransform.anchorMin = new Vector2(safeArea.xMin / Screen.width, safeArea.yMin / Screen.height);
+		_rectTransform.anchorMax = new Vector2(safeArea.xMax / Screen.width, safeArea.yMax / Screen.height);
 	}
 }

@@ -20,7 +20,7 @@ public class SatietyPresenter : TextCounter
     {
         base.Awake();
         
-        _defaultColor = Text.color;
+        _defaultColor = textField.color;
         
         // The icon is picked once from the enclosure type; a type outside the three cases keeps
         // the Image's current sprite.
@@ -29,19 +29,23 @@ public class SatietyPresenter : TextCounter
 
     private void Start()
     {
-        _progressBarView.SetValue(_enclosure.SatietyLevel);
-        // Text starts at 0 with the default color; Update recolors it each frame from the satiety
-        // level.
-        SetTextInternal(_defaultColor, 0);
+        UpdateVisual();
+    }
+
+    public void UpdateVisual()
+    {
+        _progressBarView.PrintProgress(_enclosure.FoodPercentage);
+        // Update recolors the text each frame from the satiety level.
+        SetTextInternal(textField.color, Mathf.RoundToInt(_enclosure.Satiety));
     }
 
     private void Update()
     {
         // Satiety equal to _alertValue already counts as low and shows the alert icon instead of
         // the food icon.
-        if (_enclosure.SatietyLevel > _alertValue)
+        if (_enclosure.Satiety > _alertValue)
         {
-            Text.color = _defaultColor;
+            textField.color = _defaultColor;
 
             _foodIcon.gameObject.SetActive(true);
 
@@ -50,7 +54,7 @@ public class SatietyPresenter : TextCounter
             return;
         }
 
-        Text.color = _alertTextColor;
+        textField.color = _alertTextColor;
 
         _foodIcon.gameObject.SetActive(false);
 
@@ -59,17 +63,17 @@ public class SatietyPresenter : TextCounter
 
     private void SetActualIcon()
     {
-        switch(_enclosure.Type)
+        switch(_enclosure.FoodType)
         {
-            case EnclosureType.Carnivore:
+            case FoodType.Meat:
                 _foodIcon.sprite = _meatSprite;
                 break;
 
-            case EnclosureType.Herbivore:
+            case FoodType.Fish:
                 _foodIcon.sprite = _fishSprite;
                 break;
 
-            case EnclosureType.Triceratops:
+            case FoodType.Grass:
                 _foodIcon.sprite = _grassSprite;
                 break;
         }

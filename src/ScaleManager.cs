@@ -9,7 +9,6 @@ public class ScaleManager : AppearManager
     [SerializeField] private bool _disableWhenDisappear;
 
     private Vector3 _defaultScale;
-    private float _defaultSqrDifference;
     private CustomCoroutine<Vector3, AnimationCurve, float, float, bool> _scaling;
 
     /// <summary>
@@ -18,19 +17,24 @@ public class ScaleManager : AppearManager
     /// </summary>
     public override void Enable(float delay)
     {
-        if (_appearingCurve is null)
+        InitializeOnce();
+        _scaling.Stop();
+        gameObject.SetActive(true);
+
+        if (IsEmpty(_appearingCurve))
             transform.localScale = _defaultScale;
         else
-            _scaling.StartWithIEnumerator(Scaling(_defaultScale, _appearingCurve, _appearingDuration, delay, false));
-
-        gameObject.SetActive(true);
+            _scaling.Start(_defaultScale, _appearingCurve, _appearingDuration, delay, false);
     }
 
     public override void Disable(float delay)
     {
         // Without a curve, deactivation happens right away. With one, it waits until the animation
         // ends.
-        if (_disappearingCurve is null)
+        InitializeOnce();
+        _scaling.Stop();
+
+        if (IsEmpty(_disappearingCurve) || gameObject.activeInHierarchy == false)
         {
             transform.localScale = _disappearedScale;
 
@@ -39,7 +43,7 @@ public class ScaleManager : AppearManager
         }
         else
         {
-            _scaling.StartWithIEnumerator(Scaling(_disappearedScale, _disappearingCurve, _disappearingDuration, delay, _disableWhenDisappear));
+            _scaling.Start(_disappearedScale, _disappearingCurve, _disappearingDuration, delay, _disableWhenDisappear);
         }
     }
 
@@ -49,34 +53,32 @@ public class ScaleManager : AppearManager
 
         // The scale at load counts as the fully shown size.
         _defaultScale = transform.localScale;
-        _defaultSqrDifference = Vector3.SqrMagnitude(_defaultScale - _disappearedScale);
+        _scaling = new CustomCoroutine<Vector3, AnimationCurve, float, float, bool>(this, Scaling);
 
-        if (_appearingCurve is null)
+        if (IsEmpty(_appearingCurve))
             _appearingDuration = 0f;
 
-        if (_disappearingCurve is null)
+        if (IsEmpty(_disappearingCurve))
             _disappearingDuration = 0f;
     }
+
+    private static bool IsEmpty(AnimationCurve curve) => curve == null || curve.length == 0;
 
     private IEnumerator Scaling(Vector3 finalScale, AnimationCurve curve, float duration, float delay, bool disableWhenFinish)
     {
         // The start scale and elapsed time are taken after the delay, not at the call.
         yield return new WaitForSeconds(delay);
 
-        float sign = transform.localScale.x > finalScale.x ? -1f : 1f;
+        Vector3 startScale = transform.localScale;
         float time = 0f;
-        float progress;
-        Vector3 targetScale = transform.localScale;
 
-        // Ends within 0.1 units of the target (squared 0.01), then the exact scale is set.
-        while ((targetScale - finalScale).sqrMagnitude > 0.01f)
+        // Follows the curve over the duration, then the exact scale is set.
+        while (time < duration)
         {
             yield return null;
 
             time += Time.deltaTime;
-            progress = curve.Evaluate(time / duration);
-            targetScale += sign * _defaultSqrDifference * progress * new Vector3(1f, 1f, 1f);
-            transform.localScale = targetScale;
+            transform.localScale = Vector3.LerpUnclamped(startScale, finalScale, curve.Evaluate(time / duration));
         }
 
         transform.localScale = finalScale;

@@ -22,13 +22,12 @@ public abstract class Shop : MonoBehaviour
 
     public void Save(JsonShop jsonShop, string fileName)
     {
-        new Save<JsonShop>(jsonShop, fileName).Create();
+        JsonSaver.Save(jsonShop, fileName);
     }
 
     public JsonShop Load(string fileName)
     {
-        // Load passes default data; only the file name is used to locate the save.
-        return new Save<JsonShop>(default, fileName).Load();
+        return JsonSaver.Load<JsonShop>(fileName);
     }
 
     public virtual void Show()
@@ -39,10 +38,11 @@ public abstract class Shop : MonoBehaviour
         transform.DOScale(Vector3.one, .2f);
         
         // Scrolling stays off for one second after opening, then is re-enabled.
-        ScrollRectDisable();
+        _scrollRect.enabled = false;
         
         StartCoroutine(ScrollRectEnable(1f));
         
+        PrintPresenters();
         UpdateCanBuyVisual();
     }
 
@@ -53,7 +53,7 @@ public abstract class Shop : MonoBehaviour
 
     private IEnumerator ScrollRectEnable(float delay)
     {
-        yield return YieldHelper.Delay(delay);
+        yield return new WaitForSeconds(delay);
         _scrollRect.enabled = true;
     }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// Shop for helper upgrades; levels are loaded on enable and saved on disable under SAVE_PATH,
-/// matched to _items by array index.
+/// Shop for helper upgrades; levels are loaded with the presenters and saved on purchase and on
+/// disable under SAVE_PATH, matched to _items by array index.
 /// </summary>
 public class ShopAssistents : Shop
 {
@@ -20,9 +20,6 @@ public class ShopAssistents : Shop
 
     private List<ShopUpgradePresenter> _presenters;
 
-    private int FoodHelpersAmount => GetFoodHelpersAmountOnNextDino(DinosAmount);
-    private int MoneyHelpersAmount => GetHelpersAmountOnNextDino(DinosAmount);
-
     /// <summary>
     /// Helper counts follow the number of enclosures, not the number of dinos in them.
     /// </summary>
@@ -32,7 +29,7 @@ public class ShopAssistents : Shop
 
     public override bool CanBeOpened => true;
 
-    protected override void UpdateCanBuyVisual() => _canBuyPoint.SetActive(CanBuySomething());
+    protected override void UpdateCanBuyVisual() => _tabCanBuyPoint.SetActive(CanBuySomething());
 
     public override bool CanBuySomething()
     {
@@ -45,6 +42,8 @@ public class ShopAssistents : Shop
 
     public override void CreateUpgradePresenters()
     {
+        LoadLevels();
+
         // Must run before OnEnable touches _presenters, otherwise the loops there and in
         // CanBuySomething dereference null.
         _presenters = new List<ShopUpgradePresenter>();
@@ -66,16 +65,16 @@ public class ShopAssistents : Shop
     {
         for (int i = 0; i < _presenters.Count; i++)
             if (IsAbleToBuy(_presenters[i].ShopUpgradeItem.ShopUpgrade))
-                _presenters[i].SetBuyable();
+                _presenters[i].PriceUnlock();
             else
-                _presenters[i].SetUnBuyable();
+                _presenters[i].PriceLock();
     }
 
     /// <summary>
     /// The maxed-out check guards Price, which would index past the last upgrade info once
     /// UpgradeTimes reaches the end.
     /// </summary>
-    private bool IsAbleToBuy(ShopUpgrade upgrade) => upgrade.IsCompletelyUpgraded == false && upgrade.Price <= CurrentBalance;
+    private bool IsAbleToBuy(ShopUpgrade upgrade) => upgrade.IsCompletelyUpgraded == false && upgrade.Price <= wallet.Balance;
 
     public override void PrintPresenters()
     {
@@ -83,24 +82,21 @@ public class ShopAssistents : Shop
             _presenters[i].Print();
     }
 
-    private void OnEnable()
+    private void LoadLevels()
     {
-        var data = SaveSystem.Instance.Load<UpgradesData>(SAVE_PATH);
+        var data = Load(SAVE_PATH);
 
-        if (data != null && data.Upgrades != null)
+        if (data.JsonShopUpgrades != null)
         {
             // Loads only as many entries as both arrays share; extra saved entries are ignored and
             // extra items keep level zero.
-            for (int i = 0; i < _items.Length && i < data.Upgrades.Length; i++)
-                _items[i].ShopUpgrade.LoadData(data.Upgrades[i]);
+            for (int i = 0; i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
+                _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
             Debug.Log("Load");
         }
 
         for (int i = 0; i < _items.Length; i++)
         {
-            // Pushes the current enclosure count before each item applies its saved value.
-            EntitiesShopStatsTransferer.Instance.SetFeedingHelper(DinosAmount);
-
             switch (i)
             {
                 case 0:
@@ -111,18 +107,19 @@ public class ShopAssistents : Shop
                     break;
                 case 2:
 
-                    Debug.Log(MoneyHelpersAmount);
-
                     _items[i].Init();
                     break;
             }
         }
+    }
 
+    private void OnEnable()
+    {
         // Only marks affordable presenters; unaffordable ones keep whatever state they already had
         // until the balance changes.
         for (int i = 0; i < _presenters.Count; i++)
             if (IsAbleToBuy(_presenters[i].ShopUpgradeItem.ShopUpgrade))
-                _presenters[i].SetBuyable();
+                _presenters[i].PriceUnlock();
 
         UpdateCanBuyVisual();
     }
@@ -139,17 +136,16 @@ public class ShopAssistents : Shop
     private void Buy(ShopUpgrade shopUpgrade)
     {
         // Upgrade does nothing on a maxed item, yet the refresh below still runs.
+        wallet.Purchase(shopUpgrade);
         shopUpgrade.Upgrade();
         OnUpgaraded();
+        Save();
     }
 
     private void OnUpgaraded()
     {
-        // Applies the new level to the game stats before the helper counts are pushed.
+        // Applies the new level to the game stats.
         UpdateUpgradableValues();
-
-        EntitiesShopStatsTransferer.Instance.SetFeedingHelper(DinosAmount);
-        EntitiesShopStatsTransferer.Instance.SetMoneyHelper(DinosAmount);
 
         UpdateCanBuyVisual();
     }
@@ -161,10 +157,9 @@ public class ShopAssistents : Shop
         var upgrades = new JsonShopUpgrade[_items.Length];
 
         for (int i = 0; i < _items.Length; i++)
-            upgrades[i] = _items[i].GetSaveData();
+            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
 
-        // Only the assistant list is filled; the player list is null in this file.
-        SaveSystem.Instance.Save(new UpgradesData(upgrades, null), SAVE_PATH);
+        Save(new JsonShop(upgrades), SAVE_PATH);
     }
 
     private void UpdateUpgradableValues()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Shop for player upgrades; the whole item array is stored and restored under its own SAVE_PATH.
+/// Shop for player upgrades; the items' levels are stored and restored under its own SAVE_PATH.
 /// </summary>
 public class ShopPlayerAndAssistents : Shop
 {
@@ -16,7 +16,7 @@ public class ShopPlayerAndAssistents : Shop
 
     public override bool CanBeOpened => true;
 
-    protected override void UpdateCanBuyVisual() => _canBuyPoint.SetActive(CanBuySomething());
+    protected override void UpdateCanBuyVisual() => _tabCanBuyPoint.SetActive(CanBuySomething());
 
     public override bool CanBuySomething()
     {
@@ -29,6 +29,8 @@ public class ShopPlayerAndAssistents : Shop
 
     public override void CreateUpgradePresenters()
     {
+        LoadLevels();
+
         _presenters = new List<ShopUpgradePresenter>();
 
         for (int i = 0; i < _items.Length; i++)
@@ -46,9 +48,9 @@ public class ShopPlayerAndAssistents : Shop
     {
         for (int i = 0; i < _presenters.Count; i++)
             if (_presenters[i].ShopUpgradeItem.CanBuy)
-                _presenters[i].SetBuyable();
+                _presenters[i].PriceUnlock();
             else
-                _presenters[i].SetUnBuyable();
+                _presenters[i].PriceLock();
     }
 
     public override void PrintPresenters()
@@ -57,24 +59,27 @@ public class ShopPlayerAndAssistents : Shop
             _presenters[i].Print();
     }
 
-    private void OnEnable()
+    private void LoadLevels()
     {
-        var data = SaveSystem.Instance.Load<UpgradesData>(SAVE_PATH);
+        var data = Load(SAVE_PATH);
 
-        Debug.Log(data == null);
-
-        if (data != null && data.PlayerUpgrades != null)
+        if (data.JsonShopUpgrades != null)
         {
-            // Replaces the serialized items with the loaded ones; presenters created earlier still
-            // point to their own items.
-            _items = data.PlayerUpgrades;
+            for (int i = 0; i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
+                _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
             Debug.Log("Load");
         }
 
+        for (int i = 0; i < _items.Length; i++)
+            _items[i].Init();
+    }
+
+    private void OnEnable()
+    {
         // Only sets presenters to buyable; the unbuyable state is left to OnBalanceChanged.
         for (int i = 0; i < _presenters.Count; i++)
             if (_presenters[i].ShopUpgradeItem.CanBuy)
-                _presenters[i].SetBuyable();
+                _presenters[i].PriceUnlock();
 
         UpdateCanBuyVisual();
     }
@@ -89,12 +94,10 @@ public class ShopPlayerAndAssistents : Shop
 
     private void Buy(ShopUpgrade shopUpgrade)
     {
+        wallet.Purchase(shopUpgrade);
         shopUpgrade.Upgrade();
         OnUpgaraded();
-
-        // The sound plays after the upgrade even when the item was already maxed and nothing
-        // changed.
-        ButtonUIEvents.s_shippingPanel.UIShippingPanel.PlayClaimedUpgradesSFX();
+        Save();
     }
 
     private void OnUpgaraded()
@@ -105,8 +108,12 @@ public class ShopPlayerAndAssistents : Shop
 
     private void Save()
     {
-        // The assistant list is null here, the mirror image of the other shop's save.
-        SaveSystem.Instance.Save(new UpgradesData(null, _items), SAVE_PATH);
+        var upgrades = new JsonShopUpgrade[_items.Length];
+
+        for (int i = 0; i < _items.Length; i++)
+            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
+
+        Save(new JsonShop(upgrades), SAVE_PATH);
     }
 
     private void UpdateUpgradableValues()

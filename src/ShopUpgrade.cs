@@ -16,6 +16,7 @@ public class ShopUpgrade : ICostable
 
     [SerializeField] private ShopUpgradeInfo[] _upgradeInfos;
     [SerializeField] private Upgradable _upgradable;
+    [SerializeField] private int _border;
 
     /// <summary>
     /// Reads the info at the current level; with 3 infos and level 1, the price is the one stored
@@ -26,6 +27,7 @@ public class ShopUpgrade : ICostable
     public int UpgradeTimes { get; private set; } = 0;
     public int UpgradesAmount => _upgradeInfos.Length;
     public string Description => _description;
+    public int Border => _border;
     /// <summary>
     /// The last info is the maxed state, so a track with 3 infos allows 2 purchases.
     /// </summary>
@@ -48,7 +50,7 @@ public class ShopUpgrade : ICostable
     }
 
     public JsonShopUpgrade GetSaveData() =>
-        new JsonShopUpgrade(UpgradeTimes, _upgradable.Name);
+        new JsonShopUpgrade(_upgradable.Key, UpgradeTimes);
 
     /// <summary>
     /// The loaded level is not range checked; a value at or past Length makes Price and

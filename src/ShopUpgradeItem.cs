@@ -9,20 +9,24 @@ public class ShopUpgradeItem : MonoBehaviour
     [SerializeField] protected UpgradableValue _upgradableValue;
     [SerializeField] private bool _useFakeValue;
     [SerializeField] private string _valuePostfix;
+    [SerializeField] private WalletSO _wallet;
 
     protected ShopUpgradePresenter _shopUpgradePresenter;
 
     public ShopUpgrade ShopUpgrade => _shopUpgrade;
     public ShopUpgradePresenter ShopUpgradePresenter => _shopUpgradePresenter;
-    public bool CanBuy => ShopUpgrade.Price <= Storage.Currency.Balance && ShopUpgrade.IsCompletelyUpgraded == false;
+    public bool CanBuy => IsActive && ShopUpgrade.Price <= _wallet.Balance && ShopUpgrade.IsCompletelyUpgraded == false;
     public UpgradableValue UpgradableValue => _upgradableValue;
+    public bool UseFakeValue => _useFakeValue;
+    public string ValuePostfix => _valuePostfix;
+    public bool IsActive { get; set; } = true;
 
     /// <summary>
     /// Applies the saved level's value without any UI feedback, unlike UpdateUpgradableValue.
     /// </summary>
     public void Init()
     {
-        _upgradableValue.GetAvailableContainer().SetValue(_shopUpgrade.CurrentValue);
+        _upgradableValue.SetValue(_shopUpgrade.CurrentValue);
     }
 
     public void Init (ShopUpgradePresenter presenter)
@@ -31,16 +35,13 @@ public class ShopUpgradeItem : MonoBehaviour
 
         if (ShopUpgrade.IsCompletelyUpgraded)
         {
-            _shopUpgradePresenter.PlayMaxUpgrade();
+            _shopUpgradePresenter.Print();
         }
         else
         {
             string postfix = ShopUpgrade.Price.ToString();
-            // A thin space goes between the number and the currency suffix looked up by price.
-            postfix += "â€‰";
-            // If no suffix is found for this price, buffer is null and the string gains nothing.
-            UIUpgradableValuesDrawer.currency.TryGetValue(ShopUpgrade.Price, out string buffer);
-            postfix += buffer;
+            // A thin space goes between the number and the currency sign.
+            postfix += "\u2009" + CurrencySymbols.Dollar;
 
             _shopUpgradePresenter.DrawPrice(postfix);
         }           
@@ -60,9 +61,7 @@ public class ShopUpgradeItem : MonoBehaviour
         {
             int price = ShopUpgrade.Price;
             string postfixPrice = price.ToString();
-            postfixPrice += "â€‰"; 
-            UIUpgradableValuesDrawer.currency.TryGetValue(price, out string buffer);
-            postfixPrice += buffer;
+            postfixPrice += "\u2009" + CurrencySymbols.Dollar;
 
             _shopUpgradePresenter.DrawPrice(postfixPrice);
         }
@@ -70,11 +69,9 @@ public class ShopUpgradeItem : MonoBehaviour
 
     public void UpdateUpgradableValue()
     {
-        // Sets the value, then triggers the multiplier text and the plus-sign effect for that
-        // value's name.
-        _upgradableValue.GetAvailableContainer().SetValue(_shopUpgrade.CurrentValue);
+        // Sets the value, then shows the new level on the presenter.
+        _upgradableValue.SetValue(_shopUpgrade.CurrentValue);
 
-        UIUpgradableValueInfoDrawer.Instance.PrintMulitply(_upgradableValue.Name);
-        UpgradableValueChangingDrawer.Instance.ProdicePlusSignText(_upgradableValue.Name);
+        _shopUpgradePresenter.Print();
     }
 }

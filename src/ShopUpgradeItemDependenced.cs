@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Extensions;
-using Extensions.Pooling;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -36,15 +34,15 @@ public class ShopUpgradeItemDependenced : ShopUpgradeItem
         // Every dependence value change is forwarded to DependenceValueChanched.
         for (int i = 0; i < _dependenceConditions.Length; i++)
         {
-            _dependenceConditions[i].DependenceValue.ValueChanch
-                .AddListener(OnDependenceValueChanchedInvoke);
+            _dependenceConditions[i].DependenceValue.ValueChanged += OnDependenceValueChanchedInvoke;
         }
 
-        Print();
+        IsActive = IsConditions;
     }
 
     private void OnDependenceValueChanchedInvoke()
     {
+        IsActive = IsConditions;
         DependenceValueChanched?.Invoke();
     }
 

@@ -1,10 +1,12 @@
 using DG.Tweening;
-using Extensions;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class ShopUpgradePresenter : MonoBehaviour
 {
+    public UnityAction<ShopUpgrade> onBuyRequest;
+
     [SerializeField, Header("Base")] private Image _icon;
     [SerializeField] private Text _description;
     [SerializeField] private Text _currentValue;
@@ -30,21 +32,26 @@ public class ShopUpgradePresenter : MonoBehaviour
     /// Fraction of max level, e.g. level 3 of 12 gives 0.25; the float cast avoids integer
     /// division.
     /// </summary>
-    private float UpgradeProgress => (float)_shopUpgrade.Level / _shopUpgrade.MaxLevel;
+    private float UpgradeProgress => (float)_shopUpgrade.UpgradeTimes / (_shopUpgrade.UpgradesAmount - 1);
 
     private bool _isFakeValue;
     private string _valuePostfix;
 
+    public ShopUpgradeItem ShopUpgradeItem { get; private set; }
+
     /// <summary>
-    /// Needs the cost container present, initialized and unlocked, with a balance of at least the
-    /// current cost.
+    /// Needs the item unlocked, an upgrade left and a balance of at least its price.
     /// </summary>
-    public bool CanBuy => _shopUpgrade.IsInitialized 
-                          && _shopUpgrade.CanBuy
-                          && _shopUpgrade.CostValue?.Container != null
-                          && _shopUpgrade.CostValue.Container.Balance >= _shopUpgrade.CurrentCost
-                          && _shopUpgrade.CostValue.Container.IsUnlocked
-                          && _shopUpgrade.CostValue.Container.IsInitialized;
+    public bool CanBuy => ShopUpgradeItem.CanBuy;
+
+    public ShopUpgradePresenter Init(ShopUpgradeItem shopUpgradeItem)
+    {
+        ShopUpgradeItem = shopUpgradeItem;
+        Init(shopUpgradeItem.ShopUpgrade, shopUpgradeItem.UseFakeValue, shopUpgradeItem.ValuePostfix);
+        shopUpgradeItem.Init(this);
+        _button.GetComponent<Button>().onClick.AddListener(Upgrade);
+        return this;
+    }
 
     /// <summary>
     /// Call before Print; _lastProgress becomes the start point of the first progress bar tween.
@@ -65,65 +72,61 @@ public class ShopUpgradePresenter : MonoBehaviour
 
         // Fake values are shown as they are; others go through LongToFloat with Border as its
         // second argument.
-        float currentValueFormated = _isFakeValue ? _shopUpgrade.CurrentValue : Extensions.Format.LongToFloat(_shopUpgrade.CurrentValue, (int)_shopUpgrade.Border);
-        float nextValueFormated = _isFakeValue ? _shopUpgrade.NextValueValue : Extensions.Format.LongToFloat(_shopUpgrade.NextValueValue, (int)_shopUpgrade.Border);
+        float currentValueFormated = _isFakeValue ? _shopUpgrade.FakeCurrent : Extensions.Format.LongToFloat(_shopUpgrade.CurrentValue, (int)_shopUpgrade.Border);
+        float nextValueFormated = _isFakeValue ? _shopUpgrade.FakeNext : Extensions.Format.LongToFloat(_shopUpgrade.CurrentNext, (int)_shopUpgrade.Border);
 
         _currentValue.text = currentValueFormated + _valuePostfix;
         _nextValue.text = nextValueFormated + _valuePostfix;
 
-        if (_shopUpgrade.CurseValue != null) _currentValue.text += $" {_shopUpgrade.CurseValue}";
-
-        if (_shopUpgrade.IsLocked == true)
+        if (ShopUpgradeItem.IsActive == false)
             Lock();
         else
             Unlock();
         
-        // An inactive dependent upgrade shows its condition and lock, then returns early, so
-        // price, progress and completed state stay as they were.
-        if (_shopUpgrade.HaveDependence && _shopUpgrade.IsActive == false)
+        // An inactive upgrade shows its condition and lock, then returns early, so price,
+        // progress and completed state stay as they were.
+        _conditionContainer.SetActive(ShopUpgradeItem.IsActive == false);
+        _presenterLock.SetActive(ShopUpgradeItem.IsActive == false);
+
+        if (ShopUpgradeItem.IsActive == false)
         {
             _button.SetActive(false);
-
-            _conditionContainer.SetActive(true);
-            PrintConditionValue(_shopUpgrade.ConditionValue.ToString());
-
-            _presenterLock.SetActive(true);
 
             return;
         }
 
+        _button.SetActive(true);
+
         if (!CanBuy)
         {
             _priceLock.SetActive(true);
-            _button.SetActive(false);
             _arrow.SetActive(false);
 
-            // The arrow appears only when the balance is below the cost, not for the other reasons
-            // CanBuy can fail.
-            if (_shopUpgrade.IsInitialized && _shopUpgrade.CostValue.Container.Balance < _shopUpgrade.CurrentCost)
+            // The arrow appears only when the balance is below the cost, not when the upgrade is
+            // maxed.
+            if (_shopUpgrade.IsCompletelyUpgraded == false)
                 _arrow.SetActive(true);
         }
         else
         {
             _priceLock.SetActive(false);
+            _arrow.SetActive(false);
         }
 
         // A cost of zero or less is shown as "-1".
-        _price.text = (_shopUpgrade.CurrentCost <= 0 ? "-1" : Extensions.Format.LongToFloat(_shopUpgrade.CurrentCost, (int)_shopUpgrade.Border).ToString()) + "";
-        
-        // With a curse value, the price text is replaced by the cost value's own string.
-        if(_shopUpgrade.CurseValue != null) _price.text = _shopUpgrade.CostValue.ToString();
+        _price.text = (_shopUpgrade.Price <= 0 ? "-1" : Extensions.Format.LongToFloat(_shopUpgrade.Price, (int)_shopUpgrade.Border).ToString()) + "";
 
-        if (_shopUpgrade.CanBuy && (_progressBarView != null))
+        if (_shopUpgrade.IsCompletelyUpgraded == false && (_progressBarView != null))
         {
-            _progressBarView.TweenFillAmount(_lastProgress,
+            _progressBarView.PrintProgress(_lastProgress,
                 UpgradeProgress,
                 .5f);
+            _lastProgress = UpgradeProgress;
         }
 
         // Below here only for upgrades that can no longer be bought: the completed icon and next
         // value are shown and the bar is set full.
-        if (_shopUpgrade.CanBuy)
+        if (_shopUpgrade.IsCompletelyUpgraded == false)
             return;
         
         if (_button != null) _button.SetActive(false);
@@ -135,10 +138,18 @@ public class ShopUpgradePresenter : MonoBehaviour
 
         if (_currentValue != null) _currentValue.gameObject.SetActive(false);
         if (_nextValue != null) _nextValue.gameObject.SetActive(false);
-        if (_progressBarView != null) _progressBarView.FillAmount = 1;
+        if (_progressBarView != null) _progressBarView.PrintProgress(1f);
     }
 
-    public void Upgrade() => _shopUpgrade.Upgrade();
+    public void Upgrade()
+    {
+        if (CanBuy)
+            onBuyRequest?.Invoke(_shopUpgrade);
+    }
+
+    public void DrawPrice(string price) => _price.text = price;
+
+    public void DrawValue(string value) => _currentValue.text = value;
 
     public void PrintConditionValue(string value)
     {

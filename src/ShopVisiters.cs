@@ -15,9 +15,9 @@ public class ShopVisiters : Shop
     private List<ShopUpgradePresenter> _presenters = new List<ShopUpgradePresenter>();
 
     /// <summary>
-    /// Needs at least one active item as well as the base rule.
+    /// Needs at least one active item.
     /// </summary>
-    public override bool CanBeOpened => base.CanBeOpened && _items.Any(x => x.IsActive == true);
+    public override bool CanBeOpened => _items.Any(x => x.IsActive == true);
 
     protected override void UpdateCanBuyVisual()
     {
@@ -28,12 +28,19 @@ public class ShopVisiters : Shop
     public override bool CanBuySomething()
     {
         // Only the first item decides the buy indicator; the other items are not checked.
-        bool canBuy = _items[0].Upgrade.CanBuy;
+        bool canBuy = _items[0].CanBuy;
         return canBuy;
     }
 
     public override void CreateUpgradePresenters()
     {
+        var data = Load(SAVE_PATH);
+
+        for (int i = 0; data.JsonShopUpgrades != null && i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
+            _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
+
+        UpdateUpgradableValues();
+
         for (int i = 0; i < _items.Length; i++)
         {
             // Stops at the first inactive item, so items after it get no presenter even if they
@@ -42,10 +49,11 @@ public class ShopVisiters : Shop
                 return;
 
             ShopUpgradePresenter newUpgradePresenter =
-                Instantiate(_shopUpgradePresenterPrefab, _upgradePresentersPivot);
+                Instantiate(_shopUpgradePresenterPrefab, presentersParent);
 
-            newUpgradePresenter.Init(_items[i].Upgrade, true);
+            newUpgradePresenter.Init(_items[i]);
             newUpgradePresenter.Print();
+            newUpgradePresenter.onBuyRequest += Buy;
 
             _presenters.Add(newUpgradePresenter);
         }
@@ -56,14 +64,14 @@ public class ShopVisiters : Shop
     protected override void OnBalanceChanged()
     {
         base.OnBalanceChanged();
-        UpdatePresenters();
+        PrintPresenters();
     }
 
     private void OnEnable()
     {
         // Runs once right away so item activation matches the current level before the presenters
         // reprint.
-        _items[0].Upgrade.OnUpgraded += OnUpgaraded;
+        _items[0].ShopUpgrade.Upgraded.AddListener(OnUpgaraded);
         OnUpgaraded();
 
         for (int i = 0; i < _presenters.Count; i++)
@@ -74,12 +82,16 @@ public class ShopVisiters : Shop
 
     private void OnDisable()
     {
-        _items[0].Upgrade.OnUpgraded -= OnUpgaraded;
+        _items[0].ShopUpgrade.Upgraded.RemoveListener(OnUpgaraded);
     }
 
     private void Buy(ShopUpgrade shopUpgrade)
     {
+        wallet.Purchase(shopUpgrade);
         shopUpgrade.Upgrade();
+        UpdateUpgradableValues();
+        PrintPresenters();
+        Save();
     }
 
     private void OnUpgaraded()
@@ -91,13 +103,19 @@ public class ShopVisiters : Shop
         // Item i needs the first item at level i*25, e.g. item 2 needs level 50. This runs on
         // every upgrade, so it can also set items inactive again.
         for (int i = 1; i < _items.Length; i++)
-            _items[i].IsActive = _items[0].Level >= (i * 25);
+            _items[i].IsActive = _items[0].ShopUpgrade.UpgradeTimes >= (i * 25);
 
-        UpdateTabPanel(CanBuySomething());
+        UpdateCanBuyVisual();
     }
 
     private void Save()
     {
+        var upgrades = new JsonShopUpgrade[_items.Length];
+
+        for (int i = 0; i < _items.Length; i++)
+            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
+
+        Save(new JsonShop(upgrades), SAVE_PATH);
     }
 
     public override void PrintPresenters()
@@ -110,12 +128,7 @@ public class ShopVisiters : Shop
 
     private void UpdateUpgradableValues()
     {
-        for (int i = 0; i < UpgradableValuesContainer.Instance.IdCards.Count; i++)
-        {
-            if (UpgradableValuesContainer.Instance.IdCards[i].HaveVisitersEffect == true)
-            {
-                UpgradableValuesContainer.Instance.IdCards[i].InitializeCurrentValue();
-            }
-        }
+        for (int i = 0; i < _items.Length; i++)
+            _items[i].Init();
     }
 }

@@ -10,11 +10,13 @@ public class ShopsManager : MonoBehaviour
 
     private void Awake()
     {
+        foreach (Shop shop in _shops)
+            shop.CreateUpgradePresenters();
     }
 
     public void Show()
     {
-        _shopsPanel.Show();
+        _shopsPanel.Enable(0f);
 
         // Only the first openable shop in array order is shown; if none qualifies, the panel opens
         // with no shop shown.
@@ -27,6 +29,6 @@ public class ShopsManager : MonoBehaviour
 
     public void Hide()
     {
-        _shopsPanel.Hide();
+        _shopsPanel.Disable(0f);
     }
 }

@@ -10,7 +10,6 @@ public class SlideManager : AppearManager
     [SerializeField] private bool _disableWhenDisappear;
 
     private RectTransform _rectTransform;
-    private float _defaultSqrDistance;
     private CustomCoroutine<Vector2, AnimationCurve, float, float, bool> _sliding;
 
     /// <summary>
@@ -19,19 +18,24 @@ public class SlideManager : AppearManager
     /// </summary>
     public override void Enable(float delay)
     {
-        if (_appearingCurve is null)
+        InitializeOnce();
+        _sliding.Stop();
+        gameObject.SetActive(true);
+
+        if (IsEmpty(_appearingCurve))
             _rectTransform.anchoredPosition = _appearedPosition;
         else
-            _sliding.StartWithIEnumerator(Sliding(_appearedPosition, _appearingCurve, _appearingDuration, delay, false));
-
-        gameObject.SetActive(true);
+            _sliding.Start(_appearedPosition, _appearingCurve, _appearingDuration, delay, false);
     }
 
     public override void Disable(float delay)
     {
         // Without a curve, the position snaps and deactivation happens at once. Otherwise both
         // wait until the slide ends.
-        if (_disappearingCurve is null)
+        InitializeOnce();
+        _sliding.Stop();
+
+        if (IsEmpty(_disappearingCurve) || gameObject.activeInHierarchy == false)
         {
             _rectTransform.anchoredPosition = _disappearedPosition;
 
@@ -40,7 +44,7 @@ public class SlideManager : AppearManager
         }
         else
         {
-            _sliding.StartWithIEnumerator(Sliding(_disappearedPosition, _disappearingCurve, _disappearingDuration, delay, _disableWhenDisappear));
+            _sliding.Start(_disappearedPosition, _disappearingCurve, _disappearingDuration, delay, _disableWhenDisappear);
         }
     }
 
@@ -50,27 +54,25 @@ public class SlideManager : AppearManager
 
         // Throws if this object has no RectTransform, so it must sit on a UI element.
         _rectTransform = (RectTransform)transform;
-        _defaultSqrDistance = (_appearedPosition - _disappearedPosition).sqrMagnitude;
+        _sliding = new CustomCoroutine<Vector2, AnimationCurve, float, float, bool>(this, Sliding);
     }
+
+    private static bool IsEmpty(AnimationCurve curve) => curve == null || curve.length == 0;
 
     private IEnumerator Sliding(Vector2 finalPosition, AnimationCurve curve, float duration, float delay, bool disableWhenFinish)
     {
         yield return new WaitForSeconds(delay);
 
-        // Direction is picked from x alone, so each step moves only along x.
-        Vector2 sign = _rectTransform.anchoredPosition.x > finalPosition.x ? Vector2.left : Vector2.right;
+        Vector2 startPosition = _rectTransform.anchoredPosition;
         float time = 0f;
-        float progress;
-        Vector2 targetPosition = _rectTransform.anchoredPosition;
-        // Stops within 0.1 units of the target (squared 0.01), then the exact position is set.
-        while ((targetPosition - finalPosition).sqrMagnitude > 0.01f)
+
+        // Follows the curve over the duration, then the exact position is set.
+        while (time < duration)
         {
             yield return null;
 
             time += Time.deltaTime;
-            progress = curve.Evaluate(time / duration);
-            targetPosition += sign * _defaultSqrDistance * progress;
-            _rectTransform.anchoredPosition = targetPosition;
+            _rectTransform.anchoredPosition = Vector2.LerpUnclamped(startPosition, finalPosition, curve.Evaluate(time / duration));
         }
 
         _rectTransform.anchoredPosition = finalPosition;

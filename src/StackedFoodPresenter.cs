@@ -16,7 +16,8 @@ public class StackedFoodPresenter : MonoBehaviour
 
     private void Awake()
     {
-        _playerFoodStacker = _player.FoodStacker;
+        _playerFoodStacker = _player.PlayerFoodStacker;
+        _playerFoodStacker.AmountChanged += UpdateState;
     }
 
     private void OnEnable() => UpdateState();

@@ -8,6 +8,12 @@ public class StandPoint
     private Transform _point;
     private bool _isFree;
 
+    public StandPoint(Transform point)
+    {
+        _point = point;
+        _isFree = true;
+    }
+
     public bool IsFree => _isFree;
     public Transform Point => _point;
 

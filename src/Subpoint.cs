@@ -1,11 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Wraps a position that is only read here.
+/// Wraps one sampled position of a throw trajectory.
 /// </summary>
 public class Subpoint
 {
     private Vector3 _position;
+
+    public Subpoint(Vector3 position) => _position = position;
 
     public Vector3 Position => _position;
 }

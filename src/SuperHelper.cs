@@ -18,7 +18,7 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     /// clamp.
     /// </summary>
     public float CollectProgress => Mathf.Clamp((float)CollectedMoney / (float)Capacity, 0, 1.0f);
-    public UnityAction CollectedAmountChanged;
+    public event UnityAction CollectedAmountChanged;
 
     [Header("Settings")]
     [SerializeField] private Animator _animator;
@@ -54,7 +54,7 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     private FoodHelperTargetsDistributor _targetsDistributor;
     private FoodContainer[] _foodContainers;
     private FoodHelperTarget _target;
-    private FoodHelperTarget[] _targets;
+    private FoodContainer _takeContainer;
     private Enclosure _targetEnclosure;
     private int _amountToServe;
     private List<MoneyHelperPoint> _patrolPoints;
@@ -63,8 +63,8 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     private MoneyStack _moneyStack;
     private WadOfMoneyPool _wadOfMoneyPool;
 
-    private int Capacity => _upgradableMoneyCapacity.Upgrades.UpgradableValue;
-    public int CollectedMoney => _moneyPicker.PickupMoneys.Count;
+    public int Capacity => (int)_upgradableMoneyCapacity.Value;
+    public int CollectedMoney => _moneyPicker.MoneyStack.WadOfMonies.Count;
     /// <summary>
     /// Random.Range on ints excludes the upper bound, hence +1 so y itself can be drawn; e.g. (2,4)
     /// gives 2, 3 or 4.
@@ -110,11 +110,9 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         _standPoints = standPoints;
         _leavePoint = leavePoint;
         _collectPresenter.enabled = true;
-        _collectPresenter.SetTarget(this);
+        _collectPresenter.Init(this, player);
         _moneyPicker.enabled = true;
-        // Capacity is read once here; later upgrades reach IsFullyCollected but not the picker's
-        // own limit.
-        _moneyPicker.SetMoneyCapacity(Capacity);
+        _moneyPicker.MoneyStack.Init(_moneyPicker);
     }
 
     [ContextMenu("Patrol")]
@@ -125,7 +123,7 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
     private IEnumerator PatrolZoo()
     {
-        MoneyHelperPoint point = _patrolPoints.Random();
+        MoneyHelperPoint point = _patrolPoints[Random.Range(0, _patrolPoints.Count)];
         Vector3 moveDir = (point.transform.position - transform.position).normalized;
         Vector3 direction = new Vector3(moveDir.x, 0, moveDir.z);
         transform.rotation = Quaternion.Euler(0, Mathf.Atan2(direction.x, direction.z) * Mathf.Rad2Deg, 0);
@@ -134,9 +132,9 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         _agent.speed = _speed;
         yield return new WaitForSeconds(1.0f);
 
-        // The one-second wait first gives the agent time to start moving; the loop ends only once
-        // isStopped becomes true.
-        while (_agent.isStopped == false)
+        // The one-second wait first gives the agent time to start moving; the loop ends once the
+        // point is reached.
+        while (_agent.remainingDistance > 0.1f)
         {
             yield return null;
         }
@@ -147,8 +145,9 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         _animator.SetFloat("Ratio", 1.0f);
         _getFoodDelay = 0.4f;
 
-        if (_patrolCoroutine != null)
-            StopCoroutine(_patrolCoroutine);
+        // The patrol goes on to another point until the helper leaves.
+        if (IsLeave == false)
+            _patrolCoroutine = StartCoroutine(PatrolZoo());
 
         yield break;
     }
@@ -157,20 +156,13 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     {
         FoodContainer[] holders = null, ableToPick = null;
         holders = _foodContainers.Where(x => x.FoodType == foodType).ToArray();
-        // A container qualifies only if it can give the full _amountToServe, is non-empty and is
-        // flagged pickable.
-        ableToPick = holders.Where(x => x.CanPick(_amountToServe) && x.FoodCount > 0 && x.IsAbleToPick).ToArray();
-        ableToPick = ableToPick.Where(x => x.Enclosure.IsFoodVisible).ToArray();
-        // Containers that are not full are preferred; full ones are used only when none of the
-        // others qualify.
-        var mayBePick = ableToPick.Where(x => x.FoodCount < x.Capacity).ToArray();
+        // A container qualifies only if it is not throwing already; the nearest one is used.
+        ableToPick = holders.Where(x => x.IsThrowing == false).ToArray();
         FoodContainer result = null;
 
         if (ableToPick.Length > 0)
         {
-            result = mayBePick.Any()
-                ? mayBePick.MinBy(x => x.DistanceTo(_agent.transform.position))
-                : ableToPick.MinBy(x => x.DistanceTo(_agent.transform.position));
+            result = ableToPick.MinBy(x => Vector3.Distance(x.transform.position, _agent.transform.position));
         }
         return result;
     }
@@ -181,13 +173,12 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         if (IsFullyCollected)
             return;
 
-        money.IsCollected = true;
-        money.SetParent(transform);
-        money.GetComponent<MoneyPhysics>().AddForce();
-        _moneyPicker.PickupMoneys.Add(money);
+        money.Pick();
+        _moneyPicker.Pick(money);
+        CollectedAmountChanged?.Invoke();
         // Target speed rises with remaining room: the base upgrade value plus _collectSpeedModify
         // scaled by the unfilled fraction.
-        ChangeSpeed(_upgradableSpeed.Upgrades.UpgradableValue + (1 - CollectProgress) * _collectSpeedModify);
+        ChangeSpeed(_upgradableSpeed.Value + (1 - CollectProgress) * _collectSpeedModify);
     }
 
     private void ChangeSpeed(float newSpeed)
@@ -204,17 +195,19 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
     private void DropCollectedMoney()
     {
-        if (_moneyStack.IsEmpty == false)
+        if (CollectedMoney > 0)
             _dropCoroutine = StartCoroutine(DropMoney());
     }
 
     private IEnumerator DropMoney()
     {
-        while (_moneyStack.IsEmpty == false)
+        while (CollectedMoney > 0)
         {
-            // Each popped wad is also removed from the picker's on-hand list so the two
-            // collections stay matched.
-            _moneyPicker.WadOfMoneysOnHands.Remove(_moneyStack.Pop());
+            // Each wad leaves the helper's own stack for the money stack, where the player takes it.
+            WadOfMoney money = _moneyPicker.MoneyStack.WadOfMonies[^1];
+            _moneyPicker.MoneyStack.Delete(money);
+            _moneyStack.Add(money);
+            CollectedAmountChanged?.Invoke();
             yield return new WaitForSeconds(_dropMoneyDelay);
         }
 
@@ -224,16 +217,12 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     [ContextMenu("Collect money")]
     public void StartMoneyCollecting()
     {
-        _moneyStack.InitMove(transform, _dropPoint);
         StartCoroutine(CollectMoney());
     }
 
     private IEnumerator CollectMoney()
     {
-        Stand();
-        _moneyStack.Move();
-
-        // Waits with no timeout; if the helper never fills, the drop and cleanup below never run.
+        // Waits with no timeout; if the helper never fills, the drop below never runs.
         while (IsFullyCollected == false)
         {
             yield return null;
@@ -243,21 +232,21 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
         DropCollectedMoney();
 
-        while (_moneyStack.IsEmpty == false)
+        while (CollectedMoney > 0)
         {
             yield return null;
         }
 
         yield return new WaitForSeconds(1.5f);
 
-        // Wads still on hands after the stack empties are dequeued and deactivated rather than
-        // destroyed.
-        _moneyPicker.WadOfMoneysOnHands.UnenqueueAll(x => x.gameObject.SetActive(false));
+        // Collecting starts over until the helper leaves.
+        if (IsLeave == false)
+            StartCoroutine(CollectMoney());
     }
 
     private void Stand()
     {
-        _standCoroutine = StartCoroutine(WalkToPoint(_standPoints.RandomBuyerPoint));
+        _standCoroutine = StartCoroutine(WalkToPoint(_standPoints.GetFreePoint().Point));
     }
 
     private void StopStandCoroutine()
@@ -270,12 +259,20 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
     private void FreeStandPoint()
     {
-        _standPoints.FreePoint(_standPoint);
+        _standPoint?.Free();
     }
 
     private void FreeTargetPoint()
     {
-        _patrolPoints.Add(_targetPoint);
+        if (_targetPoint != null)
+            _patrolPoints.Add(_targetPoint);
+    }
+
+    private void ReleaseTarget()
+    {
+        _target.Free();
+        _target.Enclosure.StopThrowing();
+        _target = null;
     }
 
     private IEnumerator EnableLifetime(float lifetime)
@@ -287,19 +284,23 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     private void ExitZoo()
     {
         _collectPresenter.enabled = false;
-        _standPoints.FreePoint(_standPoint);
+        _standPoint?.Free();
         _agent.speed = _speed * 2.0f;
         _standCoroutine = StartCoroutine(WalkToPoint(_leavePoint, true));
     }
 
     private IEnumerator Exit()
     {
+        IsLeave = true;
+        if (_target != null)
+            ReleaseTarget();
+        DropCollectedMoney();
         _animator.SetLayerWeight(1, 0);
         _animator.SetFloat("Ratio", 1);
         _agent.destination = _leavePoint.transform.position;
         yield return new WaitForSeconds(1.0f);
 
-        while (_agent.isStopped == false)
+        while (_agent.remainingDistance > 0.1f)
         {
             yield return null;
         }
@@ -315,8 +316,8 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         _agent.SetDestination(point.transform.position);
         yield return new WaitForSeconds(1.0f);
 
-        // The enabled check stops the loop from reading isStopped on a disabled agent.
-        while (_agent.enabled && _agent.isStopped == false)
+        // The enabled check stops the loop from reading the distance on a disabled agent.
+        while (_agent.enabled && _agent.remainingDistance > 0.1f)
         {
             yield return null;
         }
@@ -339,35 +340,20 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
             return;
         }
 
-        if (_foodStacker.FoodCount < _foodStacker.Capacity)
+        if (IsLeave == false && _foodStacker.FoodAmount(default) < _foodStacker.MaxStackCapacity)
         {
             if (_target == null)
             {
-                _targets = _targetsDistributor.GetAvailableTargets();
+                _target = _targetsDistributor.GetFreeTarget();
 
-                if (_targets.Length <= 0)
+                if (_target == null)
                     return;
 
-                var targetsWeight = _targets.Select(x => new
-                {
-                    target = x,
-                    weight = FoodTargetWeightService.GetWeight(
-                        x as CupboardFoodHelperTarget,
-                        _foodStacker.DistanceTo(x.transform.position),
-                        transform.position,
-                        _dropPoint.transform.position)
-                }).ToArray();
-                var minValue = targetsWeight.Min(x => x.weight);
-                var filter = targetsWeight.Where(x => x.weight == minValue).ToList();
-
-                // Ties on the lowest weight are broken at random so several helpers spread across
-                // equal targets.
-                var target = filter[UnityEngine.Random.Range(0, filter.Count)].target;
-                _target = target;
+                _target.Take(this);
             }
-            else if (_target.WeightDivider <= 0f)
+            else if (_target.Enclosure.Satiety >= _maxSatietyServe)
             {
-                _target = null;
+                ReleaseTarget();
             }
 
             if (_target == null)
@@ -375,17 +361,22 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
                 return;
             }
 
-            // Food is requested toward a spot one unit above the drop point, six items at a time.
-            _foodStacker.Take(_dropPoint.position + new Vector3(0, 1.0f, 0), 6);
+            // Food is thrown from the nearest free container of the target's food type, six items
+            // at a time.
+            if (_takeContainer == null || _takeContainer.IsThrowing == false)
+            {
+                _takeContainer = GetFoodContainer(_target.Enclosure.FoodType);
+                _takeContainer?.ThrowItems(_foodStacker, 6, false);
+            }
         }
 
         // Distribution waits for _getFoodDelay to run out, which PatrolZoo resets to 0.4 s.
-        if (_getFoodDelay <= 0 && _foodStacker.FoodCount > 0 && _target != null)
-            _target.Distribute(_foodThrower, _foodStacker);
+        if (_getFoodDelay <= 0 && _foodStacker.FoodAmount(default) > 0 && _target != null)
+            _target.Enclosure.StartThrowing(_foodStacker, _foodThrower);
 
         // The target is released only after the stack is empty and no take is still in progress.
-        if (_foodStacker.IsEmpty && _foodStacker.IsTakeProccess == false)
-            _target = null;
+        if (_target != null && _foodStacker.FoodAmount(default) == 0 && (_takeContainer == null || _takeContainer.IsThrowing == false))
+            ReleaseTarget();
 
         // Speed falls linearly from 3 when empty toward _defaultSpeed as the load fills; e.g.
         // capacity 10 with 5 wads gives a factor of 0.5, the midpoint of the two.

@@ -8,6 +8,8 @@ public class SuperHelperCollectPresenter : MonoBehaviour
     public void Init(IMoneyHelper moneyHelper, Player player)
     {
         _moneyHelper = moneyHelper;
+        _marker.Init(player);
+        _moneyHelper.CollectedAmountChanged += UpdateInfo;
     }
 
     public void UpdateInfo()
@@ -17,13 +19,7 @@ public class SuperHelperCollectPresenter : MonoBehaviour
 
     private void UpdateMarker()
     {
-        var target = _moneyHelper.Target;
-        // Progress counts up as the target's Amount counts down: with Capacity 5 and Amount 5 it
-        // shows 1, with Amount 1 it shows 5.
-        _marker.SetCurrentProgress(_moneyHelper.Capacity - target.Amount + 1);
-
-        // The max is reset only when the target is back at full Amount.
-        if (_moneyHelper.Capacity == target.Amount) 
-            _marker.ResetMaxValue(target.MaxMoney);
+        _marker.PrintCounter(_moneyHelper.CollectedMoney);
+        _marker.SetProgress(_moneyHelper.CollectProgress, 0.25f);
     }
 }

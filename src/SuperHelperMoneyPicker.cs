@@ -7,7 +7,7 @@ public class SuperHelperMoneyPicker : MoneyPicker
     [SerializeField] private MoneyStack _moneyStack;
 
     public MoneyStack MoneyStack => _moneyStack;
-    public int CollectedMoney => _moneyStack.Money;
+    public int CollectedMoney => _moneyStack.AllMoneyAmount;
 
     /// <summary>
     /// Pick only starts the animated move; the wad joins the stack when the coroutine runs.
@@ -22,9 +22,9 @@ public class SuperHelperMoneyPicker : MoneyPicker
         var money = other.GetComponent<WadOfMoney>();
 
         // Wads that are not ready are ignored, so one still in motion is not picked twice.
-        if (money && money.IsReady)
+        if (money && money.IsPicked == false)
         {
-            _superHelper.PickMoney(money);
+            _superHelper.Collect(money);
         }
     }
 
@@ -32,6 +32,6 @@ public class SuperHelperMoneyPicker : MoneyPicker
     {
         // The wad is reparented with its world position kept, so it glides from where it lay.
         money.transform.SetParent(MoneyStack.transform, true);
-        yield return money.MoveToStaticPose(MoneyStack);
+        yield return MoneyStack.Add(money);
     }
 }

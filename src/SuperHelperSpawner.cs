@@ -53,27 +53,22 @@ public class SuperHelperSpawner : MonoBehaviour
 
             _superHelper = Instantiate(_superHelperPrefab, _spawnPoint.position, _spawnPoint.rotation);
             _superHelper.SetLifetime(_lifetime);
-            _superHelper.ExitedArea += OnHelperExited;
+            _superHelper.Exited.AddListener(OnHelperExited);
 
-            var foodHelperAreasProvider = new QDFoodHelperPatrolInAreasProvider(_foodContainers, _patrolPoints, _superHelper);
+            // Init runs before the work starts, so the helper never starts with missing parts; it
+            // leaves the way it came, through the spawn point.
+            _superHelper.Init(_patrolPoints, _moneyStack, _moneyStackStopPoint, _wadOfMoneyPool, _foodContainers,
+                _targetsDistributor, _player, _standPoints, _spawnPoint);
 
-            var pickHandler = new FoodHelperPickHandler(_superHelper, _wadOfMoneyPool,
-                _targetsDistributor, _foodContainers, foodHelperAreasProvider);
-
-            var dropHandler = new FoodHelperDropHandler(_superHelper, _targetsDistributor, _moneyStack);
-            // Every Init runs before StartWorking, so the helper never starts with missing parts.
-            _superHelper.Movement.Init(_moneyStackStopPoint);
-            _superHelper.MoneyPicker.Init(pickHandler, _targetsDistributor, dropHandler);
-            _superHelper.CollectPresenter.Init(_superHelper, _player);
-
-            _superHelper.StartWorking();
+            _superHelper.Patrol();
+            _superHelper.StartMoneyCollecting();
         }
     }
 
     private void OnHelperExited()
     {
         // The handler is removed before the object is destroyed, leaving no link to it.
-        _superHelper.ExitedArea -= OnHelperExited;
+        _superHelper.Exited.RemoveListener(OnHelperExited);
         Save();
 
         Destroy(_superHelper.gameObject);

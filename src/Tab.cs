@@ -13,13 +13,18 @@ public class Tab : MonoBehaviour
 
 	public void SetActive()
 	{
+		gameObject.SetActive(true);
+		_tabButton.SetActive();
 	}
 
 	public void SetInactive()
 	{
+		gameObject.SetActive(false);
+		_tabButton.SetInactive();
 	}
 
 	public void OnClicked()
 	{
+		ActivationRequest?.Invoke(this);
 	}
 }

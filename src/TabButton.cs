@@ -23,13 +23,16 @@ public class TabButton : MonoBehaviour
 
 	public void SetActive()
 	{
+		_buttonImage.sprite = _activeSprite;
 	}
 
 	public void SetInactive()
 	{
+		_buttonImage.sprite = _inactiveSprite;
 	}
 
 	public void OnClicked()
 	{
+		Clicked?.Invoke();
 	}
 }

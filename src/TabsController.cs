@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -12,10 +13,16 @@ public class TabsController : MonoBehaviour
 
 	private void OnEnable()
 	{
+		foreach (Tab tab in _tabs)
+			tab.ActivationRequest += TabActivateRequested;
+
+		SetTabActive(_currentTabIndex);
 	}
 
 	private void OnDisable()
 	{
+		foreach (Tab tab in _tabs)
+			tab.ActivationRequest -= TabActivateRequested;
 	}
 
 	/// <summary>
@@ -23,9 +30,19 @@ public class TabsController : MonoBehaviour
 	/// </summary>
 	private void TabActivateRequested(Tab tab)
 	{
+		SetTabActive(Array.IndexOf(_tabs, tab));
 	}
 
 	private void SetTabActive(int index)
 	{
+		_currentTabIndex = index;
+
+		for (int i = 0; i < _tabs.Length; i++)
+		{
+			if (i == index)
+				_tabs[i].SetActive();
+			else
+				_tabs[i].SetInactive();
+		}
 	}
 }

@@ -30,14 +30,17 @@ public class TextCounter : MonoBehaviour
 
 	protected virtual void Awake()
 	{
+		defaultColor = textField.color;
 	}
 
 	public void PrintCounter(int value, string postfix = "", string prefix = "", bool useColor = true)
 	{
+		PrintCounter(lastPrintedValue, value, counterDuration, postfix, prefix, useColor, false, 0);
 	}
 
 	public void PrintCounter(float value, string postfix = "", string prefix = "", bool useColor = true, int decimals = 1)
 	{
+		PrintCounter(lastPrintedValue, value, counterDuration, postfix, prefix, useColor, false, decimals);
 	}
 
 	/// <summary>
@@ -46,9 +49,44 @@ public class TextCounter : MonoBehaviour
 	/// </summary>
 	public void PrintCounter(float from, float value, float duration, string postfix = "", string prefix = "", bool useColor = true, bool clearOnComplete = false, int decimals = 1)
 	{
+		if (tweener is TweenerCore<float> last && last.endValue == value && clearOnComplete == false)
+			return;
+
+		tweener?.Kill();
+
+		if (useColor && value != from)
+			textField.color = value > from ? addColor : substractColor;
+
+		tweener = DOTween.To(() => from, x =>
+			{
+				lastPrintedValue = x;
+				textField.text = prefix + x.ToString("F" + decimals) + postfix;
+			}, value, duration)
+			.OnComplete(() =>
+			{
+				textField.color = defaultColor;
+
+				if (clearOnComplete)
+					ClearField();
+			});
 	}
 
 	public void ClearField()
 	{
+		textField.text = string.Empty;
+	}
+
+	protected void SetTextInternal(Color color, float value)
+	{
+		tweener?.Kill();
+		tweener = null;
+		textField.color = color;
+		lastPrintedValue = value;
+		textField.text = value.ToString();
+	}
+
+	protected void PrintText(string text)
+	{
+		textField.text = text;
 	}
 }

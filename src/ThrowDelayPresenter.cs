@@ -14,7 +14,7 @@ public class ThrowDelayPresenter : MonoBehaviour
 
     private void Awake()
     {
-
+        _foodContainer.OnThrowStarted += PrintProgress;
     }
 
     private void OnEnable()
@@ -24,12 +24,25 @@ public class ThrowDelayPresenter : MonoBehaviour
 
     private IEnumerator CheckVisibillity()
     {
-        yield break;
+        while (HasFoodContainer() && HasProgressBarView() && _foodContainer.IsThrowing)
+        {
+            _progressBarView.PrintProgress(_foodContainer.TimerValue / (_foodContainer.ThrowingDelay + CommonValues.StartFoodChoiceDelay));
+            yield return null;
+        }
+
+        if (HasProgressBarView())
+            _progressBarView.Disable();
     }
 
     private void PrintProgress(bool isPlayer)
     {
-        
+        _isAllowPrint = _foodContainer.ThrowingDelay >= _minDelayToShow;
+
+        if (_isAllowPrint == false)
+            return;
+
+        _progressBarView.Enable();
+        StartCoroutine(CheckVisibillity());
     }
 
     /// <summary>

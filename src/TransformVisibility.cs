@@ -13,12 +13,20 @@ public static class TransformVisibility
     /// </summary>
     public static bool IsOnScreen(this Transform gameObject)
     {
-        return false;
+        if (_mainCamera == null)
+            _mainCamera = Camera.main;
+
+        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(gameObject.position);
+        return viewportPoint.z > 0 && viewportPoint.x >= 0 && viewportPoint.x <= 1 && viewportPoint.y >= 0 && viewportPoint.y <= 1;
     }
 
     public static Vector3 GetNonClampedScreenPosition(this Transform gameObject, RectTransform canvas)
     {
-        return Vector3.zero;
+        if (_mainCamera == null)
+            _mainCamera = Camera.main;
+
+        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(gameObject.position);
+        return new Vector3((viewportPoint.x - 0.5f) * canvas.rect.width, (viewportPoint.y - 0.5f) * canvas.rect.height, 0f);
     }
 
     public static Vector3 ClampScreenPosition(
@@ -27,7 +35,9 @@ public static class TransformVisibility
         float minX = 0,
         float minY = 0)
     {
-        return Vector3.zero;
+        float halfWidth = canvas.rect.width / 2f - minX;
+        float halfHeight = canvas.rect.height / 2f - minY;
+        return new Vector3(Mathf.Clamp(screenPosition.x, -halfWidth, halfWidth), Mathf.Clamp(screenPosition.y, -halfHeight, halfHeight), 0f);
     }
 
     public static Vector3 GetClampedScreenPosition(
@@ -36,12 +46,12 @@ public static class TransformVisibility
         float minX = 0,
         float minY = 0)
     {
-        return Vector3.zero;
+        return ClampScreenPosition(gameObject.GetNonClampedScreenPosition(canvas), canvas, minX, minY);
     }
 
     public static bool IsNearToTarget(this Transform gameObject, Transform target, float maxDistance)
     {
-        return false;
+        return Vector3.Distance(gameObject.position, target.position) <= maxDistance;
     }
 
     /// <summary>
@@ -49,11 +59,20 @@ public static class TransformVisibility
     /// </summary>
     public static Transform GetNearestTransform(this Transform gameObject, MonoBehaviour[] targets)
     {
-        return null;
+        return targets[gameObject.GetNearestTransformIndex(targets)].transform;
     }
 
     public static int GetNearestTransformIndex(this Transform gameObject, MonoBehaviour[] targets)
     {
-        return 0;
+        int nearestIndex = 0;
+
+        for (int i = 1; i < targets.Length; i++)
+        {
+            if (Vector3.Distance(gameObject.position, targets[i].transform.position) <
+                Vector3.Distance(gameObject.position, targets[nearestIndex].transform.position))
+                nearestIndex = i;
+        }
+
+        return nearestIndex;
     }
 }

@@ -1,7 +1,4 @@
 using System.Collections;
-using Core.UI;
-using DigitalRubyShared.Core;
-using UI.Scripts.TabFoodSliders;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -32,7 +29,6 @@ public class TutorialFlow : MonoBehaviour
     [SerializeField] private EggShop _eggShop;
     [SerializeField] private GameObject _enclosureMarkers;
     [SerializeField] private GameObject _eggDropMarkers;
-    [SerializeField] private FoodContainer _foodContainer;
     [SerializeField] private RewardsActivator _rewardsActivator;
     
     [Space]
@@ -63,19 +59,18 @@ public class TutorialFlow : MonoBehaviour
     
     [Inject] private Player _player;
     [Inject] private EnclosuresManager _enclosuresManager;
-    [Inject] private VisitersAmountRecord _visitersAmountRecord;
     [Inject] private SDKEventsRaiser _sdkEventsRaiser;
 
     public bool IsTutorialCompleted
     {
-        get => PlayerPrefsEncryptor.GetBool(TUTORIAL_COMPLETE_KEY);
-        set => PlayerPrefsEncryptor.SetBool(TUTORIAL_COMPLETE_KEY, value);
+        get => PlayerPrefs.GetInt(TUTORIAL_COMPLETE_KEY, 0) == 1;
+        set => PlayerPrefs.SetInt(TUTORIAL_COMPLETE_KEY, value ? 1 : 0);
     }
 
     public bool IsFirstEnclosurePartCompleted
     {
-        get => PlayerPrefsEncryptor.GetBool(FIRST_ENCLOSURE_COMPLETE_KEY);
-        set => PlayerPrefsEncryptor.SetBool(FIRST_ENCLOSURE_COMPLETE_KEY, value);
+        get => PlayerPrefs.GetInt(FIRST_ENCLOSURE_COMPLETE_KEY, 0) == 1;
+        set => PlayerPrefs.SetInt(FIRST_ENCLOSURE_COMPLETE_KEY, value ? 1 : 0);
     }
     
     private void Start()
@@ -105,6 +100,7 @@ public class TutorialFlow : MonoBehaviour
         IsTutorialCompleted = true;
         HidePointerClick();
         DisableMarks(_shopMarksToDisable);
+        _rewardsActivator.Enable();
     }
 
     private IEnumerator ControlTutorial()
@@ -122,24 +118,17 @@ public class TutorialFlow : MonoBehaviour
             IsFirstEnclosurePartCompleted = true;
             
             yield return StartCoroutine(FoodFirstEnclosure());
-            
-            _enclosuresManager.ResetSetting();
         }
         
         yield return StartCoroutine(SecondEnclosurePurchase());
         
-        _rewardsActivator.Activate();
+        _rewardsActivator.Enable();
         
         yield return StartCoroutine(DinoPurchase());
         
         yield return StartCoroutine(PickStackMoney());
         
-        // When the visitor record is not broken, only the marker component is destroyed; its
-        // GameObject is left in place.
-        if(_visitersAmountRecord.IsRecordCurrentlyBroken)
-            _visitersAmountRecord.EnableSale();
-        else
-            Destroy(_marker);
+        Destroy(_marker.gameObject);
         
         // Completion is saved before the tab blocks run, so the tabs stay locked only during this
         // session; on a later load they are never blocked.
@@ -151,26 +140,21 @@ public class TutorialFlow : MonoBehaviour
     
     private IEnumerator FoodFirstEnclosure()
     {
-        _foodContainer.MakeInteractive();
-        
-        // Ends when the container is empty or on any left click or tap; only the click path
-        // reports the step, so emptying the container reports nothing.
-        yield return new WaitUntil(() => _foodContainer.IsContainerEmpty || Input.GetMouseButtonDown(0));
+        // Ends when the first enclosure is fed to the target satiety or on any left click or tap;
+        // only the click path reports the step, so feeding reports nothing.
+        yield return new WaitUntil(() => _firstEnclosure.Satiety >= _enclosureTargetSatiety || Input.GetMouseButtonDown(0));
         
         if(Input.GetMouseButtonDown(0))
             ReportStepComplete(_firstStep);
-        
-        _foodContainer.MakeNotInteractive();
     }
     
     private IEnumerator DinoPurchase()
     {
         // The egg shop opens only once the dinosaur count reaches the same threshold that unlocks
         // assistants.
-        yield return new WaitUntil(() => _visitersAmountRecord.DinosaurAmount >= _dinoAmountToUnlockAssistants);
+        yield return new WaitUntil(() => _enclosuresManager.GetDinosAmount >= _dinoAmountToUnlockAssistants);
         
-        ShowPointerClick(_buyPointer, _pointerPositionAtDinoShop, _pointerScaleAtDinoShop);
-        _eggShop.MakeInteractive();
+        ShowPointerClick(_buyPointer.parent, _pointerPositionAtDinoShop, _pointerScaleAtDinoShop);
         _eggDropMarkers.SetActive(true);
             
         yield return new WaitUntil(() =>
@@ -178,19 +162,16 @@ public class TutorialFlow : MonoBehaviour
         
         ReportStepComplete(_fourStep);
         
-        _eggShop.MakeNotInteractive();
         _eggDropMarkers.SetActive(false);
     }
     
     private IEnumerator FirstEnclosurePurchase()
     {
         _marker.Show();
-        ShowPointerClick(_buyPointer, _pointerPositionAtEnclosure, _pointerScaleAtEnclosure);
+        ShowPointerClick(_buyPointer.parent, _pointerPositionAtEnclosure, _pointerScaleAtEnclosure);
         
-        // Turns on the wallet's admin mode and adds the assistants tab cost as starting money;
-        // admin mode is turned off again once the first enclosure appears.
-        _wallet.MakeAdminAccount();
-        _wallet.Add(_assistentsTabButtonBlock.transform.parent.GetComponent<TabButtonTutorial>().TabCost);
+        // Adds the assistants tab cost as starting money.
+        _wallet.Replenish(_assistentsTabButtonBlock.transform.parent.GetComponent<TabButtonTutorial>().TabCost);
         
         _buyFirstEnclosureButton.parent.GetComponent<EnclosureButton>().MakeInteractive();
         _enclosureMarkers.SetActive(true);
@@ -205,10 +186,6 @@ public class TutorialFlow : MonoBehaviour
         HidePointerClick();
         
         _buyFirstEnclosureButton.parent.GetComponent<EnclosureButton>().MakeNotInteractive();
-        _wallet.RemoveAdminAccount();
-        _wallet.MakeDefaultMark();
-        
-        yield return StartCoroutine(_enclosuresManager.FormFirstDino());
     }
     
     private IEnumerator SecondEnclosurePurchase()
@@ -231,21 +208,20 @@ public class TutorialFlow : MonoBehaviour
         _stackMarker.Show();
         
         yield return new WaitUntil(() =>
-            _moneyStack.MoneyAmount >= _stackMoneyAnountToHint);
+            _moneyStack.AllMoneyAmount >= _stackMoneyAnountToHint);
         
         ShowPointerClick(transform, _foodGetPoint.position, 1f);
         
         // Rounds before comparing, so a fractional amount under 0.5 counts as collected. Example:
         // 0.4 rounds to 0 and ends the wait.
         yield return new WaitUntil(() =>
-            Mathf.RoundToInt(_moneyStack.MoneyAmount) <= 0);
+            Mathf.RoundToInt(_moneyStack.AllMoneyAmount) <= 0);
         
         ReportStepComplete(_thirdStep);
         
         HidePointerClick();
-        _moneyStack.MakeInteractive();
         
-        yield return new WaitUntil(() => _moneyStack.IsStacksEmpty);
+        yield return new WaitUntil(() => _moneyStack.WadOfMonies.Count == 0);
     }
 
     private IEnumerator AssistantsTabBlock()
@@ -255,7 +231,7 @@ public class TutorialFlow : MonoBehaviour
         // The assistants tab unlocks at 30 money; the hybrids tab below waits only after this one
         // unlocks and needs 100.
         yield return new WaitUntil(() =>
-            _wallet.Money >= 30);
+            _wallet.Balance >= 30);
         
         _assistentsTabButtonBlock.SetActive(false);
     }
@@ -265,7 +241,7 @@ public class TutorialFlow : MonoBehaviour
         _hybridsTabButtonBlock.SetActive(true);
         
         yield return new WaitUntil(() =>
-            _wallet.Money >= 100);
+            _wallet.Balance >= 100);
         
         _hybridsTabButtonBlock.SetActive(false);
     }

@@ -13,16 +13,19 @@ public class Upgradable : MonoBehaviour
 
 	public int UpgradeTimes { get; private set; }
 
-	public string Key => null;
+	public string Key => _key;
 
 	/// <summary>
 	/// Restores a saved count without raising Upgraded.
 	/// </summary>
 	public void Load(int upgradeTimes)
 	{
+		UpgradeTimes = upgradeTimes;
 	}
 
 	public void Upgrade()
 	{
+		UpgradeTimes++;
+		Upgraded?.Invoke();
 	}
 }

@@ -1,5 +1,5 @@
 using Lofelt.NiceVibrations;
-using Lofelt.NiceVibrations.HapticPatterns;
+using static Lofelt.NiceVibrations.HapticPatterns;
 using UnityEngine;
 
 public class VibrationController : MonoBehaviour
@@ -10,6 +10,8 @@ public class VibrationController : MonoBehaviour
 	/// </summary>
 	private const float BUFFER_SIZE = 0.06f;
 
+	private const string ENABLED_KEY = "vibration_enabled";
+
 	private static bool _isEnabled;
 
 	/// <summary>
@@ -17,18 +19,31 @@ public class VibrationController : MonoBehaviour
 	/// </summary>
 	private static float _lastPlayedTime;
 
-	public static bool IsEnabled => false;
+	public static bool IsEnabled => _isEnabled;
+
+	private void Awake()
+	{
+		_lastPlayedTime = -BUFFER_SIZE;
+		LoadCurrentState();
+	}
 
 	public static void PlayLight()
 	{
+		Play(PresetType.LightImpact);
 	}
 
 	public static void PlayMedium()
 	{
+		Play(PresetType.MediumImpact);
 	}
 
 	public static void Play(PresetType presetType)
 	{
+		if (_isEnabled == false || Time.time - _lastPlayedTime < BUFFER_SIZE)
+			return;
+
+		PlayPreset(presetType);
+		_lastPlayedTime = Time.time;
 	}
 
 	/// <summary>
@@ -36,13 +51,17 @@ public class VibrationController : MonoBehaviour
 	/// </summary>
 	public static void Toggle()
 	{
+		_isEnabled = !_isEnabled;
+		SaveCurrentState();
 	}
 
 	private static void LoadCurrentState()
 	{
+		_isEnabled = PlayerPrefs.GetInt(ENABLED_KEY, 1) == 1;
 	}
 
 	private static void SaveCurrentState()
 	{
+		PlayerPrefs.SetInt(ENABLED_KEY, _isEnabled ? 1 : 0);
 	}
 }

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -12,19 +13,23 @@ public class VibrationToggle : MonoBehaviour
     [SerializeField] private Sprite _disabledSprite;
     [SerializeField] private PunchAnimationSettings _punchAnimationSettings;
 
-    /// <summary>
-    /// Calls Toggle once at startup, so the state is flipped as soon as the object starts.
-    /// </summary>
     void Start()
     {
-        Toggle();
+        PrintCurrentState();
     }
 
     public void Toggle()
     {
+        VibrationController.Toggle();
+        PrintCurrentState();
+
+        _stateImage.transform.DOComplete();
+        _stateImage.transform.DOPunchScale(_punchAnimationSettings.Punch, _punchAnimationSettings.Duration,
+            _punchAnimationSettings.Vibrato, _punchAnimationSettings.Elasticity);
     }
 
     private void PrintCurrentState()
     {
+        _stateImage.sprite = VibrationController.IsEnabled ? _enabledSprite : _disabledSprite;
     }
 }

@@ -27,10 +27,9 @@ public class Visiter : MonoBehaviour
     protected bool isWalkEnd;
     protected float speedSqr;
     protected MoneyDropper _moneyDropper;
-    /// <summary>
-    /// Index is never changed here, so it stays on the first enclosure unless a subclass moves it.
-    /// </summary>
     protected Enclosure TargetEnclosure => enclosuresToWatch[targetEnclosureIndex];
+    protected float _minDroppedMoney => TargetEnclosure.DropMoneyAmount.x;
+    protected float _maxDroppedMoney => TargetEnclosure.DropMoneyAmount.y;
     public bool IsExiting => isWalkEnd;
     public NavMeshAgent Agent => agent;
 
@@ -45,6 +44,7 @@ public class Visiter : MonoBehaviour
         enclosuresToWatch = enclosures;
         _moodEmojiShower.Init(moodController);
         _animatorController = GetComponent<VisiterAnimatorController>();
+        _animatorController.SetAnimator(GetComponent<Animator>());
     }
 
     [ContextMenu(nameof(ExitFromZoo))]
@@ -65,23 +65,22 @@ public class Visiter : MonoBehaviour
         
         if (countDropMoney > 0)
         {
-            // The scale of the visitor is passed along, so bigger visitors drop with a matching
-            // scale.
-            _moneyDropper.DropMoney(transform.position, 0.3f, transform.localScale.x, countDropMoney);
+            _moneyDropper.Drop(transform, countDropMoney);
         }
     }
 
     protected IEnumerator WaitNearEnclosure()
     {
         // Polls once per frame until the visitor reaches the enclosure check point.
-        while (enclosuresToWatch[targetEnclosureIndex].CheckPointReached(transform.position) != true)
+        while (TargetEnclosure.CheckPointReached(transform.position) != true)
             yield return null;
 
         yield return new WaitForSeconds(CountWaitTime());
 
         DropMoney();
+        TargetEnclosure.UnlockWaching(this);
         _moodEmojiShower.Hide();
-        _animatorController.PlayAttackEnd();
+        _animatorController.RandomizeIdle();
 
         // Marks the walk as ended so IsExiting reports true.
         isWalkEnd = true;
@@ -93,6 +92,12 @@ public class Visiter : MonoBehaviour
         yield return new WaitForSeconds(Random.Range(3.5f, 9.5f));
         _moodEmojiShower.Show();
 
+        // Watches each locked enclosure in turn from its view point, then leaves.
+        for (targetEnclosureIndex = 0; targetEnclosureIndex < enclosuresToWatch.Length; targetEnclosureIndex++)
+        {
+            yield return StartCoroutine(WalkToPoint(TargetEnclosure.GetWatchPoint(this)));
+            yield return StartCoroutine(WaitNearEnclosure());
+        }
 
         yield return StartCoroutine(WalkToPoint(exitPoint.position));
 
@@ -100,17 +105,17 @@ public class Visiter : MonoBehaviour
 
         // Disabled before OnExited runs, so listeners get a visitor that is already inactive.
         gameObject.SetActive(false);
-        // Throws if no listener is attached to OnExited.
-        OnExited(this);
+        OnExited?.Invoke(this);
         isWalkEnd = false;
     }
 
     protected IEnumerator WalkToPoint(Vector3 point)
     {
+        agent.isStopped = false;
         agent.SetDestination(point);
         
-        if (enclosuresToWatch[targetEnclosureIndex].CheckPointReached(transform.position) != true)
-            _animatorController.PlayRun();
+        if (Vector3.Distance(transform.position, point) > 3f)
+            _animatorController.SetSpeed(agent.speed);
         
         // Arrival is treated as being within 3 units, not at the exact point.
         yield return new WaitUntil(() => Vector3.Distance(transform.position, point) <= 3f);
@@ -122,12 +127,12 @@ public class Visiter : MonoBehaviour
 
     protected virtual int CountDropMoney()
     {
-        return 0;
+        return Mathf.RoundToInt(Random.Range(_minDroppedMoney, _maxDroppedMoney));
     }
 
     protected virtual float CountWaitTime()
     {
-        return 0;
+        return Random.Range(TargetEnclosure.WatchTime.x, TargetEnclosure.WatchTime.y);
     }
 
     private void Awake()

@@ -1,9 +1,13 @@
 using UnityEngine;
+using UnityEngine.Events;
 
 public class VisiterAnimatorController : MonoBehaviour
 {
     [SerializeField] private int _idleAnimationsAmount = 5;
     
+    public event UnityAction SpeedChanged;
+    public float CurrentXZSpeed { get; private set; }
+
     private Animator _animator;
     private int _speedHash;
     private int _idleHash;
@@ -22,6 +26,16 @@ public class VisiterAnimatorController : MonoBehaviour
     public void SetSpeed(float speed)
     {
         _animator.SetFloat(_speedHash, speed);
+    }
+
+    public void SetSpeed(Vector3 velocity)
+    {
+        float speed = new Vector3(velocity.x, 0f, velocity.z).magnitude;
+        SetSpeed(speed);
+        if (speed == CurrentXZSpeed)
+            return;
+        CurrentXZSpeed = speed;
+        SpeedChanged?.Invoke();
     }
 
     public void RandomizeIdle()

@@ -11,7 +11,7 @@ public class VisiterRewarded : Visiter
             
             // Listeners are notified before the object is destroyed, while this visitor is still
             // valid.
-            ExittedFromZoo?.Invoke(this);
+            OnExited?.Invoke(this);
             Destroy(gameObject);
         }
     }

@@ -7,20 +7,20 @@ public class VisitersAmountPresenter : TextCounter
 
     public void PrintVisitersAmount()
     {
-         int visitersAmount = _visitersSpawner.Visiters.Count + _visitersSpawner.IniterCount;
+         int visitersAmount = _visitersSpawner.VisitersAmount;
          
-         // Prints limit, max amount and the overflow beyond max; with 12 visitors and max 10 it
-         // shows "+ 2", and a negative number when under max.
-         PrintText($"{_visitersSpawner.Limit} | {_visitersSpawner.MaxAmount} + {visitersAmount - _visitersSpawner.MaxAmount}");
+         // Prints the count, the target and the overflow beyond the target; with 12 visitors and a
+         // target of 10 it shows "+ 2", and a negative number when under the target.
+         PrintText($"{visitersAmount} | {_visitersSpawner.TargetVisitersAmount} + {visitersAmount - _visitersSpawner.TargetVisitersAmount}");
     }
 
-    private void Awake()
+    protected override void Awake()
     {
+        base.Awake();
+
         // Handlers are never removed, so the spawner keeps a reference after this presenter is
         // destroyed.
-        _visitersSpawner.VisiterInited += PrintVisitersAmount;
-        _visitersSpawner.VisiterRejected += PrintVisitersAmount;
-        _visitersSpawner.VisitersLimitChanged += PrintVisitersAmount;
+        _visitersSpawner.VisitersAmountChanged.AddListener(PrintVisitersAmount);
     }
 
     private void OnEnable()

@@ -13,7 +13,7 @@ public class VisitersAmountRecord : MonoBehaviour
 
     private void Awake()
     {
-        _visitersSpawner.VisitersLimitChanged += UpdateRecord;
+        _visitersSpawner.VisitersAmountChanged.AddListener(UpdateRecord);
         
         // Loading follows subscription, but the record stays 0 when no save file exists.
         LoadRecord();
@@ -21,7 +21,7 @@ public class VisitersAmountRecord : MonoBehaviour
 
     private void UpdateRecord()
     {
-        int amount = _visitersSpawner.MaxAmount;
+        int amount = _visitersSpawner.VisitersAmount;
 
         // Only a strictly higher amount is written, so equal or lower values never touch the file.
         if (amount > Record)
@@ -39,7 +39,7 @@ public class VisitersAmountRecord : MonoBehaviour
             throw new ArgumentOutOfRangeException(nameof(amount));
         }
 
-        string path = AssetsPathes.Save + SAVE_PATH;
+        string path = JsonSaver.GetSavePath(SAVE_PATH);
         
         JsonVisitersRecord json = new(amount);
 
@@ -52,7 +52,7 @@ public class VisitersAmountRecord : MonoBehaviour
 
     private void LoadRecord()
     {
-        string path = AssetsPathes.Save + SAVE_PATH;
+        string path = JsonSaver.GetSavePath(SAVE_PATH);
 
         if (File.Exists(path) == false)
         {
@@ -68,7 +68,7 @@ public class VisitersAmountRecord : MonoBehaviour
     
     private void OnApplicationQuit()
     {
-        // Saves once more on quit in case the maximum grew without a limit change event.
+        // Saves once more on quit in case the count grew without a change event.
         UpdateRecord();
     }
 

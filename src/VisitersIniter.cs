@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Zenject;
 
@@ -17,7 +18,7 @@ public class VisitersIniter : MonoBehaviour
         {
             // Clamps the unlocked count into the array range, so counts past the end reuse the
             // last entry.
-            int count = _moodController.UnlockedEnclosuresAmount;
+            int count = _visitersSpawner.GetUnlockedEnclosuresAmount();
             
             if (count < 0)
             {
@@ -37,26 +38,26 @@ public class VisitersIniter : MonoBehaviour
     {
         _visitersSpawner = visitersSpawner;
         
-        // Refuses a new visitor once Limit has reached MaxAmount; the caller gets false and
+        // Refuses a new visitor once the count has reached MaxAmount; the caller gets false and
         // nothing is spawned.
-        if (_visitersSpawner.Limit + 1 > _visitersSpawner.MaxAmount)
+        if (_visitersSpawner.VisitersAmount + 1 > _visitersSpawner.MaxAmount)
         {
             return false;
         }
         
-        // The sequence is lazy; enclosures are locked only as the visitor enumerates it.
+        // The sequence is lazy; enclosures are locked when ToArray enumerates it below.
         IEnumerable<Enclosure> enclosuresToWatch = GetEnclosuresFor(visiter);
 
         visiter.transform.position = _spawnPoint.position;
         
-        visiter.Init(_visitersSpawner.Target, _exitPoint, enclosuresToWatch);
+        visiter.Init(enclosuresToWatch.ToArray(), _exitPoint, _moodController);
         
         return true;
     }
 
     private IEnumerable<Enclosure> GetEnclosuresFor(Visiter visiter)
     {
-        List<Enclosure> allEnclosures = _visitersSpawner.TypeOwner.UnlockedEnclosures;
+        List<Enclosure> allEnclosures = _visitersSpawner.GetUnlockedEnclosuresWithDinos().ToList();
         
         if (allEnclosures.Count == 0)
         {

@@ -25,6 +25,8 @@ public class VisitersSpawner : MonoBehaviour
     private float _vipSpawningDelay;
     [SerializeField]
     private int _minMoodIndexForVIP;
+    [SerializeField]
+    private int _maxVisitersAmount;
 
     [Space]
     [SerializeField]
@@ -54,38 +56,31 @@ public class VisitersSpawner : MonoBehaviour
     /// the target is 12. An empty array makes Max throw.
     /// </summary>
     public int TargetVisitersAmount =>
-        _enclosuresManager.GetUnlockedEnclosures() * _visitersPerDinoAmount.AsEnumerable().Max();
+        _enclosuresManager.PurchasedEnclosures.Count() * _visitersPerDinoAmount.AsEnumerable().Max();
 
     public int VisitersAmount => _currentVisiters.Count;
 
-    private Enclosure[] Enclosures => _enclosuresManager.GetAllEnclosures();
+    public int MaxAmount => _maxVisitersAmount;
+
+    private Enclosure[] Enclosures => _enclosuresManager.Enclosures;
 
     public IEnumerable<Enclosure> GetUnlockedEnclosuresWithDinos()
     {
-        return Enclosures.Where(x => x.IsLocked == false && x.HasDino);
+        return Enclosures.Where(x => x.Buyable.IsPurchased && x.HasDinos);
     }
 
     public int GetUnlockedEnclosuresAmount()
     {
-        return Enclosures.Where(x => x.CageState == Enclosure.State.Opened).Count();
+        return Enclosures.Where(x => x.Buyable.IsPurchased).Count();
     }
 
     public int GetDinosAmount()
     {
-        return Enclosures.Count(x => x.Dino != null);
+        return Enclosures.Count(x => x.HasDinos);
     }
 
     public int GetDefaultVisitersAmount() =>
         GetDinosAmount() * _visitersPerDinoAmount.AsEnumerable().Max();
-
-    private Visiter[] GetWalkingVisiters()
-    {
-        var visiters = _visitersPool.GetAllUnits();
-
-        visiters = visiters.Where(x => x.IsFree).ToArray();
-
-        return visiters;
-    }
 
     public void StartSpawning()
     {        
@@ -107,17 +102,13 @@ public class VisitersSpawner : MonoBehaviour
         // Both waits are created once and reused for every iteration of the loop.
         WaitForSeconds delay = new WaitForSeconds(_spawningDelay), unitDelay = new WaitForSeconds(_unitSpawnDelay);
 
-        // Never reset, so it keeps growing across the whole run and only ever raises the count
-        // compared with the target.
-        int spawnedVisiters = 0;
-
         // The loop checks activeSelf, and because Unity stops coroutines when the object is
         // deactivated, it runs only while the object is active.
         while (gameObject.activeSelf)
         {
             yield return delay;
 
-            int currentVisitersAmount = VisitersAmount + spawnedVisiters;
+            int currentVisitersAmount = VisitersAmount;
 
             // While spawning is stopped or the target is met, the loop only waits out the next
             // delay, so spawning resumes without restarting the coroutine.
@@ -140,27 +131,30 @@ public class VisitersSpawner : MonoBehaviour
 
             SpawnVisiter(pool);
 
-            spawnedVisiters++;
-
             yield return unitDelay;
         }
     }
 
     public void SpawnVisiter(VisitersPool pool)
     {
-        var visiter = pool.Get();
+        var visiter = pool.GetObject();
 
         // An empty pool skips this spawn without raising the change event.
         if (visiter == null)
             return;
 
+        // A refused visitor goes back to the pool uncounted.
+        if (_visitersIniter.Init(this, visiter) == false)
+        {
+            pool.ReturnObject(visiter);
+            return;
+        }
+
         _currentVisiters.Add(visiter);
 
-        _visitersIniter.Init(visiter);
-
-        // The visitor is unsubscribed again when it arrives, so a reused pooled unit does not pile
-        // up listeners.
-        visiter.Arrived.AddListener(DeleteVisiter);
+        // The visitor is unsubscribed again when it has exited, so a reused pooled unit does not
+        // pile up listeners.
+        visiter.OnExited += DeleteVisiter;
 
         VisitersAmountChanged?.Invoke();
     }
@@ -169,7 +163,7 @@ public class VisitersSpawner : MonoBehaviour
     {
         _currentVisiters.Remove(visiter);
 
-        visiter.Arrived.RemoveListener(DeleteVisiter);
+        visiter.OnExited -= DeleteVisiter;
 
         VisitersAmountChanged?.Invoke();
     }

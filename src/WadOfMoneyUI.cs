@@ -46,7 +46,7 @@ public class WadOfMoneyUI : MonoBehaviour
         // exactly onto it; a zero Duration skips the loop entirely.
         while (elapsedTime < _moveAnimation.Duration)
         {
-            _rect.position = Vector3.Lerp(from, to, _moveAnimation.ProgressCurve.Evaluate(elapsedTime / _moveAnimation.Duration));
+            _rect.position = Vector3.Lerp(from, to, _moveAnimation.Curve.Evaluate(elapsedTime / _moveAnimation.Duration));
             elapsedTime += Time.deltaTime;
 
             yield return null;

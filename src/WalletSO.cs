@@ -21,7 +21,7 @@ public class WalletSO : ScriptableObject
 
     public bool IsAbleToBuy(ICostable costable)
     {
-        return Balance >= costable.Cost;
+        return Balance >= costable.Price;
     }
 
     /// <summary>
@@ -35,8 +35,8 @@ public class WalletSO : ScriptableObject
 
         LastBalance = Balance;
 
-        if (Balance >= costable.Cost)
-            Balance -= costable.Cost;
+        if (Balance >= costable.Price)
+            Balance -= costable.Price;
         else
             return;
 

@@ -32,25 +32,42 @@ public class WorldMarker : TextCounter
 	[Inject]
 	public void Init(Player playerController)
 	{
+		_player = playerController.transform;
 	}
 
 	public void SetSprite(Sprite sprite)
 	{
+		_icon.sprite = sprite;
 	}
 
-	private void Awake()
+	protected override void Awake()
 	{
+		base.Awake();
+		_appear.Disable(0f);
 	}
 
 	private void Update()
 	{
+		bool isNear = Vector3.Distance(transform.position, _player.position) <= _distanceToShow;
+
+		if (isNear == _isVisible)
+			return;
+
+		if (isNear)
+			Enable();
+		else
+			Disable();
 	}
 
 	private void Enable()
 	{
+		_isVisible = true;
+		_appear.Enable(0f);
 	}
 
 	private void Disable()
 	{
+		_isVisible = false;
+		_appear.Disable(0f);
 	}
 }

@@ -15,5 +15,7 @@ public class WorldMarkerWithProgress : WorldMarker
 
 	public void SetProgress(float to, float duration)
 	{
+		_progressBarView.PrintProgress(_lastProgress, to, duration);
+		_lastProgress = to;
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 using Zenject;
 
 namespace Gameplay
@@ -23,11 +22,11 @@ namespace Gameplay
 
         public override void ApplyReward()
         {
-            // Every enclosure gets the same flat amount; with no enclosures the reward grants
+            // Every bought enclosure gets the same flat amount; with none bought the reward grants
             // nothing.
-            foreach (var item in _enclosuresManager.Enclosures)
+            foreach (var item in _enclosuresManager.PurchasedEnclosures)
             {
-                item.SatietyController.AddSatiety(_addSatietyAmount);
+                item.ChangeSatiety(item.Satiety + _addSatietyAmount);
             }
         }
     }

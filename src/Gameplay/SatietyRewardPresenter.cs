@@ -1,7 +1,5 @@
-using Common.Currency;
 using UnityEngine;
 using UnityEngine.UI;
-using Utils;
 using Zenject;
 
 namespace Gameplay
@@ -10,35 +8,43 @@ namespace Gameplay
     {
         [SerializeField] private SatietyReward _satietyReward = default;
         [SerializeField] private RewardView _rewardView = default;
+        [SerializeField] private WalletSO _wallet = default;
         [Inject] private AverageSatietyCounter _averageSatietyCounter = default;
 
         public void Enable()
         {
-            // Each Enable adds another listener; calling it twice without Disable grants the
-            // currency twice per click.
-            _rewardView.Submit.onClick.AddListener(() => CurrencyManager.Instance.Add(CurrencyType.SoftCurrency, _count, "Ad"));
+            // Each Enable adds another listener; calling it twice without Disable starts the ad
+            // twice per click.
+            _rewardView.Submit.onClick.AddListener(_satietyReward.Watch);
+            _averageSatietyCounter.OnSatietyChanged += OnSatietyChanged;
         }
 
         public void Disable()
         {
             // Removes every listener on the button, including any added elsewhere.
             _rewardView.Submit.onClick.RemoveAllListeners();
+            _averageSatietyCounter.OnSatietyChanged -= OnSatietyChanged;
+        }
+
+        private void OnSatietyChanged()
+        {
+            if (_isShowed == false && _averageSatietyCounter.Satiety <= _satietyReward.OfferAtAvgSatiety)
+                Show();
         }
         
         private void UpdateState()
         {
             _rewardView.TipText.text = GetTipText();
-            _rewardView.AddValue.text = "+" + _count;
+            _rewardView.PrintAddValue(_count);
             _rewardView.MultAmount.gameObject.SetActive(false);
 
             // Button state is computed only when shown, so affordability changes while open are
             // not reflected until the next Show.
-            if (CurrencyManager.Instance.CanSpend(_price, _currencyType))
+            if (_wallet.Balance >= _price)
             {
                 ColorBlock block = _rewardView.Submit.colors;
                 block.normalColor = _canBuyColor;
                 _rewardView.Submit.colors = block;
-                _rewardView.Cost.RemoveFromMask();
                 _rewardView.Submit.interactable = true;
             }
             else
@@ -46,7 +52,6 @@ namespace Gameplay
                 ColorBlock block = _rewardView.Submit.colors;
                 block.normalColor = _cannotBuyColor;
                 _rewardView.Submit.colors = block;
-                _rewardView.Cost.PutInMask();
                 _rewardView.Submit.interactable = false;
             }
         }

@@ -1,7 +1,5 @@
 using DG.Tweening;
-using Rewards;
 using UnityEngine;
-using Utils;
 
 namespace Gameplay
 {
@@ -27,7 +25,7 @@ namespace Gameplay
 
         public void OnClick()
         {
-            _rewardView.Submit.onClick.Invoke();
+            _superHelperReward.Watch();
         }
 
         public override void Show()
@@ -36,7 +34,7 @@ namespace Gameplay
             // flag.
             _tutorialParent.SetActive(!IsFirstClicked);
             _commonRewardParent.SetActive(IsFirstClicked);
-            _rewardView.Show(true, Position.Left);
+            _rewardView.Enable();
             base.Show();
         }
 
@@ -49,7 +47,7 @@ namespace Gameplay
                 IsFirstClicked = true;   
             }
             
-            _rewardView.Hide(true, Position.Right);
+            _rewardView.Disable();
             base.Hide();
         }
     }

@@ -1,7 +1,4 @@
-using Animation;
-using CameraTools;
 using DG.Tweening;
-using Rewards;
 using UnityEngine;
 
 namespace Gameplay
@@ -19,9 +16,7 @@ namespace Gameplay
 
         public override void ApplyReward()
         {
-            // Spawns the helper first, then records a tip in PlayerPrefsHelper.
             _superHelperSpawner.Spawn();   
-            PlayerPrefsHelper.AddTip();
         }
     }
 }

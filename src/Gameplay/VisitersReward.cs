@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Linq;
-using CameraTools;
 using UnityEngine;
-using Utils;
 using Zenject;
 
 namespace Gameplay
@@ -17,8 +15,8 @@ namespace Gameplay
         [Inject] private EnclosuresManager _enclosuresManager = default;
         
         /// <summary>
-        /// Total across all dino types, not only types present in the park, so it can exceed the
-        /// visitors actually spawned.
+        /// Total across all dino counts, not only the counts present in the park, so it can differ
+        /// from the visitors actually spawned.
         /// </summary>
         public int VisitersToSpawn => _visitersPerDinoAmount.Sum() ;
 
@@ -31,9 +29,8 @@ namespace Gameplay
 
         public override void ApplyReward()
         {
-            // Runs on a shared coroutine host so spawning continues even if this object is
-            // disabled.
-            CoroutineUtility.Instance.StartCoroutine(Spawn());
+            // Runs on the visitors spawner so spawning continues even if this object is disabled.
+            _visitersSpawner.StartCoroutine(Spawn());
         }
 
         private IEnumerator Spawn()
@@ -43,17 +40,13 @@ namespace Gameplay
 
             foreach (var item in _enclosuresManager.Enclosures)
             {
-                // The enum value indexes the array directly, so it needs one entry per DinoType in
-                // enum order or this throws.
-                var spawnAmount = _visitersPerDinoAmount[(int)item.DinoType];
+                // The enclosure's dino count indexes the array directly, so it needs one entry per
+                // count from 0 to the enclosure's capacity or this throws.
+                var spawnAmount = _visitersPerDinoAmount[item.DinoAmount];
 
                 for (int i = 0; i < spawnAmount; i++)
                 {
-                    Visiter visiter = _visitersPool.GetElement();
-                    visiter.gameObject.SetActive(true);
-                    visiter.SetPosition(item.VisitersSpawn.position);
-                    visiter.SetStartPath(item.EntryPoint);
-                    item.VisitersController.AddVisiter(visiter);
+                    _visitersSpawner.SpawnVisiter(_visitersPool);
                     // Visitors arrive one per delay; with 10 total and a 0.5 s delay the last
                     // arrives after about 5 s.
                     yield return delayForSeconds;

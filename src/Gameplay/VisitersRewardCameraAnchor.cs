@@ -1,8 +1,5 @@
-using CameraTools;
-using Rewards;
 using UnityEngine;
 using UnityEngine.UI;
-using Values;
 using YG;
 
 namespace Gameplay
@@ -16,14 +13,11 @@ namespace Gameplay
 
         private void Awake()
         {
-            _visitersReward.Enable();
+            _visitersReward.Applied.AddListener(Enable);
         }
 
         public void Enable()
         {
-            SoundManager.Instance.PlaySound(SoundManager.Instance.VisitersRewardClip);
-            SoundManager.Instance.PlayBackGroundAudio(false);
-            
             Current.ItemRewarded = (int)RewardType.RandomVisitors;
 
             // Progress is saved here only when the environment's referrer equals the name of
@@ -35,8 +29,8 @@ namespace Gameplay
 
             // Spawning starts before the camera retargets, so the anchor follows visitors already
             // under way.
-            _visitersReward.ApplyReward();
-            CameraManager.SetTarget(_cameraAnchor);
+            _cameraFollow.SetAnchor(_cameraAnchor);
+            Invoke(nameof(Disable), _showDuration);
 
             var button = _cameraFollow.GetComponent<Button>();
             
@@ -47,11 +41,7 @@ namespace Gameplay
 
         public void Disable()
         {
-            // Restores the weather track, which requires Weather to be a valid index into
-            // BasicSongs.
-            SoundManager.Instance.PlaySound(SoundManager.Instance.BasicSongs[(int)SoundManager.Instance.Weather]);
-            SoundManager.Instance.PlayBackGroundAudio(true);
-            CameraManager.ResetTarget();
+            _cameraFollow.RemoveAnchor(_cameraAnchor);
         }
     }
 }

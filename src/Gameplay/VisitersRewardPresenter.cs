@@ -1,5 +1,4 @@
 using UnityEngine;
-using Utils;
 using Zenject;
 
 namespace Gameplay
@@ -27,7 +26,7 @@ namespace Gameplay
 
         private void UpdateAddValue()
         {
-            _rewardView.AddValue.text = "+" + _visitersReward.VisitersToSpawn;
+            _rewardView.PrintAddValue(_visitersReward.VisitersToSpawn);
         }
 
         private void Awake()

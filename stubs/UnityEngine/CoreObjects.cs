@@ -178,6 +178,8 @@ namespace UnityEngine
             return result.ToArray();
         }
 
+        public void GetComponentsInChildren<T>(List<T> results) { results.Clear(); Collect(transform, false, results); }
+
         private static void Collect<T>(Transform node, bool includeInactive, List<T> result)
         {
             if (!includeInactive && !node.gameObject.activeInHierarchy) return;

@@ -139,19 +139,17 @@ namespace UnityEngine
         internal static void Simulate(float step)
         {
             var colliders = new List<(Collider collider, Rigidbody body, bool listens)>();
-            foreach (GameObject go in EngineHost.SceneObjects.Where(g => g.activeInHierarchy).ToList())
+            EngineHost.SceneCache scene = EngineHost.Scene();
+            foreach (Rigidbody body in scene.bodies)
+                if (!body.isKinematic && body.velocity != Vector3.zero && body.gameObject.activeInHierarchy)
+                    body.transform.position += body.velocity * step;
+            foreach (Collider collider in scene.colliders)
             {
-                foreach (Component component in go.components.ToList())
-                {
-                    if (component is Rigidbody body && !body.isKinematic && body.velocity != Vector3.zero)
-                        body.transform.position += body.velocity * step;
-                    if (component is Collider collider && collider.enabled)
-                    {
-                        Rigidbody attached = collider.attachedRigidbody;
-                        bool listens = Listens(go) || attached != null && attached.gameObject != go && Listens(attached.gameObject);
-                        colliders.Add((collider, attached, listens));
-                    }
-                }
+                if (!collider.enabled || !collider.gameObject.activeInHierarchy) continue;
+                GameObject go = collider.gameObject;
+                Rigidbody attached = collider.attachedRigidbody;
+                bool listens = Listens(go) || attached != null && attached.gameObject != go && Listens(attached.gameObject);
+                colliders.Add((collider, attached, listens));
             }
             var now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.Unity;
-using Facebook.Unity.Settings;
 
 namespace Facebook.Unity
 {

@@ -11,16 +11,19 @@ namespace Lonely.AdsManager
 
         private void Awake()
         {
-            // The handler is only registered; nothing in this class starts SDK initialization, so
-            // it runs only if init happens elsewhere.
             MaxSdkCallbacks.OnSdkInitializedEvent += (MaxSdkBase.SdkConfiguration sdkConfiguration) =>
             {
+                _rewardsInit.LoadRewardedAd();
+
                 if (_showMediationDebugger)
                 {
                     // Show the MAX Mediation Debugger
                     MaxSdk.ShowMediationDebugger();
                 }
             };
+
+            MaxSdk.SetSdkKey(_SDKKey);
+            MaxSdk.InitializeSdk();
         }
     }
 }

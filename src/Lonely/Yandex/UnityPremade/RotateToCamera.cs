@@ -33,8 +33,13 @@ namespace Lonely.Yandex.UnityPremade
                     break;
             }
 
-            // Always rotates once at Start, so FRAME_UPDATE mode only orients once and never
-            // follows.
+            // Always rotates once at Start, then each frame in the chosen mode.
+            Rotate();
+        }
+
+        private void Update()
+        {
+            if (_frequencyMode != RotateFrequencyMode.FRAME_UPDATE) { return; }
             Rotate();
         }
 

@@ -1,0 +1,4 @@
+public static class CommonValues
+{
+    public const float StartFoodChoiceDelay = 0.5f;
+}

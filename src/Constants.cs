@@ -1,0 +1,7 @@
+public static class Constants
+{
+    public static class PrefsKeys
+    {
+        public const string MaterialsQuality = "materials_quality";
+    }
+}

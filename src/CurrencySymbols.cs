@@ -1,0 +1,4 @@
+public static class CurrencySymbols
+{
+    public const string Dollar = "$";
+}

@@ -1,0 +1,4 @@
+public static class Current
+{
+    public static int ItemRewarded;
+}

@@ -1,0 +1,5 @@
+public enum DinoStatus
+{
+    Available,
+    Owned
+}

@@ -1,0 +1,7 @@
+public enum FoodType
+{
+    Meat,
+    Fish,
+    Grass,
+    Badge
+}

@@ -1,0 +1,7 @@
+public interface ICostable
+{
+    int Price { get; }
+
+    void OnPurchased();
+    void OnPurchaseFailed();
+}

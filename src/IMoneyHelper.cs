@@ -1,0 +1,9 @@
+using UnityEngine.Events;
+
+public interface IMoneyHelper
+{
+	event UnityAction CollectedAmountChanged;
+	float CollectProgress { get; }
+	int CollectedMoney { get; }
+	int Capacity { get; }
+}

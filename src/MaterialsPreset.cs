@@ -1,0 +1,16 @@
+using System;
+using UnityEngine;
+
+public enum MaterialsQuality
+{
+    Low,
+    Medium,
+    High
+}
+
+[Serializable]
+public class MaterialsPreset
+{
+    public MaterialsQuality Level;
+    public Material Material;
+}

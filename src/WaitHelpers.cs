@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class WaitHelpers
+{
+    public static YieldInstruction GetWaitForSeconds(float seconds) => new WaitForSeconds(seconds);
+}

@@ -1,0 +1,144 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class HelperTests
+    {
+        private static ZooScene GameWithPen(bool withDino)
+        {
+            ZooScene scene = Run.NewGame();
+            Enclosure enclosure = scene.Enclosures[0];
+            enclosure.Purchase();
+            if (withDino) AddDino(enclosure);
+            return scene;
+        }
+
+        private static void AddDino(Enclosure enclosure)
+            => enclosure.DinoHolder.Load(new[] { new JsonDinos(enclosure.DinoHolder.MainDinoInfos[0].DinoType.name, 1) });
+
+        private static void DropWads(ZooScene scene, int amount, int points = 1)
+        {
+            for (int i = 0; i < amount; i++)
+            {
+                WadOfMoney wad = scene.WadOfMoneyPool.GetObject();
+                wad.Init(5);
+                wad.transform.position = scene.MoneyHelperPoints[1 - i % points].transform.position + new Vector3(i - 1.5f, 0f, 0f);
+            }
+        }
+
+        [Fact]
+        public void AHiredFoodHelperFeedsAPenWithADinoWithNoPlayerInput()
+        {
+            ZooScene scene = GameWithPen(true);
+            scene.FoodHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 16");
+
+            Assert.Single(Object.FindObjectsOfType<FoodHelper>());
+            Assert.True(scene.Enclosures[0].Satiety > 10f);
+            Assert.Equal(0, scene.PlayerFoodStacker.FoodAmount(FoodType.Meat));
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void HiredMoneyHelpersBringTheWadsOfAMoneyPointToTheStackForThePlayer()
+        {
+            ZooScene scene = Run.NewGame();
+            Run.Commands(scene, "wait 1");
+            DropWads(scene, 4);
+            scene.MoneyHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 12");
+
+            Assert.Equal(3, Object.FindObjectsOfType<MoneyHelper>().Length);
+            Assert.Equal(4, scene.MoneyStack.WadOfMonies.Count);
+            Assert.True(scene.MoneyHelperPoints[1].IsFree);
+
+            int balance = scene.Wallet.Balance;
+            scene.Player.transform.position = scene.MoneyStackPickZone.transform.position;
+            Run.Commands(scene, "wait 3");
+            Assert.Equal(balance + 20, scene.Wallet.Balance);
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void FoodHelpersNeverOutnumberTheBoughtPens()
+        {
+            ZooScene scene = GameWithPen(false);
+            scene.FoodHelpersAmount.SetValue(3f);
+            Run.Commands(scene, "wait 1");
+            Assert.Single(Object.FindObjectsOfType<FoodHelper>());
+
+            scene.Enclosures[1].Purchase();
+            scene.Enclosures[1].Buyable.OnPurchased();
+            Run.Commands(scene, "wait 1");
+            Assert.Equal(2, Object.FindObjectsOfType<FoodHelper>().Length);
+        }
+
+        [Fact]
+        public void AFullBackpackTakesNoMoreWads()
+        {
+            ZooScene scene = Run.NewGame();
+            scene.MoneyHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 1");
+            MoneyHelper[] helpers = Object.FindObjectsOfType<MoneyHelper>();
+            foreach (MoneyHelper helper in helpers)
+                while (!helper.IsFullyCollected)
+                {
+                    WadOfMoney carried = scene.WadOfMoneyPool.GetObject();
+                    carried.Init(5);
+                    helper.Collect(carried);
+                }
+
+            WadOfMoney wad = scene.WadOfMoneyPool.GetObject();
+            wad.Init(5);
+            wad.transform.position = helpers[0].transform.position;
+            Run.Commands(scene, "wait 0.2");
+
+            Assert.All(helpers, x => Assert.Equal(x.Capacity, x.CollectedMoney));
+            Assert.False(wad.IsPicked);
+            Assert.True(wad.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void AFoodHelperWithNoTargetStandsAtAFreePointUntilOneAppears()
+        {
+            ZooScene scene = GameWithPen(false);
+            scene.FoodHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 6");
+
+            FoodHelper helper = Object.FindObjectOfType<FoodHelper>();
+            StandPoint stand = scene.HelperStandPoints.GetPoint(0);
+            Assert.False(stand.IsFree);
+            Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) < 0.2f);
+
+            AddDino(scene.Enclosures[0]);
+            Run.Commands(scene, "wait 2");
+            Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) > 1f);
+        }
+
+        [Fact]
+        public void TheSuperHelperCollectsAndFeedsAloneUntilItsLifetimeEnds()
+        {
+            ZooScene scene = GameWithPen(true);
+            scene.SuperHelperSpawner.Set("_lifetime", 0.25f);
+            Run.Commands(scene, "wait 1");
+            DropWads(scene, 4, 2);
+            scene.SuperHelperSpawner.Spawn();
+            scene.SuperHelperSpawner.Spawn();
+            Run.Commands(scene, "wait 10");
+
+            SuperHelper helper = Object.FindObjectsOfType<SuperHelper>().Single();
+            Assert.True(helper.CollectedMoney + scene.MoneyStack.WadOfMonies.Count >= 2);
+            Assert.True(scene.Enclosures[0].Satiety > 50f);
+
+            Run.Commands(scene, "wait 20");
+            Assert.Empty(Object.FindObjectsOfType<SuperHelper>());
+            Assert.False(scene.SuperHelperSpawner.IsHelperSpawned);
+            scene.SuperHelperSpawner.Spawn();
+            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+}

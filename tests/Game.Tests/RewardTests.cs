@@ -1,0 +1,153 @@
+using System.Linq;
+using Example;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class RewardTests
+    {
+        /// <summary>A player past the tutorial (rewards on at start) who buys the first pen.</summary>
+        private static ZooScene ActiveRewards(bool withDino = false)
+        {
+            Run.NewGame();
+            PlayerPrefs.SetInt("tutorial_completed", 1);
+            ZooScene scene = Run.Restart();
+            scene.Wallet.Replenish(10);
+            Run.Commands(scene, "wait 1", "tap Buy Enclosure 1", "wait 1");
+            if (withDino) GrowDino(scene);
+            return scene;
+        }
+
+        private static void GrowDino(ZooScene scene)
+        {
+            scene.Wallet.Replenish(20);
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            scene.Player.transform.position = Object.FindObjectsOfType<Egg>().Single().transform.position;
+            Run.Commands(scene, "wait 1");
+            scene.Player.transform.position = scene.Enclosures[0].DinoHolder.DropPoint.position;
+            Run.Commands(scene, "wait 6");
+        }
+
+        [Fact]
+        public void TheMaxSdkStartsWithItsKeyAndLoadsARewardedAd()
+        {
+            Run.NewGame();
+
+            Assert.Equal("zoo-max-sdk-key", MaxSdk.SdkKey);
+            Assert.True(MaxSdk.IsInitialized);
+            Assert.True(MaxSdk.IsRewardedAdReady("rewarded"));
+        }
+
+        [Fact]
+        public void TheSatietyOfferWatchedRefillsEveryEnclosureAndOnlyThat()
+        {
+            ZooScene scene = ActiveRewards();
+            scene.Wallet.Replenish(50);
+            string offer = Run.Commands(scene, "tap Buy Enclosure 2", "wait 1");
+            float[] before = scene.Enclosures.Select(e => e.Satiety).ToArray();
+            int visitors = scene.VisitorsSpawner.VisitersAmount;
+
+            string after = Run.Commands(scene, "tap Watch Satiety Ad");
+
+            Assert.Contains("Satiety Reward: +50", offer);
+            Assert.Contains("Satiety Tip: Feed every dino", offer);
+            Assert.Equal(1, MaxSdk.RewardedShownCount);
+            for (int i = 0; i < before.Length; i++)
+                Assert.Equal(before[i] + 50f, scene.Enclosures[i].Satiety, 0);
+            Assert.DoesNotContain("Satiety Reward", after);
+            Assert.Equal(visitors, scene.VisitorsSpawner.VisitersAmount);
+            Assert.False(scene.SuperHelperSpawner.IsHelperSpawned);
+            Assert.True(MaxSdk.IsRewardedAdReady("rewarded"));
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void NoRewardIsAppliedWithoutTheAdsRewardCallback()
+        {
+            ZooScene scene = ActiveRewards();
+            Run.Commands(scene, "wait 1");
+            float satiety = scene.Enclosures[0].Satiety;
+            MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent = null;
+
+            string output = Run.Commands(scene, "tap Watch Satiety Ad");
+
+            Assert.Equal(satiety, scene.Enclosures[0].Satiety, 0);
+            Assert.Contains("Satiety Reward: +50", output);
+        }
+
+        [Fact]
+        public void TheVisitorsOfferBringsVisitorsWhileTheCameraShowsThem()
+        {
+            ZooScene scene = ActiveRewards(withDino: true);
+            string offer = Run.Commands(scene, "wait 4");
+            int visitors = scene.VisitorsSpawner.VisitersAmount;
+
+            Run.Commands(scene, "tap Watch Visitors Ad", "wait 2");
+
+            Assert.Contains("Visitors Reward: +20", offer);
+            Assert.True(scene.VisitorsSpawner.VisitersAmount >= visitors + 2);
+            Assert.NotEqual(scene.Player.transform.position, scene.CameraFollow.FollowPos);
+            Run.Commands(scene, "wait 4");
+            Assert.Equal(scene.Player.transform.position, scene.CameraFollow.FollowPos);
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void TheSuperHelperOfferSpawnsOneHelperThatLeavesAfterItsLifetime()
+        {
+            ZooScene scene = ActiveRewards();
+            scene.Wallet.Replenish(50);
+            Run.Commands(scene, "tap Buy Enclosure 2", "wait 4");
+            string offer = Run.Commands(scene, "wait 36");
+
+            Run.Commands(scene, "tap Watch Super Helper Ad", "wait 1");
+            scene.SuperHelperReward.Watch();
+
+            Assert.Contains("Super Helper First Tip: Tap to call him!", offer);
+            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
+            Assert.True(scene.SuperHelperSpawner.IsHelperSpawned);
+            Run.Commands(scene, "wait 75");
+            Assert.Empty(Object.FindObjectsOfType<SuperHelper>());
+            scene.SuperHelperReward.Watch();
+            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
+        }
+
+        [Fact]
+        public void AMoneyStackRewardWatchedPaysThePlayerAndFreesItsPoint()
+        {
+            ZooScene scene = ActiveRewards(withDino: true);
+            Run.Commands(scene, "wait 12");
+            MoneyStackReward stack = Object.FindObjectsOfType<MoneyStackReward>().Single();
+            int balance = scene.Wallet.Balance;
+
+            scene.Player.transform.position = stack.transform.position + new Vector3(0f, 0f, -2.5f);
+            string offer = Run.Commands(scene, "wait 1", "tap Watch Money Stack Ad", "wait 1");
+            scene.Player.transform.position = stack.transform.position;
+            Run.Commands(scene, "wait 3");
+
+            Assert.Contains("Money Stack Reward: +20", offer);
+            Assert.Equal(balance + 20, scene.Wallet.Balance);
+            Assert.True(stack == null);
+            scene.MoneyStackRewardSpawner.Spawn();
+            Assert.Equal(scene.MoneyStackRewardPoints.GetChild(0).position, Object.FindObjectsOfType<MoneyStackReward>().Single().transform.position);
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void MoneyStacksStayWithinWhatTheDinosAllowAndAreKeptAcrossARestart()
+        {
+            ZooScene scene = ActiveRewards();
+            scene.MoneyStackRewardSpawner.Spawn();
+            Assert.Empty(Object.FindObjectsOfType<MoneyStackReward>());
+
+            GrowDino(scene);
+            scene.MoneyStackRewardSpawner.Spawn();
+            scene.MoneyStackRewardSpawner.Spawn();
+            Vector3 point = Object.FindObjectsOfType<MoneyStackReward>().Single().transform.position;
+
+            Run.Commands(Run.Restart(), "wait 1");
+            Assert.Equal(point, Object.FindObjectsOfType<MoneyStackReward>().Single().transform.position);
+        }
+    }
+}
