@@ -36,6 +36,10 @@ namespace Example
                 new MaterialsPreset { Level = MaterialsQuality.Low, Material = new Material(shader) { name = "Ground Low" } },
                 new MaterialsPreset { Level = MaterialsQuality.High, Material = new Material(shader) { name = "Ground High" } },
             });
+
+            var water = Add<MeshRenderer>("Water", null, new Vector3(0f, -0.1f, 20f));
+            water.materials = new[] { new Material(shader) { name = "Water" } };
+            water.gameObject.AddComponent<Water>().Set("_renderer", water).Set("_targetOffset", new Vector2(1f, 0f)).Set("_speed", 0.1f);
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Example
             UpgradesPanel.gameObject.SetActive(false);
             ScaleManager appear = UpgradesPanel.gameObject.AddComponent<ScaleManager>().Set("_disableWhenDisappear", true)
                 .Set("_disappearedScale", Vector3.zero);
-            UiButton("Close Upgrades", UpgradesPanel).onClick.AddListener(() => ShopsManager.Hide());
+            Button close = UiButton("Close Upgrades", UpgradesPanel);
 
             PlayerShop = BuildShop<ShopPlayerAndAssistents>("Player", out Tab playerTab,
                 Item("Carry Capacity", "Food Capacity", 2f, 25, 6, ""),
@@ -62,6 +62,9 @@ namespace Example
             ShopsManager = Add<ShopsManager>("Shops Manager").Set("_shops", shops).Set("_shopsPanel", (AppearManager)appear);
             ShopsButton = UiButton("Shops", Canvas);
             ShopsButton.onClick.AddListener(ShopsManager.Show);
+            // Opening shows the first shop, so closing goes back to its tab before the panel hides.
+            close.onClick.AddListener(playerTab.OnClicked);
+            close.onClick.AddListener(ShopsManager.Hide);
         }
 
         /// <summary>A shop page: the tab's page holding the shop with its scroll list, marks and items.</summary>

@@ -17,6 +17,8 @@ namespace Example
         /// <summary>Builds the scene and loads it (Awake, OnEnable), as starting the app does.</summary>
         public static ZooScene Load()
         {
+            // The start seeds the random generator, so a typed run plays the same each time.
+            Random.InitState(14);
             ZooScene scene = Build();
             EngineHost.LoadScene();
             return scene;

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using UnityEngine;
 
 public class Water : MonoBehaviour
@@ -14,9 +15,11 @@ public class Water : MonoBehaviour
     private float _speed;
 
     /// <summary>
-    /// Awake is empty, so the fields set up here have no effect at runtime.
+    /// Scrolls the material's texture offset to the target at the set speed, over and over.
     /// </summary>
     private void Awake()
     {
+        Material material = _renderer.materials[_materialIndex];
+        material.DOOffset(_targetOffset, _targetOffset.magnitude / _speed).SetEase(Ease.Linear).SetLoops(-1);
     }
 }

@@ -10,17 +10,13 @@ namespace Lofelt.NiceVibrations
 
     public static class HapticController
     {
-        public static bool hapticsEnabled = true;
         public static HapticPatterns.PresetType? LastPlayed { get; private set; }
         public static int PlayCount { get; private set; }
 
-        static HapticController() => UnityEngine.EngineHost.ResetHooks += () => { hapticsEnabled = true; LastPlayed = null; PlayCount = 0; };
-
-        public static void Play(HapticPatterns.PresetType presetType) => Record(presetType);
+        static HapticController() => UnityEngine.EngineHost.ResetHooks += () => { LastPlayed = null; PlayCount = 0; };
 
         internal static void Record(HapticPatterns.PresetType presetType)
         {
-            if (!hapticsEnabled) return;
             LastPlayed = presetType;
             PlayCount++;
         }

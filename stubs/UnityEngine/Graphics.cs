@@ -46,6 +46,7 @@ namespace UnityEngine
         public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        public Vector2 mainTextureOffset { get; set; }
 
         public void CopyPropertiesFromMaterial(Material source)
         {
