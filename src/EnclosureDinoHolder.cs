@@ -225,7 +225,7 @@ public class EnclosureDinoHolder : MonoBehaviour
         CreateDino(info).Appear();
     }
 
-    private Dino CreateDino(DinoTypeSO dinoTypeSo)
+    public Dino CreateDino(DinoTypeSO dinoTypeSo)
     {
         var enclosureDinoInfo = _mainDinoInfos.FirstOrDefault(x => x.DinoType == dinoTypeSo);
 

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
@@ -30,4 +31,18 @@ public class EnclosuresManager : MonoBehaviour
 
     public Enclosure GetEnclosureByPosition(Vector3 position) =>
         _enclosures.OrderBy(x => Vector3.Distance(x.transform.position, position)).First();
+
+    /// <summary>
+    /// The tutorial's first dino: it appears in the first enclosure, of the type its first slot holds, unless the
+    /// enclosure already has a dino (a restart before the tutorial ends runs this step again).
+    /// </summary>
+    public IEnumerator FormFirstDino()
+    {
+        EnclosureDinoHolder dinoHolder = _enclosures[0].DinoHolder;
+
+        yield return null;
+
+        if (dinoHolder.HasDinos == false)
+            dinoHolder.CreateDino(dinoHolder.MainDinoInfos[0].DinoType).Appear();
+    }
 }

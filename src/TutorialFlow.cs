@@ -186,6 +186,8 @@ public class TutorialFlow : MonoBehaviour
         HidePointerClick();
         
         _buyFirstEnclosureButton.parent.GetComponent<EnclosureButton>().MakeNotInteractive();
+        
+        yield return StartCoroutine(_enclosuresManager.FormFirstDino());
     }
     
     private IEnumerator SecondEnclosurePurchase()

@@ -67,14 +67,14 @@ namespace Game.Tests
             Run.Commands(scene, "wait 1");
             Assert.Null(scene.EggHolder.CurrentEgg);
             Assert.False(scene.PlayerAnimator.GetBool("Egg"));
-            Assert.Equal(0, enclosure.DinoAmount);
+            Assert.Equal(1, enclosure.DinoAmount);
 
             Run.Commands(scene, "wait 5");
-            Assert.Equal(1, enclosure.DinoAmount);
+            Assert.Equal(2, enclosure.DinoAmount);
             Assert.True(egg == null);
-            Dino dino = enclosure.DinoHolder.MainDinoInfos[0].CurrentDinos.Single();
+            Dino dino = enclosure.DinoHolder.MainDinoInfos[0].CurrentDinos[1];
             Assert.Equal("Raptor(Clone)", dino.name);
-            Assert.Equal("Raptor Point 1", dino.transform.parent.name);
+            Assert.Equal("Raptor Point 2", dino.transform.parent.name);
             Assert.Empty(EngineHost.Errors);
         }
 
@@ -94,7 +94,7 @@ namespace Game.Tests
 
             Assert.Same(egg, scene.EggHolder.CurrentEgg);
             Assert.False(enclosure.DinoHolder.IsGrowingEgg);
-            Assert.Equal(0, enclosure.DinoAmount);
+            Assert.Equal(1, enclosure.DinoAmount);
         }
 
         [Fact]

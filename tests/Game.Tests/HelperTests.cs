@@ -104,7 +104,8 @@ namespace Game.Tests
         [Fact]
         public void AFoodHelperWithNoTargetStandsAtAFreePointUntilOneAppears()
         {
-            ZooScene scene = GameWithPen(false);
+            ZooScene scene = Run.NewGame();
+            scene.Enclosures[1].Purchase();
             scene.FoodHelpersAmount.SetValue(1f);
             Run.Commands(scene, "wait 6");
 
@@ -113,7 +114,7 @@ namespace Game.Tests
             Assert.False(stand.IsFree);
             Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) < 0.2f);
 
-            AddDino(scene.Enclosures[0]);
+            AddDino(scene.Enclosures[1]);
             Run.Commands(scene, "wait 2");
             Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) > 1f);
         }

@@ -51,21 +51,21 @@ namespace Game.Tests
         [Fact]
         public void TheExampleRunOpensTheTutorialAndARestartRestoresIt()
         {
-            // The example run up to its first long wait: the first pen, an egg hatched in it, meat fetched and fed.
-            string[] opening = File.ReadLines(ExampleRun()).TakeWhile(line => line != "wait 80").ToArray();
+            // The example run up to its first long wait: the first pen, the tutorial's dino in it, meat fetched and fed.
+            string[] opening = File.ReadLines(ExampleRun()).TakeWhile(line => line != "wait 100").ToArray();
             ZooScene scene = Run.NewGame();
             string output = Run.Commands(scene, opening.Concat(new[] { "wait 10", "quit" }).ToArray());
 
             Assert.StartsWith("> wait 1" + System.Environment.NewLine + "  Balance: 30", output);
             Assert.Contains("  Dino Image: [Raptor]", output);
             string end = output.Substring(output.LastIndexOf("> wait 10"));
-            Assert.Contains("  Balance: 0", end);
+            Assert.Contains("  Balance: 20", end);
             Assert.Contains("  Satiety: 20", end);
             Assert.Equal(15, scene.MoneyStack.AllMoneyAmount);
 
-            // Saved 0, the stack's 15 paid in on load, and the unfinished tutorial's 30 again.
+            // Saved 20, the stack's 15 paid in on load, and the unfinished tutorial's 30 again; no second tutorial dino.
             scene = Run.Restart();
-            Assert.Contains("  Balance: 45", Run.Commands(scene, "wait 3"));
+            Assert.Contains("  Balance: 65", Run.Commands(scene, "wait 3"));
             Assert.True(scene.Enclosures[0].Buyable.IsPurchased && !scene.Enclosures[1].Buyable.IsPurchased);
             Assert.Equal(1, scene.EnclosuresManager.GetDinosAmount);
             Assert.Equal(20f, scene.Enclosures[0].Satiety, 0.01f);
