@@ -8,14 +8,10 @@ public class DinoTypeSO : ScriptableObject
     [SerializeField] private Sprite _icon;
     [SerializeField] private Dino _prefab;
     [SerializeField] private int _price;
-    [SerializeField] private int _state;
-    [SerializeField] private int _level;
 
     public int ID => _id;
     public string Name => _name;
     public Sprite Icon => _icon;
     public Dino Prefab => _prefab;
     public int Price => _price;
-    public int State => _state;
-    public int Level => _level;
 }

@@ -16,7 +16,6 @@ public class DinosManager : MonoBehaviour
         public DinoTypeSO GetDinoTypeSO { get; }
         public int PuchesedCount { get; set; }
         public int TypeID => GetDinoTypeSO.ID;
-        public int Id => TypeID;
         public bool IsUnlocked => PuchesedCount > 0;
     }
 
@@ -44,8 +43,6 @@ public class DinosManager : MonoBehaviour
         dinoInfo.PuchesedCount = puchesedCount;
         return dinoInfo;
     }
-
-    public int GetCountUniqueDino() => _dinoInfos.Count(x => x.IsUnlocked);
 
     public void AddEggPoint(RectTransform eggPoint) => SetShown(_eggPoints, eggPoint, true);
 

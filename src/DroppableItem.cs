@@ -34,11 +34,9 @@ public class DroppableItem : MonoBehaviour
     /// progress.
     /// </summary>
     public bool IsThrowing { get; private set; }
-    public ItemType ItemType { get; private set; }
 
     public void Init(ItemType itemType)
     {
-        ItemType = itemType;
     }
 
     /// <summary>

@@ -15,7 +15,6 @@ public class EnclosuresManager : MonoBehaviour
     /// state.
     /// </summary>
     public IEnumerable<Enclosure> PurchasedEnclosures => _enclosures.Where(x => x.Buyable.IsPurchased);
-    public IEnumerable<Enclosure> PurchasedEnclosuresWithDinos => _enclosures.Where(x => x.HasDinos);
     public int GetDinosAmount => _enclosures.Sum(x => x.DinoAmount);
 
     [SerializeField] private Enclosure[] _enclosures;

@@ -23,8 +23,6 @@ public static class EngineExtensions
     public static void Throw(this Transform transform, Vector3 direction, float speed) =>
         transform.GetComponent<Rigidbody>().velocity = direction * speed;
 
-    public static void TurnOn(this GameObject gameObject, bool isOn) => gameObject.SetActive(isOn);
-
     public static void Disable(this Button button, float duration)
     {
         button.interactable = false;

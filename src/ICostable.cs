@@ -1,7 +1,4 @@
 public interface ICostable
 {
     int Price { get; }
-
-    void OnPurchased();
-    void OnPurchaseFailed();
 }

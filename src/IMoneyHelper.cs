@@ -5,5 +5,4 @@ public interface IMoneyHelper
 	event UnityAction CollectedAmountChanged;
 	float CollectProgress { get; }
 	int CollectedMoney { get; }
-	int Capacity { get; }
 }

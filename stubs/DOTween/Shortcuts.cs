@@ -28,8 +28,6 @@ namespace DG.Tweening
         public static TweenerCore<Vector3> DOScale(this Transform tr, Vector3 endValue, float duration) =>
             Core(tr, () => tr.localScale, v => tr.localScale = v, endValue, duration, (t, e) => Lerp(t.startValue, t.endValue, e));
 
-        public static TweenerCore<Vector3> DOScale(this Transform tr, float endValue, float duration) => tr.DOScale(Vector3.one * endValue, duration);
-
         public static Tweener DORotate(this Transform tr, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(tr, false, endValue, duration, mode);
         public static Tweener DOLocalRotate(this Transform tr, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) => Rotate(tr, true, endValue, duration, mode);
 
@@ -39,11 +37,6 @@ namespace DG.Tweening
             DOSetter<Quaternion> s = local ? q => tr.localRotation = q : q => tr.rotation = q;
             switch (mode)
             {
-                case RotateMode.FastBeyond360:
-                    return Core(tr, local ? () => tr.localEulerAngles : () => tr.eulerAngles, v => s(Quaternion.Euler(v)), end, duration,
-                        (t, e) => Lerp(t.startValue, t.endValue, e));
-                case RotateMode.WorldAxisAdd:
-                    return Core(tr, g, s, Quaternion.identity, duration, (t, e) => Quaternion.Euler(end * e) * t.startValue);
                 case RotateMode.LocalAxisAdd:
                     return Core(tr, g, s, Quaternion.identity, duration, (t, e) => t.startValue * Quaternion.Euler(end * e));
                 default:
@@ -71,8 +64,7 @@ namespace DG.Tweening
             });
         }
 
-        public static TweenerCore<Vector3> DOPath(this Transform tr, Vector3[] path, float duration, PathType pathType = PathType.Linear,
-            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        public static TweenerCore<Vector3> DOPath(this Transform tr, Vector3[] path, float duration, PathType pathType = PathType.Linear)
         {
             var points = new List<Vector3>();
             var lengths = new List<float>();
@@ -108,9 +100,6 @@ namespace DG.Tweening
 
         public static TweenerCore<Vector3> DOPunchScale(this Transform tr, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1) =>
             Core(tr, () => tr.localScale, v => tr.localScale = v, punch, duration, (t, e) => t.startValue + punch * Punch(e, vibrato, elasticity));
-
-        public static TweenerCore<Vector3> DOPunchPosition(this Transform tr, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1, bool snapping = false) =>
-            Core(tr, () => tr.localPosition, v => tr.localPosition = v, punch, duration, (t, e) => Snap(t.startValue + punch * Punch(e, vibrato, elasticity), snapping));
 
         static Vector3 Shake(Vector3 start, Vector3 strength, float e, bool fadeOut) =>
             e >= 1 ? start : start + Mul(strength, new Vector3(Rand(), Rand(), Rand())) * (fadeOut ? 1 - e : 1);

@@ -12,15 +12,9 @@ namespace DG.Tweening
             ShortcutExtensions.Core(target, () => target.fillAmount, v => target.fillAmount = v, endValue, duration,
                 (t, e) => t.startValue + (t.endValue - t.startValue) * e);
 
-        public static TweenerCore<Color> DOColor(this Graphic target, Color endValue, float duration) =>
-            ShortcutExtensions.Core(target, () => target.color, v => target.color = v, endValue, duration, (t, e) => DOTween.LerpColor(t.startValue, t.endValue, e));
-
         public static TweenerCore<Color> DOFade(this Graphic target, float endValue, float duration) =>
             ShortcutExtensions.Core(target, () => target.color, v => target.color = v, default, duration,
                 (t, e) => WithAlpha(t.startValue, t.startValue.a + (endValue - t.startValue.a) * e));
-
-        public static TweenerCore<Color> DOColor(this Material target, Color endValue, float duration) =>
-            ShortcutExtensions.Core(target, () => target.color, v => target.color = v, endValue, duration, (t, e) => DOTween.LerpColor(t.startValue, t.endValue, e));
 
         public static TweenerCore<Vector3> DOOffset(this Material target, Vector2 endValue, float duration) =>
             DOTween.To(() => target.mainTextureOffset, v => target.mainTextureOffset = v, endValue, duration).SetTarget(target);

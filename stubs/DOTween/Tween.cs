@@ -11,14 +11,10 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc, InOutCirc,
-        InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
+        Unset, Linear, OutSine = 3, OutQuad = 6, InExpo = 17, OutBack = 27
     }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum PathType { Linear, CatmullRom, CubicBezier }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
+    public enum RotateMode { Fast, LocalAxisAdd }
+    public enum PathType { Linear, CubicBezier }
 
     public static class EaseManager
     {
@@ -38,32 +34,19 @@ namespace DG.Tweening
             switch (family)
             {
                 case 0: return 1 - MathF.Cos(t * MathF.PI / 2);
-                case 1: case 2: case 3: case 4: return MathF.Pow(t, family + 1);
+                case 1: return MathF.Pow(t, family + 1);
                 case 5: return t <= 0 ? 0 : MathF.Pow(2, 10 * t - 10);
-                case 6: return 1 - MathF.Sqrt(MathF.Max(0, 1 - t * t));
-                case 7: return t <= 0 || t >= 1 ? t : -MathF.Pow(2, 10 * t - 10) * MathF.Sin((10 * t - 10.75f) * 2 * MathF.PI / 3);
-                case 8: return (c1 + 1) * t * t * t - c1 * t * t;
-                default: return 1 - BounceOut(1 - t);
+                default: return (c1 + 1) * t * t * t - c1 * t * t;
             }
-        }
-
-        static float BounceOut(float t)
-        {
-            const float n = 7.5625f, d = 2.75f;
-            if (t < 1 / d) return n * t * t;
-            if (t < 2 / d) { t -= 1.5f / d; return n * t * t + 0.75f; }
-            if (t < 2.5f / d) { t -= 2.25f / d; return n * t * t + 0.9375f; }
-            t -= 2.625f / d; return n * t * t + 0.984375f;
         }
     }
 
     public abstract class Tween
     {
         public object id, target;
-        public TweenCallback onStart, onUpdate, onComplete, onKill;
+        public TweenCallback onStart, onComplete;
         internal float delay, duration, elapsed;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
         internal AnimationCurve curve;
         internal bool autoKill = true, ignoreTimeScale, playing = true, started, completed, killed, sequenced, lookAt;
@@ -77,9 +60,6 @@ namespace DG.Tweening
 
         public bool IsActive() => !killed;
         public bool IsPlaying() => !killed && playing && !completed;
-        public bool IsComplete() => completed;
-        public float Duration(bool includeLoops = true) => includeLoops ? (loops < 0 ? float.PositiveInfinity : duration * loops) : duration;
-        public float Elapsed(bool includeLoops = true) => MathF.Max(0, elapsed - delay);
 
         internal void Goto(float time)
         {
@@ -98,15 +78,13 @@ namespace DG.Tweening
             if (loops >= 0 && t >= duration * loops) { Finish(); return; }
             int loop = duration > 0 ? (int)(t / duration) : 0;
             float pos = t - loop * duration;
-            Apply(loopType == LoopType.Yoyo && loop % 2 == 1 ? duration - pos : pos);
-            onUpdate?.Invoke();
+            Apply(pos);
         }
 
         void Finish()
         {
             completed = true;
-            Apply(loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : duration);
-            onUpdate?.Invoke();
+            Apply(duration);
             onComplete?.Invoke();
             if (autoKill && !sequenced) Kill();
         }
@@ -124,7 +102,6 @@ namespace DG.Tweening
             if (complete) { Complete(); if (killed) return; }
             killed = true;
             OnKilled();
-            onKill?.Invoke();
         }
 
         internal virtual void OnKilled() { }
@@ -180,16 +157,7 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t) => Insert(duration, t);
         public Sequence Join(Tween t) => Insert(_lastStart, t);
-        public Sequence Prepend(Tween t) { Shift(t.FullLength); return Insert(0, t); }
-        public Sequence AppendInterval(float interval) { duration += interval; return this; }
         public Sequence PrependInterval(float interval) { Shift(interval); return this; }
-        public Sequence AppendCallback(TweenCallback callback) => InsertCallback(duration, callback);
-
-        public Sequence InsertCallback(float atPosition, TweenCallback callback)
-        {
-            var t = new IntervalTween(0) { onComplete = callback };
-            return Insert(atPosition, t);
-        }
 
         public Sequence Insert(float atPosition, Tween t)
         {
@@ -275,12 +243,8 @@ namespace DG.Tweening
 
         public static TweenerCore<float> To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration) =>
             Make(getter, setter, endValue, duration, (t, e) => t.startValue + (t.endValue - t.startValue) * e);
-        public static TweenerCore<int> To(DOGetter<int> getter, DOSetter<int> setter, int endValue, float duration) =>
-            Make(getter, setter, endValue, duration, (t, e) => (int)MathF.Round(t.startValue + (t.endValue - t.startValue) * e));
         public static TweenerCore<Vector3> To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) =>
             Make(getter, setter, endValue, duration, (t, e) => t.startValue + (t.endValue - t.startValue) * e);
-        public static TweenerCore<Color> To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration) =>
-            Make(getter, setter, endValue, duration, (t, e) => LerpColor(t.startValue, t.endValue, e));
 
         public static Tweener To(DOSetter<float> setter, float startValue, float endValue, float duration)
         {
@@ -289,11 +253,7 @@ namespace DG.Tweening
             return t;
         }
 
-        internal static Color LerpColor(Color a, Color b, float e) =>
-            new Color(a.r + (b.r - a.r) * e, a.g + (b.g - a.g) * e, a.b + (b.b - a.b) * e, a.a + (b.a - a.a) * e);
-
         public static int Kill(object targetOrId, bool complete = false) => TweenManager.Filter(targetOrId, t => t.Kill(complete));
-        public static int KillAll(bool complete = false) => TweenManager.Filter(null, t => t.Kill(complete));
         public static int Complete(object targetOrId, bool withCallbacks = false) => TweenManager.Filter(targetOrId, t => t.Complete());
     }
 
@@ -309,17 +269,13 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; t.curve = null; return t; }
         public static T SetEase<T>(this T t, AnimationCurve curve) where T : Tween { t.curve = curve; return t; }
         public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops; t.loopType = loopType; return t; }
+        public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
         public static T SetId<T>(this T t, object id) where T : Tween { t.id = id; return t; }
         public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween { t.ignoreTimeScale = isIndependentUpdate; return t; }
         public static T SetLookAt<T>(this T t, float lookAhead) where T : Tween { t.lookAt = true; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
-        public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween { t.onKill = action; return t; }
         public static T Play<T>(this T t) where T : Tween { t.playing = true; return t; }
-        public static T Pause<T>(this T t) where T : Tween { t.playing = false; return t; }
     }
 }

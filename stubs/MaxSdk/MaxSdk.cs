@@ -6,27 +6,18 @@ public class MaxSdkBase
 {
     public class SdkConfiguration
     {
-        public bool IsSuccessfullyInitialized = true;
     }
 
     public class AdInfo
     {
-        public string AdUnitIdentifier;
-        public string AdFormat;
-        public string NetworkName = "StandIn";
-        public double Revenue;
     }
 
     public class Reward
     {
-        public string Label;
-        public int Amount;
     }
 
     public class ErrorInfo
     {
-        public int Code;
-        public string Message;
     }
 }
 
@@ -69,17 +60,17 @@ public class MaxSdk : MaxSdkBase
     {
         if (!LoadedRewarded.Remove(adUnitIdentifier))
         {
-            MaxSdkCallbacks.Rewarded.OnAdDisplayFailedEvent?.Invoke(adUnitIdentifier, new ErrorInfo { Code = -1, Message = "Ad not ready" }, Info(adUnitIdentifier));
+            MaxSdkCallbacks.Rewarded.OnAdDisplayFailedEvent?.Invoke(adUnitIdentifier, new ErrorInfo(), Info(adUnitIdentifier));
             return;
         }
         RewardedShownCount++;
         var info = Info(adUnitIdentifier);
         MaxSdkCallbacks.Rewarded.OnAdDisplayedEvent?.Invoke(adUnitIdentifier, info);
-        MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent?.Invoke(adUnitIdentifier, new Reward { Label = placement ?? "", Amount = 1 }, info);
+        MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent?.Invoke(adUnitIdentifier, new Reward(), info);
         MaxSdkCallbacks.Rewarded.OnAdHiddenEvent?.Invoke(adUnitIdentifier, info);
     }
 
-    static AdInfo Info(string adUnitIdentifier) => new AdInfo { AdUnitIdentifier = adUnitIdentifier, AdFormat = "REWARDED" };
+    static AdInfo Info(string adUnitIdentifier) => new AdInfo();
 }
 
 public static class MaxSdkCallbacks

@@ -3,7 +3,7 @@ namespace Lofelt.NiceVibrations
 {
     public static class HapticPatterns
     {
-        public enum PresetType { Selection, Success, Warning, Failure, LightImpact, MediumImpact, HeavyImpact, RigidImpact, SoftImpact, None }
+        public enum PresetType { Success, LightImpact, MediumImpact }
 
         public static void PlayPreset(PresetType presetType) => HapticController.Record(presetType);
     }

@@ -6,7 +6,6 @@ namespace Spine
     public class TrackEntry
     {
         public string AnimationName;
-        public bool Loop;
     }
 
     public class AnimationState
@@ -14,8 +13,8 @@ namespace Spine
         public float TimeScale = 1f;
         public TrackEntry Current;
 
-        public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop) =>
-            Current = new TrackEntry { AnimationName = animationName, Loop = loop };
+        public TrackEntry SetAnimation(int trackIndex, string animationName) =>
+            Current = new TrackEntry { AnimationName = animationName };
     }
 }
 
@@ -24,14 +23,12 @@ namespace Spine.Unity
     public class SkeletonAnimation : MonoBehaviour
     {
         [SerializeField] string _animationName;
-        public bool loop;
-        public float timeScale = 1f;
         public Spine.AnimationState AnimationState { get; } = new Spine.AnimationState();
 
         public string AnimationName
         {
             get => AnimationState.Current?.AnimationName ?? _animationName;
-            set { _animationName = value; AnimationState.SetAnimation(0, value, loop); }
+            set { _animationName = value; AnimationState.SetAnimation(0, value); }
         }
     }
 }

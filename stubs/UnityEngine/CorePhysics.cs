@@ -7,8 +7,6 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
-
     public class Collider : Component
     {
         private bool _enabled = true;
@@ -77,36 +75,19 @@ namespace UnityEngine
         internal override (Vector3, Vector3, float) WorldShape() => Box(transform, center, new Vector3(radius * 2f, height, radius * 2f));
     }
 
-    public class MeshCollider : Collider { }
-
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public bool isKinematic;
         public bool useGravity = true;
-        public float mass = 1f;
-        public float drag;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
-        public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void MovePosition(Vector3 target) => transform.position = target;
-        public void MoveRotation(Quaternion target) => transform.rotation = target;
-
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
-        {
-            if (isKinematic) return;
-            bool instant = mode == ForceMode.Impulse || mode == ForceMode.VelocityChange;
-            bool perMass = mode == ForceMode.Force || mode == ForceMode.Impulse;
-            velocity += force * (instant ? 1f : Time.fixedDeltaTime) / (perMass ? mass : 1f);
-        }
     }
 
     public class Joint : Component
     {
         public Rigidbody connectedBody;
         public Vector3 anchor;
-        public Vector3 connectedAnchor;
         public bool autoConfigureConnectedAnchor = true;
     }
 
@@ -114,21 +95,17 @@ namespace UnityEngine
     {
         public float spring;
         public float damper;
-        public float targetPosition;
     }
 
     public class HingeJoint : Joint
     {
         public JointSpring spring;
-        public bool useSpring;
     }
 
     public class Collision
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody rigidbody => collider.attachedRigidbody;
     }
 
     public static class Physics
@@ -199,9 +176,7 @@ namespace UnityEngine
     {
         internal string name;
         public float normalizedTime { get; internal set; }
-        public float length => 1f;
         public int shortNameHash => Animator.StringToHash(name ?? "");
-        public bool IsName(string stateName) => name == stateName;
     }
 
     public class Animator : Behaviour
@@ -230,13 +205,9 @@ namespace UnityEngine
         public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetBool(int id, bool value) => SetBool(Name(id), value);
         public bool GetBool(string name) => _parameters.TryGetValue(name, out object v) && (bool)v;
-        public void SetInteger(string name, int value) => _parameters[name] = value;
-        public int GetInteger(string name) => _parameters.TryGetValue(name, out object v) ? (int)v : 0;
         public void SetTrigger(string name) => _parameters[name] = true;
         public void SetTrigger(int id) => SetTrigger(Name(id));
-        public void ResetTrigger(string name) => _parameters.Remove(name);
         public void SetLayerWeight(int layer, float weight) => _layerWeights[layer] = weight;
-        public float GetLayerWeight(int layer) => _layerWeights.TryGetValue(layer, out float w) ? w : layer == 0 ? 1f : 0f;
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
@@ -262,16 +233,12 @@ namespace UnityEngine.AI
         private Vector3? _nextPosition;
 
         public float speed = 3.5f;
-        public float angularSpeed = 120f;
-        public float acceleration = 8f;
         public float stoppingDistance;
         public bool autoBraking = true;
         public bool updatePosition = true;
         public bool updateRotation = true;
         public bool isStopped;
         public bool hasPath { get; private set; }
-        public bool pathPending => false;
-        public bool isOnNavMesh => true;
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity { get; private set; }
 
@@ -295,13 +262,6 @@ namespace UnityEngine.AI
         {
             hasPath = false;
             velocity = desiredVelocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 position)
-        {
-            transform.position = position;
-            _nextPosition = position;
-            return true;
         }
 
         internal override void EngineUpdate(float deltaTime)

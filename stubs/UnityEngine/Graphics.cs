@@ -11,8 +11,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         private static readonly Dictionary<string, Shader> _byName = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
-        internal static readonly List<string> idNames = new List<string>();
 
         public Shader() { }
         public Shader(string name) { this.name = name; }
@@ -24,19 +22,11 @@ namespace UnityEngine
             if (!_byName.TryGetValue(name, out Shader shader)) _byName[name] = shader = new Shader(name);
             return shader;
         }
-
-        public static int PropertyToID(string name)
-        {
-            if (!_ids.TryGetValue(name, out int id)) { id = idNames.Count; idNames.Add(name); _ids[name] = id; }
-            return id;
-        }
     }
 
     public class Material : Object
     {
-        private Dictionary<string, float> _floats = new Dictionary<string, float>();
         private Dictionary<string, Color> _colors = new Dictionary<string, Color>();
-        private HashSet<string> _keywords = new HashSet<string>();
         internal Renderer owner;
 
         public Shader shader;
@@ -52,29 +42,11 @@ namespace UnityEngine
         {
             shader = source.shader;
             renderQueue = source.renderQueue;
-            _floats = new Dictionary<string, float>(source._floats);
             _colors = new Dictionary<string, Color>(source._colors);
-            _keywords = new HashSet<string>(source._keywords);
         }
 
-        private static string N(int id) => Shader.idNames[id];
-        public bool HasProperty(string name) => _floats.ContainsKey(name) || _colors.ContainsKey(name);
-        public bool HasProperty(int id) => HasProperty(N(id));
-        public void SetFloat(string name, float value) => _floats[name] = value;
-        public void SetFloat(int id, float value) => SetFloat(N(id), value);
-        public float GetFloat(string name) => _floats.TryGetValue(name, out float v) ? v : 0f;
-        public float GetFloat(int id) => GetFloat(N(id));
-        public void SetInt(string name, int value) => SetFloat(name, value);
-        public void SetInt(int id, int value) => SetFloat(id, value);
-        public int GetInt(string name) => (int)GetFloat(name);
-        public int GetInt(int id) => (int)GetFloat(id);
         public void SetColor(string name, Color value) => _colors[name] = value;
-        public void SetColor(int id, Color value) => SetColor(N(id), value);
         public Color GetColor(string name) => _colors.TryGetValue(name, out Color v) ? v : new Color(0f, 0f, 0f, 0f);
-        public Color GetColor(int id) => GetColor(N(id));
-        public void EnableKeyword(string keyword) => _keywords.Add(keyword);
-        public void DisableKeyword(string keyword) => _keywords.Remove(keyword);
-        public bool IsKeywordEnabled(string keyword) => _keywords.Contains(keyword);
     }
 
     /// <summary>
@@ -86,8 +58,6 @@ namespace UnityEngine
         private Material[] _materials = new Material[0];
 
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public Material sharedMaterial
         {
@@ -115,8 +85,6 @@ namespace UnityEngine
             if (m == null || m.owner == this) return m;
             return _materials[index] = new Material(m) { name = m.name + " (Instance)", owner = this };
         }
-
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
     }
 
     public class MeshRenderer : Renderer { }
@@ -132,19 +100,17 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
 
     /// <summary>
     /// Tracks playing/emitting state against Time.time: a non-looping system stops emitting after main.duration, and
-    /// is stopped once its last particles (main.startLifetime) have died.
+    /// is stopped once its last particles (living 5 s) have died.
     /// </summary>
     public class ParticleSystem : Component
     {
-        private float _emitStart = float.NaN, _emitEnd = float.NaN, _aliveUntil = float.NaN;
+        private float _emitStart = float.NaN, _emitEnd = float.NaN;
         private float _duration = 5f, _startLifetime = 5f;
         private bool _loop = true;
 
@@ -153,8 +119,6 @@ namespace UnityEngine
             private readonly ParticleSystem _ps;
             internal MainModule(ParticleSystem ps) { _ps = ps; }
             public float duration { get => _ps._duration; set => _ps._duration = value; }
-            public bool loop { get => _ps._loop; set => _ps._loop = value; }
-            public float startLifetime { get => _ps._startLifetime; set => _ps._startLifetime = value; }
         }
 
         public MainModule main => new MainModule(this);
@@ -165,7 +129,6 @@ namespace UnityEngine
         public bool isPlaying => !float.IsNaN(_emitStart) && (isEmitting || Time.time < EmitStopTime + _startLifetime);
         public bool isStopped => !isPlaying && !isPaused;
         public bool isPaused { get; private set; }
-        public float time => isPlaying ? Time.time - _emitStart : 0f;
 
         public void Play(bool withChildren = true)
         {
@@ -187,13 +150,6 @@ namespace UnityEngine
             ForChildren(withChildren, ps => ps.Stop(false, stopBehavior));
         }
 
-        public void Pause(bool withChildren = true) { if (isPlaying) isPaused = true; ForChildren(withChildren, ps => ps.Pause(false)); }
-        public void Clear(bool withChildren = true)
-        {
-            if (!isEmitting) _emitStart = float.NaN;
-            ForChildren(withChildren, ps => ps.Clear(false));
-        }
-
         private void ForChildren(bool withChildren, Action<ParticleSystem> action)
         {
             if (!withChildren) return;
@@ -207,7 +163,6 @@ namespace UnityEngine
     {
         public static int width = 1080;
         public static int height = 1920;
-        public static float dpi = 96f;
         public static Rect safeArea => new Rect(0f, 0f, width, height);
     }
 
@@ -222,11 +177,6 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public bool orthographic;
         public float orthographicSize = 5f;
-        public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
-        public float depth;
-        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        public int cullingMask = -1;
 
         public Camera() { _all.Add(this); }
 
@@ -241,10 +191,6 @@ namespace UnityEngine
             }
         }
 
-        public static Camera[] allCameras { get { _all.RemoveAll(c => c == null); return _all.Where(c => c.isActiveAndEnabled).ToArray(); } }
-
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
         public float aspect => Screen.height == 0 ? 1f : (float)Screen.width / Screen.height;
 
         private float HalfHeightAt(float depthAlongForward)
@@ -257,30 +203,12 @@ namespace UnityEngine
             if (halfH == 0f) return new Vector3(0.5f, 0.5f, local.z);
             return new Vector3(0.5f + local.x / (2f * halfW), 0.5f + local.y / (2f * halfH), local.z);
         }
-
-        public Vector3 ViewportToWorldPoint(Vector3 position)
-        {
-            float halfH = HalfHeightAt(position.z), halfW = halfH * aspect;
-            var local = new Vector3((position.x - 0.5f) * 2f * halfW, (position.y - 0.5f) * 2f * halfH, position.z);
-            return transform.position + transform.rotation * local;
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
-        public Vector3 ScreenToViewportPoint(Vector3 p)
-            => new Vector3(pixelWidth == 0 ? 0f : p.x / pixelWidth, pixelHeight == 0 ? 0f : p.y / pixelHeight, p.z);
-        public Vector3 WorldToScreenPoint(Vector3 position) => ViewportToScreenPoint(WorldToViewportPoint(position));
-        public Vector3 ScreenToWorldPoint(Vector3 position) => ViewportToWorldPoint(ScreenToViewportPoint(position));
     }
 
     /// <summary>Editor-only debug drawing; at runtime it draws nothing.</summary>
     public static class Gizmos
     {
-        public static Color color = Color.white;
         public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
     }
 }
 

@@ -10,14 +10,6 @@ namespace Zenject
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Constructor)]
     public class InjectAttribute : Attribute
     {
-        public bool Optional { get; set; }
-        public object Id { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property | AttributeTargets.Parameter)]
-    public class InjectOptionalAttribute : InjectAttribute
-    {
-        public InjectOptionalAttribute() => Optional = true;
     }
 
     public class ZenjectException : Exception
@@ -30,15 +22,12 @@ namespace Zenject
         internal readonly List<Type> Contracts;
         internal Type Concrete;
         internal object Instance;
-        internal bool HasInstance, Transient;
+        internal bool HasInstance;
 
         internal ConcreteIdBinder(Type concrete, IEnumerable<Type> contracts) { Concrete = concrete; Contracts = contracts.ToList(); }
 
         public ConcreteIdBinder FromInstance(object instance) { Instance = instance; HasInstance = true; return this; }
         public ConcreteIdBinder AsSingle() => this;
-        public ConcreteIdBinder AsCached() => this;
-        public ConcreteIdBinder AsTransient() { Transient = true; return this; }
-        public ConcreteIdBinder NonLazy() => this;
     }
 
     public class DiContainer
@@ -48,14 +37,8 @@ namespace Zenject
 
         ConcreteIdBinder Add(ConcreteIdBinder b) { _bindings.Add(b); return b; }
 
-        public ConcreteIdBinder Bind<T>() => Bind(typeof(T));
-        public ConcreteIdBinder Bind(Type type) => Add(new ConcreteIdBinder(type, new[] { type }));
+        public ConcreteIdBinder Bind<T>() => Add(new ConcreteIdBinder(typeof(T), new[] { typeof(T) }));
         public ConcreteIdBinder BindInterfacesAndSelfTo<T>() => Add(new ConcreteIdBinder(typeof(T), typeof(T).GetInterfaces().Prepend(typeof(T))));
-        public ConcreteIdBinder BindInterfacesTo<T>() => Add(new ConcreteIdBinder(typeof(T), typeof(T).GetInterfaces()));
-
-        public bool HasBinding<T>() => _bindings.Any(b => b.Contracts.Contains(typeof(T)));
-        public T Resolve<T>() => (T)Resolve(typeof(T));
-        public T TryResolve<T>() where T : class => (T)TryResolve(typeof(T));
 
         public object TryResolve(Type type)
         {
@@ -66,29 +49,24 @@ namespace Zenject
             var b = found[0];
             if (b.HasInstance) return b.Instance;
             var obj = Instantiate(b.Concrete);
-            if (!b.Transient) b.FromInstance(obj);
+            b.FromInstance(obj);
             return obj;
         }
-
-        public object Resolve(Type type) =>
-            TryResolve(type) ?? throw new ZenjectException($"Unable to resolve '{type.Name}' while building object graph. No bindings found for this type.");
-
-        public T Instantiate<T>() => (T)Instantiate(typeof(T));
 
         public object Instantiate(Type type)
         {
             if (typeof(UnityEngine.Object).IsAssignableFrom(type))
                 throw new ZenjectException($"Cannot create '{type.Name}' with new: bind it with FromInstance.");
             var ctor = type.GetConstructors().OrderByDescending(c => c.GetParameters().Length).FirstOrDefault();
-            var obj = ctor == null ? Activator.CreateInstance(type) : ctor.Invoke(ctor.GetParameters().Select(p => Get(p.ParameterType, p.GetCustomAttribute<InjectAttribute>(), type)).ToArray());
+            var obj = ctor == null ? Activator.CreateInstance(type) : ctor.Invoke(ctor.GetParameters().Select(p => Get(p.ParameterType, type)).ToArray());
             Inject(obj);
             return obj;
         }
 
-        object Get(Type type, InjectAttribute attr, Type owner)
+        object Get(Type type, Type owner)
         {
             var value = TryResolve(type);
-            if (value == null && !(attr?.Optional ?? false))
+            if (value == null)
                 throw new ZenjectException($"Unable to resolve '{type.Name}' while injecting into '{owner.Name}'. No bindings found for this type.");
             return value;
         }
@@ -109,27 +87,21 @@ namespace Zenject
             var type = injectable.GetType();
             foreach (var m in InjectMembers(type))
             {
-                var attr = m.GetCustomAttribute<InjectAttribute>();
                 switch (m)
                 {
                     case FieldInfo f:
-                        var fv = Get(f.FieldType, attr, type);
+                        var fv = Get(f.FieldType, type);
                         if (fv != null) f.SetValue(injectable, fv);
                         break;
                     case PropertyInfo p:
-                        var pv = Get(p.PropertyType, attr, type);
+                        var pv = Get(p.PropertyType, type);
                         if (pv != null) p.SetValue(injectable, pv);
                         break;
                     case MethodInfo mi:
-                        mi.Invoke(injectable, mi.GetParameters().Select(pa => Get(pa.ParameterType, pa.GetCustomAttribute<InjectAttribute>(), type)).ToArray());
+                        mi.Invoke(injectable, mi.GetParameters().Select(pa => Get(pa.ParameterType, type)).ToArray());
                         break;
                 }
             }
-        }
-
-        public void InjectGameObject(GameObject gameObject)
-        {
-            foreach (var mb in gameObject.GetComponentsInChildren<MonoBehaviour>(true)) Inject(mb);
         }
     }
 
