@@ -49,6 +49,7 @@ public partial class Enclosure : MonoBehaviour
 
     private Coroutine _throwingCoroutine;
     private Coroutine _offWasteCoroutine;
+    private float _delayBetweenThrows;
     private bool _isWasting;
 
     public void ChangeSatiety(float newSatiety)
@@ -104,6 +105,7 @@ public partial class Enclosure : MonoBehaviour
 
     public void InitializeComponents()
     {
+        _delayBetweenThrows = ThrowingDelay;
         _foodPointsParent.GetComponentsInChildren(_foodPoints);
         Vector2 satietyDiapasone = Info.SatieteDiapasone;
         int foodPointsCount = _foodPoints.Count;
@@ -251,7 +253,7 @@ public partial class Enclosure : MonoBehaviour
         }
 
         // One wait object is created and reused for every throw.
-        var delay = new WaitForSeconds(ThrowingDelay);
+        var delay = new WaitForSeconds(_delayBetweenThrows);
         while (foodStacker.ActiveFoods.Count > 0)
         {
             yield return delay;

@@ -15,6 +15,7 @@ public class EnclosuresManager : MonoBehaviour
     /// state.
     /// </summary>
     public IEnumerable<Enclosure> PurchasedEnclosures => _enclosures.Where(x => x.Buyable.IsPurchased);
+    public IEnumerable<Enclosure> PurchasedEnclosuresWithDinos => _enclosures.Where(x => x.HasDinos);
     public int GetDinosAmount => _enclosures.Sum(x => x.DinoAmount);
 
     [SerializeField] private Enclosure[] _enclosures;
@@ -27,9 +28,6 @@ public class EnclosuresManager : MonoBehaviour
             enclosure.DinoHolder.DinoStateChanged.AddListener(() => DinoStateChanged?.Invoke());
         }
     }
-
-    public Enclosure GetEnclosureByPosition(Vector3 position) =>
-        _enclosures.OrderBy(x => Vector3.Distance(x.transform.position, position)).First();
 
     /// <summary>
     /// The tutorial's first dino: it appears in the first enclosure, of the type its first slot holds, unless the

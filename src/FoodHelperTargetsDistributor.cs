@@ -22,7 +22,7 @@ public class FoodHelperTargetsDistributor : MonoBehaviour
     {
         // Skips occupied spots and spots whose enclosure has no animals. Ties go to the spot whose
         // enclosure has the lowest satiety. Returns null when none qualify.
-        var freeTargets = _targets.Where(x => x.IsFree).Where(x => _enclosuresManager.GetEnclosureByPosition(x.transform.position).DinoAmount > 0);
+        var freeTargets = _targets.Where(x => x.IsFree).Where(x => x.Enclosure.DinoAmount > 0);
 
         return freeTargets.Count() > 0 ? freeTargets.OrderBy(x => x.Enclosure.Satiety).First() : null;
     }

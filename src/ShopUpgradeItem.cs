@@ -20,6 +20,7 @@ public class ShopUpgradeItem : MonoBehaviour
     public bool UseFakeValue => _useFakeValue;
     public string ValuePostfix => _valuePostfix;
     public bool IsActive { get; set; } = true;
+    public float ConditionValue { get; set; }
 
     /// <summary>
     /// Applies the saved level's value without any UI feedback, unlike UpdateUpgradableValue.

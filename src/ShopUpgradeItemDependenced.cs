@@ -13,6 +13,7 @@ public class ShopUpgradeItemDependenced : ShopUpgradeItem
         [SerializeField] private float _minValueToUnlock;
 
         public UpgradableValue DependenceValue => _dependenceValue;
+        public float MinValueToUnlock => _minValueToUnlock;
 
         /// <summary>
         /// Strictly greater, so a value equal to the minimum does not meet the condition.
@@ -38,6 +39,7 @@ public class ShopUpgradeItemDependenced : ShopUpgradeItem
         }
 
         IsActive = IsConditions;
+        ConditionValue = _dependenceConditions.Min(x => x.MinValueToUnlock);
     }
 
     private void OnDependenceValueChanchedInvoke()

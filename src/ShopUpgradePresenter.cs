@@ -92,6 +92,8 @@ public class ShopUpgradePresenter : MonoBehaviour
         {
             _button.SetActive(false);
 
+            PrintConditionValue(ShopUpgradeItem.ConditionValue.ToString());
+
             return;
         }
 

@@ -103,7 +103,10 @@ public class ShopVisiters : Shop
         // Item i needs the first item at level i*25, e.g. item 2 needs level 50. This runs on
         // every upgrade, so it can also set items inactive again.
         for (int i = 1; i < _items.Length; i++)
+        {
+            _items[i].ConditionValue = i * 25;
             _items[i].IsActive = _items[0].ShopUpgrade.UpgradeTimes >= (i * 25);
+        }
 
         UpdateCanBuyVisual();
     }

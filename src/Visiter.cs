@@ -31,6 +31,7 @@ public class Visiter : MonoBehaviour
     protected float _minDroppedMoney => TargetEnclosure.DropMoneyAmount.x;
     protected float _maxDroppedMoney => TargetEnclosure.DropMoneyAmount.y;
     public bool IsExiting => isWalkEnd;
+    public bool IsFree => gameObject.activeSelf && isWalkEnd == false;
     public NavMeshAgent Agent => agent;
 
     public void SetMoneyDropper(MoneyDropper moneyDropper)

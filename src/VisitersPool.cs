@@ -9,6 +9,7 @@ public class VisitersPool : ObjectsPool<Visiter>
     private List<Visiter> _appearingUnits = new List<Visiter>();
 
     public int UnitAmount => _objects.Count;
+    public Visiter[] GetAllUnits() => _objects.ToArray();
 
     /// <summary>
     /// Kept inactive for a random 1 or 2 seconds (integer Range excludes 3) before appearing and

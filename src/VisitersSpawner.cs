@@ -82,6 +82,15 @@ public class VisitersSpawner : MonoBehaviour
     public int GetDefaultVisitersAmount() =>
         GetDinosAmount() * _visitersPerDinoAmount.AsEnumerable().Max();
 
+    private Visiter[] GetWalkingVisiters()
+    {
+        var visiters = _visitersPool.GetAllUnits();
+
+        visiters = visiters.Where(x => x.IsFree).ToArray();
+
+        return visiters;
+    }
+
     public void StartSpawning()
     {        
         _isSpawning = true;
