@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Example
 {
@@ -6,6 +7,7 @@ namespace Example
     {
         public static void Main()
         {
+            EngineHost.Log = Console.Error;
             var scene = ZooScene.Load();
             new Commands(scene, Console.Out).Run(Console.In);
         }
