@@ -25,7 +25,7 @@ public partial class Enclosure : MonoBehaviour
     [SerializeField] private EnclosureModel _enclosureModel = default;
 
     public FoodType FoodType => _foodPool.FoodType;
-    public bool HasDinos => _dinoHolder.DinoAmount > 0;
+    public bool HasDinos => _dinoHolder.HasDinos;
     public float FoodPercentage { get; private set; }
     public int DinoAmount => _dinoHolder.DinoAmount;
     public float Satiety { get; private set; }
@@ -247,7 +247,7 @@ public partial class Enclosure : MonoBehaviour
 
     private IEnumerator Throwing(FoodStacker foodStacker, FoodThrower foodThrower)
     {
-        if(HasDinos == false)
+        if(_dinoHolder.HasDinos == false)
         {
             yield break;
         }

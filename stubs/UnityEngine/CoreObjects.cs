@@ -85,7 +85,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isPrefab;
-        internal bool activated;
         private bool _activeSelf = true;
 
         public Transform transform { get; internal set; }
