@@ -30,6 +30,36 @@ public abstract class Shop : MonoBehaviour
         return JsonSaver.Load<JsonShop>(fileName);
     }
 
+    /// <summary>
+    /// Order of entries follows the items; reordering items in the inspector shifts which level
+    /// loads into which item.
+    /// </summary>
+    protected void SaveItemLevels(ShopUpgradeItem[] items, string fileName)
+    {
+        var upgrades = new JsonShopUpgrade[items.Length];
+
+        for (int i = 0; i < items.Length; i++)
+            upgrades[i] = items[i].ShopUpgrade.GetSaveData();
+
+        Save(new JsonShop(upgrades), fileName);
+    }
+
+    /// <summary>
+    /// Loads only as many entries as both arrays share; extra saved entries are ignored and extra
+    /// items keep level zero.
+    /// </summary>
+    protected void LoadItemLevels(ShopUpgradeItem[] items, string fileName)
+    {
+        var data = Load(fileName);
+
+        if (data.JsonShopUpgrades != null)
+        {
+            for (int i = 0; i < items.Length && i < data.JsonShopUpgrades.Length; i++)
+                items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
+            Debug.Log("Load");
+        }
+    }
+
     public virtual void Show()
     {
         gameObject.SetActive(true);

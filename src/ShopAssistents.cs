@@ -84,16 +84,7 @@ public class ShopAssistents : Shop
 
     private void LoadLevels()
     {
-        var data = Load(SAVE_PATH);
-
-        if (data.JsonShopUpgrades != null)
-        {
-            // Loads only as many entries as both arrays share; extra saved entries are ignored and
-            // extra items keep level zero.
-            for (int i = 0; i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
-                _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
-            Debug.Log("Load");
-        }
+        LoadItemLevels(_items, SAVE_PATH);
 
         for (int i = 0; i < _items.Length; i++)
         {
@@ -152,14 +143,7 @@ public class ShopAssistents : Shop
 
     private void Save()
     {
-        // Order of entries follows _items; reordering items in the inspector shifts which level
-        // loads into which item.
-        var upgrades = new JsonShopUpgrade[_items.Length];
-
-        for (int i = 0; i < _items.Length; i++)
-            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
-
-        Save(new JsonShop(upgrades), SAVE_PATH);
+        SaveItemLevels(_items, SAVE_PATH);
     }
 
     private void UpdateUpgradableValues()

@@ -61,14 +61,7 @@ public class ShopPlayerAndAssistents : Shop
 
     private void LoadLevels()
     {
-        var data = Load(SAVE_PATH);
-
-        if (data.JsonShopUpgrades != null)
-        {
-            for (int i = 0; i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
-                _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
-            Debug.Log("Load");
-        }
+        LoadItemLevels(_items, SAVE_PATH);
 
         for (int i = 0; i < _items.Length; i++)
             _items[i].Init();
@@ -108,12 +101,7 @@ public class ShopPlayerAndAssistents : Shop
 
     private void Save()
     {
-        var upgrades = new JsonShopUpgrade[_items.Length];
-
-        for (int i = 0; i < _items.Length; i++)
-            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
-
-        Save(new JsonShop(upgrades), SAVE_PATH);
+        SaveItemLevels(_items, SAVE_PATH);
     }
 
     private void UpdateUpgradableValues()

@@ -34,10 +34,7 @@ public class ShopVisiters : Shop
 
     public override void CreateUpgradePresenters()
     {
-        var data = Load(SAVE_PATH);
-
-        for (int i = 0; data.JsonShopUpgrades != null && i < _items.Length && i < data.JsonShopUpgrades.Length; i++)
-            _items[i].ShopUpgrade.LoadData(data.JsonShopUpgrades[i]);
+        LoadItemLevels(_items, SAVE_PATH);
 
         UpdateUpgradableValues();
 
@@ -113,12 +110,7 @@ public class ShopVisiters : Shop
 
     private void Save()
     {
-        var upgrades = new JsonShopUpgrade[_items.Length];
-
-        for (int i = 0; i < _items.Length; i++)
-            upgrades[i] = _items[i].ShopUpgrade.GetSaveData();
-
-        Save(new JsonShop(upgrades), SAVE_PATH);
+        SaveItemLevels(_items, SAVE_PATH);
     }
 
     public override void PrintPresenters()
