@@ -33,6 +33,12 @@ public class DinosManager : MonoBehaviour
     public DinoInfo GetDinoInfo(DinoStatus status, int id) =>
         _dinoInfos.FirstOrDefault(x => x.TypeID == id && (status == DinoStatus.Available || x.IsUnlocked));
 
+    /// <summary>
+    /// The type's Available info, registered with no purchase on first use.
+    /// </summary>
+    public DinoInfo GetAvailableDinoInfo(DinoTypeSO dinoType) =>
+        GetDinoInfo(DinoStatus.Available, dinoType.ID) ?? SetAvailableDinoEgg(dinoType, 0);
+
     public DinoInfo SetAvailableDinoEgg(DinoTypeSO dinoType, int puchesedCount)
     {
         var dinoInfo = GetDinoInfo(DinoStatus.Available, dinoType.ID);

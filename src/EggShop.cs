@@ -45,7 +45,7 @@ public class EggShop : Shop
     public override void CreateUpgradePresenters()
     {
         // Each sold type is offered through its Available info, registered on first use.
-        _dinoInfos = _dinoTypes.Select(d => _dinosManager.GetDinoInfo(DinoStatus.Available, d.ID) ?? _dinosManager.SetAvailableDinoEgg(d, 0)).ToList();
+        _dinoInfos = _dinoTypes.Select(_dinosManager.GetAvailableDinoInfo).ToList();
 
         // One presenter per sold type, in _dinoTypes order.
         for (int i = 0; i < _dinoInfos.Count; i++)

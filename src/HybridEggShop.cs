@@ -57,7 +57,8 @@ public class HybridEggShop : Shop
         foreach (var combination in combinations)
         {
             var eggShopPresenter = Instantiate(_presenterPrefab, presentersParent);
-            var hybridDinoInfo = new HybridDinoInfo(GetDinoInfo(combination.MainParent), GetDinoInfo(combination.SecondParent), GetDinoInfo(combination.Hybrid));
+            var hybridDinoInfo = new HybridDinoInfo(_dinosManager.GetAvailableDinoInfo(combination.MainParent),
+                _dinosManager.GetAvailableDinoInfo(combination.SecondParent), _dinosManager.GetAvailableDinoInfo(combination.Hybrid));
 
             eggShopPresenter.Init(wallet, _dinosManager);
             eggShopPresenter.Print(hybridDinoInfo, false);
@@ -73,9 +74,6 @@ public class HybridEggShop : Shop
     public override void PrintPresenters()
     {
     }
-
-    private DinosManager.DinoInfo GetDinoInfo(DinoTypeSO dinoType) =>
-        _dinosManager.GetDinoInfo(DinoStatus.Available, dinoType.ID) ?? _dinosManager.SetAvailableDinoEgg(dinoType, 0);
 
     private void OnPurchased(HybridEggPresenter eggShopPresenter)
     {
