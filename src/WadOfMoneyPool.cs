@@ -5,6 +5,8 @@ public class WadOfMoneyPool : ObjectsPool<WadOfMoney>
     public override void OnGetObject(WadOfMoney obj)
     {
         obj.gameObject.SetActive(true);
+        obj.GetComponent<Collider>().enabled = true;
+        obj.ResetPickedState();
     }
 
     /// <summary>

@@ -22,11 +22,11 @@ namespace Gameplay
 
         public override void ApplyReward()
         {
-            // Every bought enclosure gets the same flat amount; with none bought the reward grants
+            // Every bought enclosure gets the same amount up to its full satiety; with none bought the reward grants
             // nothing.
             foreach (var item in _enclosuresManager.PurchasedEnclosures)
             {
-                item.ChangeSatiety(item.Satiety + _addSatietyAmount);
+                item.ChangeSatiety(Mathf.Min(item.Satiety + _addSatietyAmount, item.Info.SatieteDiapasone.y));
             }
         }
     }

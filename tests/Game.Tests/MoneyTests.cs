@@ -58,6 +58,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWadTheVisitorsDropAfterAPickIsTakenByAMoneyHelperOntoTheStackAndByThePlayer()
+        {
+            ZooScene scene = Run.NewGame();
+            PayTickets(scene, 3);
+            WalkOntoStack(scene);
+            Run.Commands(scene, "joy -0.555 0.832", "wait 1", "joy 0 0");
+            int balance = scene.Wallet.Balance;
+
+            // The pool hands out wads the player took; a visitor drops them at the second money point.
+            Transform visitor = new GameObject("Visitor").transform;
+            visitor.position = scene.MoneyHelperPoints[1].transform.position;
+            scene.MoneyDropper.Drop(visitor, 5);
+            scene.MoneyDropper.Drop(visitor, 5);
+            scene.MoneyHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 12");
+            Assert.Equal(10, scene.MoneyStack.AllMoneyAmount);
+
+            scene.Player.transform.position = scene.MoneyStackPickZone.transform.position;
+            Run.Commands(scene, "wait 2");
+            Assert.Equal(balance + 10, scene.Wallet.Balance);
+            Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
         public void AWadInFlightIsPaidOnceWhenSomethingElseStepsOnThePad()
         {
             ZooScene scene = Run.NewGame();

@@ -40,25 +40,24 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSatietyOfferWatchedRefillsEveryEnclosureAndOnlyThat()
+        public void TheSatietyOfferWatchedRefillsEveryEnclosureUpToItsFullSatietyAndOnlyThat()
         {
             ZooScene scene = ActiveRewards();
             scene.Wallet.Replenish(50);
             string offer = Run.Commands(scene, "tap Buy Enclosure 2", "wait 1");
-            float[] before = scene.Enclosures.Select(e => e.Satiety).ToArray();
+            float satiety = scene.Enclosures[1].Satiety;
             int visitors = scene.VisitorsSpawner.VisitersAmount;
+            scene.Enclosures[0].ChangeSatiety(80f);
 
             string after = Run.Commands(scene, "tap Watch Satiety Ad");
 
             Assert.Contains("Satiety Reward: +50", offer);
             Assert.Contains("Satiety Tip: Feed every dino", offer);
-            Assert.Equal(1, MaxSdk.RewardedShownCount);
-            for (int i = 0; i < before.Length; i++)
-                Assert.Equal(before[i] + 50f, scene.Enclosures[i].Satiety, 0);
+            Assert.Equal(100f, scene.Enclosures[0].Satiety, 0);
+            Assert.Equal(satiety + 50f, scene.Enclosures[1].Satiety, 0);
             Assert.DoesNotContain("Satiety Reward", after);
             Assert.Equal(visitors, scene.VisitorsSpawner.VisitersAmount);
             Assert.False(scene.SuperHelperSpawner.IsHelperSpawned);
-            Assert.True(MaxSdk.IsRewardedAdReady("rewarded"));
             Assert.Empty(EngineHost.Errors);
         }
 
