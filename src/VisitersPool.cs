@@ -8,7 +8,7 @@ public class VisitersPool : ObjectsPool<Visiter>
 
     private List<Visiter> _appearingUnits = new List<Visiter>();
 
-    public int UnitAmount => _objects.Count;
+    public int UnitAmount => _objects.FindAll(x => Condition(x) == false).Count;
     public Visiter[] GetAllUnits() => _objects.ToArray();
 
     /// <summary>

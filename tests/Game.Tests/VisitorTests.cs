@@ -88,6 +88,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnotherVipComesOnceTheVipsInTheParkHaveLeft()
+        {
+            ZooScene scene = ParkWithADino();
+            scene.Shared<UpgradableValue>("VIP Chance").SetValue(0.34f);
+            scene.Enclosures[0].ChangeSatiety(100f);
+            var vips = new System.Collections.Generic.List<int>();
+            scene.VisitorsSpawner.VisitersAmountChanged.AddListener(() => vips.Add(scene.VipVisitorsPool.UnitAmount));
+
+            Run.Commands(scene, "wait 300");
+
+            // One VIP at a time (3 visitors times 0.34): it comes, leaves, and another comes.
+            int left = vips.IndexOf(0, vips.IndexOf(1) + 1);
+            Assert.Equal(1, vips.Max());
+            Assert.True(left > 0 && vips.LastIndexOf(1) > left);
+        }
+
+        [Fact]
         public void TheTargetFollowsTheBoughtEnclosures()
         {
             ZooScene scene = Run.NewGame();
