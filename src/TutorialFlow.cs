@@ -170,8 +170,10 @@ public class TutorialFlow : MonoBehaviour
         _marker.Show();
         ShowPointerClick(_buyPointer.parent, _pointerPositionAtEnclosure, _pointerScaleAtEnclosure);
         
-        // Adds the assistants tab cost as starting money.
-        _wallet.Replenish(_assistentsTabButtonBlock.transform.parent.GetComponent<TabButtonTutorial>().TabCost);
+        // Turns on the wallet's admin mode and adds the assistants tab cost as starting money;
+        // admin mode is turned off again once the first enclosure appears.
+        _wallet.MakeAdminAccount();
+        _wallet.Add(_assistentsTabButtonBlock.transform.parent.GetComponent<TabButtonTutorial>().TabCost);
         
         _buyFirstEnclosureButton.parent.GetComponent<EnclosureButton>().MakeInteractive();
         _enclosureMarkers.SetActive(true);
@@ -186,6 +188,8 @@ public class TutorialFlow : MonoBehaviour
         HidePointerClick();
         
         _buyFirstEnclosureButton.parent.GetComponent<EnclosureButton>().MakeNotInteractive();
+        _wallet.RemoveAdminAccount();
+        _wallet.MakeDefaultMark();
         
         yield return StartCoroutine(_enclosuresManager.FormFirstDino());
     }

@@ -14,6 +14,8 @@ public class WalletSO : ScriptableObject
     public int Balance { get => _balance; private set => _balance = value; }
     public int LastBalance { get; private set; }
 
+    private bool _isAdminAccount;
+
     public void Load(int money)
     {
         Balance = money;
@@ -53,6 +55,32 @@ public class WalletSO : ScriptableObject
         Balance += value;
 
         BalanceChanged?.Invoke();
+    }
+
+    /// <summary>
+    /// Only a wallet with no old-wallet mark becomes an admin account, and the mark is written at
+    /// once, so Add gives money on the first start only.
+    /// </summary>
+    public void MakeAdminAccount()
+    {
+        _isAdminAccount = PlayerPrefs.HasKey(OLD_WALLET_KEY) == false;
+        MakeDefaultMark();
+    }
+
+    public void RemoveAdminAccount()
+    {
+        _isAdminAccount = false;
+    }
+
+    public void MakeDefaultMark()
+    {
+        PlayerPrefs.SetInt(OLD_WALLET_KEY, 1);
+    }
+
+    public void Add(int value)
+    {
+        if (_isAdminAccount)
+            Replenish(value);
     }
 
     [ContextMenu(nameof(Replanish100))]

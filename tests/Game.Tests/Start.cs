@@ -63,9 +63,9 @@ namespace Game.Tests
             Assert.Contains("  Satiety: 20", end);
             Assert.Equal(15, scene.MoneyStack.AllMoneyAmount);
 
-            // Saved 20, the stack's 15 paid in on load, and the unfinished tutorial's 30 again; no second tutorial dino.
+            // Saved 20 and the stack's 15 paid in on load; no second starting money and no second tutorial dino.
             scene = Run.Restart();
-            Assert.Contains("  Balance: 65", Run.Commands(scene, "wait 3"));
+            Assert.Contains("  Balance: 35", Run.Commands(scene, "wait 3"));
             Assert.True(scene.Enclosures[0].Buyable.IsPurchased && !scene.Enclosures[1].Buyable.IsPurchased);
             Assert.Equal(1, scene.EnclosuresManager.GetDinosAmount);
             Assert.Equal(20f, scene.Enclosures[0].Satiety, 0.01f);

@@ -56,5 +56,20 @@ namespace Game.Tests
             Assert.False(scene.TutorialMarker.gameObject.activeSelf);
             Assert.False(scene.AssistantsTabBlock.activeSelf);
         }
+
+        [Fact]
+        public void TheStartingMoneyComesOnTheFirstStartOnly()
+        {
+            ZooScene scene = Run.NewGame();
+            Assert.Contains("Balance: 30", Run.Commands(scene, "wait 1"));
+
+            scene = Run.Restart();
+            Assert.Contains("Balance: 30", Run.Commands(scene, "wait 1"));
+            Run.Commands(scene, "tap Buy Enclosure 1", "wait 1");
+
+            scene = Run.Restart();
+            Assert.Contains("Balance: 20", Run.Commands(scene, "wait 1"));
+            Assert.False(scene.Tutorial.IsTutorialCompleted);
+        }
     }
 }
