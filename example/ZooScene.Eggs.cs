@@ -163,7 +163,8 @@ namespace Example
                 .Set("_progressBarView", bar.gameObject.AddComponent<ProgressBarView>().Set("_image", bar.gameObject.AddComponent<Image>())
                     .Set("_appearSettings", new AnimationSettings()).Set("_disappearSettings", new AnimationSettings()))
                 .Set("_button", UiButton("Buy Hybrid Egg", card).gameObject).Set("_completedIcon", Ui("Completed", card).gameObject)
-                .Set("_lockImage", Ui("Locked", card).gameObject).Set("_priceLockImage", Ui("Price Lock", card).gameObject);
+                .Set("_lockImage", Ui("Locked", card).gameObject).Set("_priceLockImage", Ui("Price Lock", card).gameObject)
+                .Set("_price", 100);
             return EngineHost.MarkPrefab(presenter);
         }
 

@@ -67,6 +67,20 @@ namespace Example
             close.onClick.AddListener(ShopsManager.Hide);
         }
 
+        /// <summary>
+        /// The shops clone one card prefab per item while the scene loads; each card's buy button then takes its item's
+        /// name, so typed input reaches every card ("Buy Money Helpers", "Buy Triceratops Egg").
+        /// </summary>
+        private void NameBuyButtons()
+        {
+            foreach (ShopUpgradePresenter card in UpgradesPanel.GetComponentsInChildren<ShopUpgradePresenter>(true))
+                if (card.ShopUpgradeItem != null) card.Get<GameObject>("_button").name = "Buy " + card.ShopUpgradeItem.name;
+            foreach (EggShopPresenter card in UpgradesPanel.GetComponentsInChildren<EggShopPresenter>(true))
+                card.BuyButton.name = $"Buy {card.DinoType.name} Egg";
+            foreach (HybridEggPresenter card in UpgradesPanel.GetComponentsInChildren<HybridEggPresenter>(true))
+                card.PurchaseButton.name = $"Buy {card.HybridType.name} Egg";
+        }
+
         /// <summary>A shop page: the tab's page holding the shop with its scroll list, marks and items.</summary>
         private T BuildShop<T>(string name, out Tab tab, params ShopUpgradeItem[] items) where T : Shop
         {

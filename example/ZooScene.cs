@@ -21,6 +21,7 @@ namespace Example
             Random.InitState(14);
             ZooScene scene = Build();
             EngineHost.LoadScene();
+            scene.NameBuyButtons();
             return scene;
         }
 

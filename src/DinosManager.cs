@@ -5,10 +5,13 @@ using UnityEngine.Events;
 using UnityEngine.UI;
 
 /// <summary>
-/// Keeps the dino types offered to the player with their purchase counts, and the egg points shown on screen.
+/// Keeps the dino types offered to the player with their purchase counts, saved across starts, and the egg points
+/// shown on screen.
 /// </summary>
 public class DinosManager : MonoBehaviour
 {
+    private const string FILE_NAME = "Dinos";
+
     public class DinoInfo
     {
         public DinoInfo(DinoTypeSO dinoType, int puchesedCount) => (GetDinoTypeSO, PuchesedCount) = (dinoType, puchesedCount);
@@ -24,6 +27,7 @@ public class DinosManager : MonoBehaviour
     private List<DinoInfo> _dinoInfos = new List<DinoInfo>();
     private List<RectTransform> _eggPoints = new List<RectTransform>();
     private List<Image> _eggPointIcons = new List<Image>();
+    private JsonDinos[] _savedDinos;
 
     public int DinosPurchaseCost => _dinoInfos.Sum(x => x.PuchesedCount * x.GetDinoTypeSO.Price);
 
@@ -34,10 +38,27 @@ public class DinosManager : MonoBehaviour
         _dinoInfos.FirstOrDefault(x => x.TypeID == id && (status == DinoStatus.Available || x.IsUnlocked));
 
     /// <summary>
-    /// The type's Available info, registered with no purchase on first use.
+    /// The type's Available info, registered with its saved purchase count on first use.
     /// </summary>
     public DinoInfo GetAvailableDinoInfo(DinoTypeSO dinoType) =>
-        GetDinoInfo(DinoStatus.Available, dinoType.ID) ?? SetAvailableDinoEgg(dinoType, 0);
+        GetDinoInfo(DinoStatus.Available, dinoType.ID) ?? SetAvailableDinoEgg(dinoType, GetSavedCount(dinoType));
+
+    private void Save() =>
+        JsonSaver.Save(new JsonDinoInfos(_dinoInfos.Select(x => new JsonDinos(x.GetDinoTypeSO.name, x.PuchesedCount)).ToArray()), FILE_NAME);
+
+    private int GetSavedCount(DinoTypeSO dinoType)
+    {
+        _savedDinos ??= JsonSaver.Load<JsonDinoInfos>(FILE_NAME).Dinos ?? new JsonDinos[0];
+        return _savedDinos.FirstOrDefault(x => x.TypeName == dinoType.name).Amount;
+    }
+
+    private void OnApplicationQuit() => Save();
+
+    private void OnApplicationPause(bool pauseStatus)
+    {
+        if (pauseStatus)
+            Save();
+    }
 
     public DinoInfo SetAvailableDinoEgg(DinoTypeSO dinoType, int puchesedCount)
     {

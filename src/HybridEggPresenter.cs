@@ -20,6 +20,7 @@ public class HybridEggPresenter : MonoBehaviour, ICostable
     [SerializeField] private GameObject _completedIcon;
     [SerializeField] private GameObject _lockImage;
     [SerializeField] private GameObject _priceLockImage;
+    [SerializeField] private int _price = 15000;
 
     private WalletSO _wallet;
     private DinosManager _dinosManager;
@@ -29,7 +30,7 @@ public class HybridEggPresenter : MonoBehaviour, ICostable
     /// <summary>
     /// The hybrid egg price is fixed. It does not depend on how many have been bought.
     /// </summary>
-    public int Price => 15000;
+    public int Price => _price;
     public Button PurchaseButton => _button.GetComponent<Button>();
 
     public bool CanBuy

@@ -18,7 +18,7 @@ namespace Game.Tests
 
         private static Egg BuyEgg(ZooScene scene)
         {
-            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Raptor Egg", "wait 2");
             return Object.FindObjectsOfType<Egg>().Single();
         }
 
@@ -36,7 +36,7 @@ namespace Game.Tests
             ZooScene scene = Game(30);
             
 
-            string output = Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            string output = Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Raptor Egg", "wait 2");
 
             Egg egg = Object.FindObjectsOfType<Egg>().Single();
             Assert.Equal(10, scene.Wallet.Balance);
@@ -84,9 +84,7 @@ namespace Game.Tests
             ZooScene scene = Game(60);
             Enclosure enclosure = scene.Enclosures[0];
             enclosure.Purchase();
-            Run.Commands(scene, "tap Shops", "tap Eggs Tab");
-            scene.EggShop.Presenters[1].Buy();
-            Run.Commands(scene, "wait 2");
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Triceratops Egg", "wait 2");
             Egg egg = Object.FindObjectsOfType<Egg>().Single();
 
             Carry(scene, egg, enclosure);
@@ -104,11 +102,11 @@ namespace Game.Tests
             Enclosure enclosure = scene.Enclosures[1];
             enclosure.Purchase();
             enclosure.DinoHolder.Load(new[] { new JsonDinos("Raptoceratops", 1) });
-            scene.Wallet.Replenish(15000);
+            scene.Wallet.Replenish(100);
             Run.Commands(scene, "tap Shops", "tap Hybrids Tab");
             scene.DinosManager.SetAvailableDinoEgg(scene.DinoTypes[0], 1);
             scene.DinosManager.SetAvailableDinoEgg(scene.DinoTypes[1], 1);
-            Run.Commands(scene, "tap Buy Hybrid Egg", "wait 2");
+            Run.Commands(scene, "tap Buy Raptoceratops Egg", "wait 2");
 
             Carry(scene, Object.FindObjectsOfType<Egg>().Single(), enclosure);
 
@@ -117,17 +115,20 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDinosComeBackAfterAQuitAndANewStart()
+        public void TheDinosAndTheBoughtEggsComeBackAfterAQuitAndANewStart()
         {
-            ZooScene scene = Game(10);
+            ZooScene scene = Game(30);
             Run.Commands(scene, "tap Buy Enclosure 1");
             scene.Enclosures[0].DinoHolder.Load(new[] { new JsonDinos("Raptor", 2) });
+            BuyEgg(scene);
 
             scene = Run.Restart();
-            Run.Commands(scene, "wait 1");
+            string output = Run.Commands(scene, "wait 1", "tap Shops", "tap Eggs Tab");
 
             Assert.Equal(2, scene.Enclosures[0].DinoAmount);
             Assert.Equal(2, scene.EnclosuresManager.GetDinosAmount);
+            Assert.Contains("Bought: 1", output);
+            Assert.Equal(1, scene.DinosManager.GetDinoInfo(DinoStatus.Owned, scene.DinoTypes[0].ID).PuchesedCount);
             Assert.Empty(EngineHost.Errors);
         }
 
@@ -137,7 +138,7 @@ namespace Game.Tests
             ZooScene scene = Game(19);
             
 
-            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Raptor Egg", "wait 2");
 
             Assert.Equal(19, scene.Wallet.Balance);
             Assert.Empty(Object.FindObjectsOfType<Egg>());
@@ -146,21 +147,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHybridNeedsBothParents()
+        public void AHybridNeedsBothParentsBoughtAndShowsThem()
         {
-            ZooScene scene = Game(15000);
-            
+            ZooScene scene = Game(160);
             Run.Commands(scene, "tap Shops", "tap Hybrids Tab");
-            scene.DinosManager.SetAvailableDinoEgg(scene.DinoTypes[0], 1);
+            string output = Run.Commands(scene, "tap Buy Raptoceratops Egg", "wait 2");
+            Assert.Contains("Main Parent Image: [Raptor]", output);
+            Assert.Contains("Second Parent Image: [Triceratops]", output);
 
-            Run.Commands(scene, "tap Buy Hybrid Egg", "wait 2");
-            Assert.Equal(15000, scene.Wallet.Balance);
-            Assert.Empty(Object.FindObjectsOfType<Egg>());
+            Run.Commands(scene, "tap Eggs Tab", "tap Buy Raptor Egg", "tap Hybrids Tab", "tap Buy Raptoceratops Egg", "wait 2");
+            Assert.Equal(140, scene.Wallet.Balance);
 
-            scene.DinosManager.SetAvailableDinoEgg(scene.DinoTypes[1], 1);
-            Run.Commands(scene, "tap Buy Hybrid Egg", "wait 2");
+            Run.Commands(scene, "tap Eggs Tab", "tap Buy Triceratops Egg", "tap Hybrids Tab", "tap Buy Raptoceratops Egg", "wait 2");
             Assert.Equal(0, scene.Wallet.Balance);
-            Assert.Same(scene.HybridType, Object.FindObjectsOfType<Egg>().Single().type);
+            Assert.Equal(3, Object.FindObjectsOfType<Egg>().Length);
+            Assert.Equal(1, scene.DinosManager.GetDinoInfo(DinoStatus.Owned, scene.HybridType.ID).PuchesedCount);
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Game.Tests
         private static void GrowDino(ZooScene scene)
         {
             scene.Wallet.Replenish(20);
-            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Raptor Egg", "wait 2");
             scene.Player.transform.position = Object.FindObjectsOfType<Egg>().Single().transform.position;
             Run.Commands(scene, "wait 1");
             scene.Player.transform.position = scene.Enclosures[0].DinoHolder.DropPoint.position;

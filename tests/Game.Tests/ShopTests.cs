@@ -19,7 +19,7 @@ namespace Game.Tests
         }
 
         private static void TapBuy(ShopUpgradeItem item)
-            => item.ShopUpgradePresenter.transform.Find("Buy").GetComponent<Button>().onClick.Invoke();
+            => item.ShopUpgradePresenter.transform.Find("Buy " + item.name).GetComponent<Button>().onClick.Invoke();
 
         [Fact]
         public void TheShopsButtonOpensTheFirstShopWithAPresenterPerItem()
@@ -48,7 +48,7 @@ namespace Game.Tests
             ShopUpgradeItem capacity = OpenWithMoney(scene, 100);
             Run.Commands(scene, "wait 1");
 
-            string output = Run.Commands(scene, "tap Buy");
+            string output = Run.Commands(scene, "tap Buy Carry Capacity");
 
             Assert.Equal(75, scene.Wallet.Balance);
             Assert.Equal(1, capacity.ShopUpgrade.UpgradeTimes);

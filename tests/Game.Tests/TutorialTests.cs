@@ -29,7 +29,7 @@ namespace Game.Tests
             Assert.Contains("tutorial_step second_enclosure", log.ToString());
             Assert.True(scene.TutorialPointer.gameObject.activeSelf);
 
-            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Egg", "wait 2");
+            Run.Commands(scene, "tap Shops", "tap Eggs Tab", "tap Buy Raptor Egg", "wait 2");
             Assert.Contains("tutorial_step first_egg", log.ToString());
             Assert.True(scene.StackMarker.gameObject.activeSelf);
 
