@@ -1,5 +1,6 @@
 using Example;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -65,18 +66,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheInfoPanelShowsTheSatietyWhileThePlayerIsInTheArea()
+        public void ThePanelAndTheMarkerShowTheSatietyWhileThePlayerIsNear()
         {
             ZooScene scene = Run.NewGame();
             Run.Commands(scene, "wait 1");
             scene.Enclosures[0].Purchase();
             scene.Enclosures[0].ChangeSatiety(60f);
+            string far = Run.Commands(scene, "wait 1");
             scene.Player.transform.position = scene.Enclosures[0].transform.Find("Feeding Area").position;
 
             string output = Run.Commands(scene, "wait 1");
 
             Assert.True(scene.EnclosureInfoPanels[0].gameObject.activeSelf);
             Assert.Contains("Satiety: 60", output);
+            Assert.Equal(0.6f, scene.EnclosureInfoPanels[0].transform.Find("Satiety Bar").GetComponent<Image>().fillAmount, 3);
+            Assert.DoesNotContain("Enclosure 1 Marker", far);
+            Assert.Contains("Enclosure 1 Marker: [Meat]", output);
+
+            scene.Player.transform.position = Vector3.zero;
+            Run.Commands(scene, "wait 1");
+            Assert.False(scene.EnclosureInfoPanels[0].gameObject.activeSelf);
         }
     }
 }

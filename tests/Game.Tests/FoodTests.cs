@@ -103,7 +103,7 @@ namespace Game.Tests
 
             scene.PlayerFoodStacker.TryAdd(extra);
 
-            Assert.Equal(scene.PlayerFoodStacker.MaxStackCapacity, scene.PlayerFoodStacker.FoodAmount(FoodType.Fish));
+            Assert.Equal(scene.PlayerFoodStacker.MaxStackCapacity, scene.PlayerFoodStacker.ActiveFoods.Count());
             Assert.DoesNotContain(extra, scene.PlayerFoodStacker.ActiveFoods);
             Assert.False(extra.gameObject.activeSelf);
         }

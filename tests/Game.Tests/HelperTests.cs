@@ -70,9 +70,8 @@ namespace Game.Tests
             Run.Commands(scene, "wait 1");
             Assert.Single(Object.FindObjectsOfType<FoodHelper>());
 
-            scene.Enclosures[1].Purchase();
-            scene.Enclosures[1].Buyable.OnPurchased();
-            Run.Commands(scene, "wait 1");
+            scene.Wallet.Replenish(50);
+            Run.Commands(scene, "tap Buy Enclosure 2", "wait 1");
             Assert.Equal(2, Object.FindObjectsOfType<FoodHelper>().Length);
         }
 
@@ -119,27 +118,5 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) > 1f);
         }
 
-        [Fact]
-        public void TheSuperHelperCollectsAndFeedsAloneUntilItsLifetimeEnds()
-        {
-            ZooScene scene = GameWithPen(true);
-            scene.SuperHelperSpawner.Set("_lifetime", 0.25f);
-            Run.Commands(scene, "wait 1");
-            DropWads(scene, 4, 2);
-            scene.SuperHelperSpawner.Spawn();
-            scene.SuperHelperSpawner.Spawn();
-            Run.Commands(scene, "wait 10");
-
-            SuperHelper helper = Object.FindObjectsOfType<SuperHelper>().Single();
-            Assert.True(helper.CollectedMoney + scene.MoneyStack.WadOfMonies.Count >= 2);
-            Assert.True(scene.Enclosures[0].Satiety > 50f);
-
-            Run.Commands(scene, "wait 20");
-            Assert.Empty(Object.FindObjectsOfType<SuperHelper>());
-            Assert.False(scene.SuperHelperSpawner.IsHelperSpawned);
-            scene.SuperHelperSpawner.Spawn();
-            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
-            Assert.Empty(EngineHost.Errors);
-        }
     }
 }

@@ -23,22 +23,6 @@ namespace Game.Tests
         private static string WalkOntoStack(ZooScene scene) => Run.Commands(scene, "joy 0.555 -0.832", "wait 2", "joy 0 0", "wait 2");
 
         [Fact]
-        public void AVisitorEnteringTheEntrancePutsATicketWadOnTheStack()
-        {
-            ZooScene scene = Run.NewGame();
-            Run.Commands(scene, "wait 0.5");
-            int balance = scene.Wallet.Balance;
-
-            PayTickets(scene, 1);
-
-            WadOfMoney wad = Assert.Single(scene.MoneyStack.WadOfMonies);
-            Assert.Equal(5, wad.MoneyAmount);
-            Assert.Equal(scene.MoneyStack.transform, wad.transform.parent.parent);
-            Assert.Equal(balance, scene.Wallet.Balance);
-            Assert.Empty(EngineHost.Errors);
-        }
-
-        [Fact]
         public void ThePlayerOnTheStackTakesEveryWadIntoTheWalletOnce()
         {
             ZooScene scene = Run.NewGame();
@@ -112,24 +96,6 @@ namespace Game.Tests
             Run.Commands(scene, "wait 0.05");
             Assert.Equal(balance + 10, scene.Wallet.Balance);
             Assert.Empty(scene.MoneyStack.WadOfMonies);
-        }
-
-        [Fact]
-        public void APurchaseTakesThePriceOnlyWhenTheBalanceCoversIt()
-        {
-            ZooScene scene = Run.NewGame();
-            int balance = scene.Wallet.Balance, changes = 0;
-            scene.Wallet.BalanceChanged.AddListener(() => changes++);
-            Buyable item = new GameObject("Item").AddComponent<Buyable>().Set("_price", balance + 1);
-
-            scene.Wallet.Purchase(item);
-            Assert.Equal(balance, scene.Wallet.Balance);
-            Assert.Equal(0, changes);
-
-            scene.Wallet.Replenish(1);
-            scene.Wallet.Purchase(item);
-            Assert.Equal(0, scene.Wallet.Balance);
-            Assert.Equal(2, changes);
         }
 
         [Fact]

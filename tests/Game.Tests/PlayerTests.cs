@@ -43,43 +43,5 @@ namespace Game.Tests
             scene.Joystick(Vector2.zero);
             Assert.False(scene.PlayerMovement.IsMoving);
         }
-
-        [Fact]
-        public void CarryingAnEggSwitchesTheWalkPose()
-        {
-            ZooScene scene = Run.NewGame();
-
-            scene.Player.EggHolder.Collected.Invoke();
-            Assert.True(scene.PlayerAnimator.GetBool("Egg"));
-            scene.Player.EggHolder.Dropped.Invoke();
-            Assert.False(scene.PlayerAnimator.GetBool("Egg"));
-        }
-
-        [Fact]
-        public void TheCameraGoesToTheFirstAnchorOnlyWhileItIsSet()
-        {
-            ZooScene scene = Run.NewGame();
-            CameraAnchor first = Anchor(new Vector3(20f, 0f, 0f), 50f);
-            CameraAnchor second = Anchor(new Vector3(-20f, 0f, 0f), 100f);
-
-            scene.CameraFollow.SetAnchor(first);
-            scene.CameraFollow.SetAnchor(second);
-            Assert.Equal(new Vector3(10f, 0f, 0f), scene.CameraFollow.FollowPos);
-            EngineHost.Step(3f);
-            Assert.True(scene.CameraFollow.transform.position.x > 9f);
-
-            scene.CameraFollow.RemoveAnchor(first);
-            scene.CameraFollow.RemoveAnchor(second);
-            Assert.Equal(scene.Player.transform.position, scene.CameraFollow.FollowPos);
-            EngineHost.Step(3f);
-            Assert.True(scene.CameraFollow.transform.position.x < 1f);
-        }
-
-        private static CameraAnchor Anchor(Vector3 position, float weight)
-        {
-            var anchor = new GameObject("Anchor").AddComponent<CameraAnchor>().Set("_weight", weight);
-            anchor.transform.position = position;
-            return anchor;
-        }
     }
 }

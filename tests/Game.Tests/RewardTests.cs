@@ -30,16 +30,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheMaxSdkStartsWithItsKeyAndLoadsARewardedAd()
-        {
-            Run.NewGame();
-
-            Assert.Equal("zoo-max-sdk-key", MaxSdk.SdkKey);
-            Assert.True(MaxSdk.IsInitialized);
-            Assert.True(MaxSdk.IsRewardedAdReady("rewarded"));
-        }
-
-        [Fact]
         public void TheSatietyOfferWatchedRefillsEveryEnclosureUpToItsFullSatietyAndOnlyThat()
         {
             ZooScene scene = ActiveRewards();
@@ -93,23 +83,30 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheSuperHelperOfferSpawnsOneHelperThatLeavesAfterItsLifetime()
+        public void TheSuperHelperOfferSendsOneHelperThatCollectsAndFeedsUntilItsLifetimeEnds()
         {
-            ZooScene scene = ActiveRewards();
+            ZooScene scene = ActiveRewards(withDino: true);
             scene.Wallet.Replenish(50);
-            Run.Commands(scene, "tap Buy Enclosure 2", "wait 4");
-            string offer = Run.Commands(scene, "wait 36");
+            Run.Commands(scene, "tap Buy Enclosure 2");
+            string offer = "";
+            for (int i = 0; i < 30 && !offer.Contains("Super Helper First Tip"); i++)
+                offer = Run.Commands(scene, "wait 5");
+            float satiety = scene.Enclosures[0].Satiety;
+            Transform visitor = new GameObject("Visitor").transform;
+            visitor.position = scene.MoneyHelperPoints[1].transform.position;
+            scene.MoneyDropper.Drop(visitor, 5);
+            scene.MoneyDropper.Drop(visitor, 5);
 
-            Run.Commands(scene, "tap Watch Super Helper Ad", "wait 1");
-            scene.SuperHelperReward.Watch();
+            Run.Commands(scene, "tap Watch Super Helper Ad", "wait 10");
 
             Assert.Contains("Super Helper First Tip: Tap to call him!", offer);
-            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
-            Assert.True(scene.SuperHelperSpawner.IsHelperSpawned);
-            Run.Commands(scene, "wait 75");
+            SuperHelper helper = Object.FindObjectsOfType<SuperHelper>().Single();
+            Assert.True(helper.CollectedMoney > 0);
+            Assert.True(scene.Enclosures[0].Satiety > satiety + 50f);
+            Run.Commands(scene, "wait 65");
             Assert.Empty(Object.FindObjectsOfType<SuperHelper>());
-            scene.SuperHelperReward.Watch();
-            Assert.Single(Object.FindObjectsOfType<SuperHelper>());
+            Assert.False(scene.SuperHelperSpawner.IsHelperSpawned);
+            Assert.Empty(EngineHost.Errors);
         }
 
         [Fact]

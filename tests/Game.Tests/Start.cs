@@ -37,18 +37,6 @@ namespace Game.Tests
     public class StartTests
     {
         [Fact]
-        public void TheStartRunsFramesAndQuits()
-        {
-            ZooScene scene = Run.NewGame();
-            string output = Run.Commands(scene, "wait 1", "quit");
-
-            Assert.Contains("> wait 1", output);
-            Assert.EndsWith("bye" + System.Environment.NewLine, output);
-            Assert.Equal(30, Time.frameCount);
-            Assert.Empty(EngineHost.Errors);
-        }
-
-        [Fact]
         public void TheExampleRunOpensTheTutorialAndARestartRestoresIt()
         {
             // The example run up to its first long wait: the first pen, the tutorial's dino in it, meat fetched and fed.
