@@ -1,6 +1,6 @@
 using System;
 using System.Net;
-using System.Net.NetworkInformation;
+using System.Net.Sockets;
 using UnityEngine;
 
 public static class InternetConnectionChecker
@@ -16,9 +16,9 @@ public static class InternetConnectionChecker
                 Dns.GetHostEntry("google.com");
                 IPAddress[] addresses = Dns.GetHostAddresses("google.com");
 
-                Ping ping = new Ping();
+                Ping ping = new Ping(addresses[0].ToString());
 
-                return ping.Send(addresses[0], 1000).Status == IPStatus.Success;
+                return ping.isDone;
             }
             catch (Exception exception)
             {

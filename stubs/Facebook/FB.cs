@@ -1,4 +1,4 @@
-// Stand-in for the Facebook SDK for Unity (Facebook.Unity): no network; FB initialises at once and counts app activations.
+// Stand-in for the Facebook SDK for Unity (Facebook.Unity): no network; FB initialises at once.
 namespace Facebook.Unity
 {
     public delegate void InitDelegate();
@@ -6,9 +6,8 @@ namespace Facebook.Unity
     public static class FB
     {
         public static bool IsInitialized { get; private set; }
-        public static int ActivateAppCount { get; private set; }
 
-        static FB() => UnityEngine.EngineHost.ResetHooks += () => { IsInitialized = false; ActivateAppCount = 0; };
+        static FB() => UnityEngine.EngineHost.ResetHooks += () => IsInitialized = false;
 
         public static void Init(InitDelegate onInitComplete = null)
         {
@@ -16,6 +15,6 @@ namespace Facebook.Unity
             onInitComplete?.Invoke();
         }
 
-        public static void ActivateApp() => ActivateAppCount++;
+        public static void ActivateApp() { }
     }
 }

@@ -15,57 +15,32 @@ public class MaxSdkBase
     public class Reward
     {
     }
-
-    public class ErrorInfo
-    {
-    }
 }
 
 public class MaxSdk : MaxSdkBase
 {
     static readonly HashSet<string> LoadedRewarded = new HashSet<string>();
 
-    public static string SdkKey { get; private set; }
-    public static bool IsInitialized { get; private set; }
-    public static bool MediationDebuggerShown { get; private set; }
-    public static int RewardedShownCount { get; private set; }
+    static MaxSdk() => UnityEngine.EngineHost.ResetHooks += () => LoadedRewarded.Clear();
 
-    static MaxSdk() => UnityEngine.EngineHost.ResetHooks += () =>
-    {
-        LoadedRewarded.Clear();
-        SdkKey = null;
-        IsInitialized = MediationDebuggerShown = false;
-        RewardedShownCount = 0;
-    };
-
-    public static void SetSdkKey(string sdkKey) => SdkKey = sdkKey;
+    public static void SetSdkKey(string sdkKey) { }
 
     public static void InitializeSdk()
     {
-        IsInitialized = true;
         MaxSdkCallbacks.OnSdkInitializedEvent?.Invoke(new SdkConfiguration());
     }
 
-    public static void ShowMediationDebugger() => MediationDebuggerShown = true;
+    public static void ShowMediationDebugger() { }
 
     public static void LoadRewardedAd(string adUnitIdentifier)
     {
         LoadedRewarded.Add(adUnitIdentifier);
-        MaxSdkCallbacks.Rewarded.OnAdLoadedEvent?.Invoke(adUnitIdentifier, Info(adUnitIdentifier));
     }
-
-    public static bool IsRewardedAdReady(string adUnitIdentifier) => LoadedRewarded.Contains(adUnitIdentifier);
 
     public static void ShowRewardedAd(string adUnitIdentifier, string placement = null)
     {
-        if (!LoadedRewarded.Remove(adUnitIdentifier))
-        {
-            MaxSdkCallbacks.Rewarded.OnAdDisplayFailedEvent?.Invoke(adUnitIdentifier, new ErrorInfo(), Info(adUnitIdentifier));
-            return;
-        }
-        RewardedShownCount++;
+        if (!LoadedRewarded.Remove(adUnitIdentifier)) return;
         var info = Info(adUnitIdentifier);
-        MaxSdkCallbacks.Rewarded.OnAdDisplayedEvent?.Invoke(adUnitIdentifier, info);
         MaxSdkCallbacks.Rewarded.OnAdReceivedRewardEvent?.Invoke(adUnitIdentifier, new Reward(), info);
         MaxSdkCallbacks.Rewarded.OnAdHiddenEvent?.Invoke(adUnitIdentifier, info);
     }
@@ -81,14 +56,12 @@ public static class MaxSdkCallbacks
 
     public static class Rewarded
     {
-        public static Action<string, MaxSdkBase.AdInfo> OnAdLoadedEvent, OnAdDisplayedEvent, OnAdHiddenEvent;
-        public static Action<string, MaxSdkBase.ErrorInfo, MaxSdkBase.AdInfo> OnAdDisplayFailedEvent;
+        public static Action<string, MaxSdkBase.AdInfo> OnAdHiddenEvent;
         public static Action<string, MaxSdkBase.Reward, MaxSdkBase.AdInfo> OnAdReceivedRewardEvent;
 
         static Rewarded() => UnityEngine.EngineHost.ResetHooks += () =>
         {
-            OnAdLoadedEvent = OnAdDisplayedEvent = OnAdHiddenEvent = null;
-            OnAdDisplayFailedEvent = null;
+            OnAdHiddenEvent = null;
             OnAdReceivedRewardEvent = null;
         };
     }

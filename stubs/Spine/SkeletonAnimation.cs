@@ -3,18 +3,9 @@ using UnityEngine;
 
 namespace Spine
 {
-    public class TrackEntry
-    {
-        public string AnimationName;
-    }
-
     public class AnimationState
     {
         public float TimeScale = 1f;
-        public TrackEntry Current;
-
-        public TrackEntry SetAnimation(int trackIndex, string animationName) =>
-            Current = new TrackEntry { AnimationName = animationName };
     }
 }
 
@@ -27,8 +18,8 @@ namespace Spine.Unity
 
         public string AnimationName
         {
-            get => AnimationState.Current?.AnimationName ?? _animationName;
-            set { _animationName = value; AnimationState.SetAnimation(0, value); }
+            get => _animationName;
+            set => _animationName = value;
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine, UnityEngine.AI): colliders with simple bounds that send trigger and
 // collision messages, rigidbodies moved by their velocity, joints as holders, a straight-line NavMeshAgent and an
-// Animator that keeps its parameters and current state.
+// Animator that keeps its current state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -175,19 +175,13 @@ namespace UnityEngine
     public struct AnimatorStateInfo
     {
         internal string name;
-        public float normalizedTime { get; internal set; }
         public int shortNameHash => Animator.StringToHash(name ?? "");
     }
 
     public class Animator : Behaviour
     {
         private static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
-        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
-        private readonly Dictionary<int, float> _layerWeights = new Dictionary<int, float>();
         private string _state;
-        private float _stateTime;
-
-        public float speed = 1f;
 
         public static int StringToHash(string name)
         {
@@ -199,28 +193,23 @@ namespace UnityEngine
 
         private static string Name(int hash) => Names.TryGetValue(hash, out string name) ? name : hash.ToString();
 
-        public void SetFloat(string name, float value) => _parameters[name] = value;
+        public void SetFloat(string name, float value) { }
         public void SetFloat(int id, float value) => SetFloat(Name(id), value);
-        public float GetFloat(string name) => _parameters.TryGetValue(name, out object v) ? (float)v : 0f;
-        public void SetBool(string name, bool value) => _parameters[name] = value;
+        public void SetBool(string name, bool value) { }
         public void SetBool(int id, bool value) => SetBool(Name(id), value);
-        public bool GetBool(string name) => _parameters.TryGetValue(name, out object v) && (bool)v;
-        public void SetTrigger(string name) => _parameters[name] = true;
+        public void SetTrigger(string name) { }
         public void SetTrigger(int id) => SetTrigger(Name(id));
-        public void SetLayerWeight(int layer, float weight) => _layerWeights[layer] = weight;
+        public void SetLayerWeight(int layer, float weight) { }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
             _state = stateName;
-            _stateTime = normalizedTime;
         }
 
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = 0f) => Play(Name(stateNameHash), layer, normalizedTime);
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-            => new AnimatorStateInfo { name = _state, normalizedTime = _stateTime };
-
-        internal override void EngineUpdate(float deltaTime) => _stateTime += deltaTime * speed;
+            => new AnimatorStateInfo { name = _state };
     }
 }
 

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, Shader> _byName = new Dictionary<string, Shader>();
 
-        public Shader() { }
         public Shader(string name) { this.name = name; }
 
         /// <summary>There are no shader assets here: every name resolves to one shared Shader object.</summary>
@@ -30,18 +29,16 @@ namespace UnityEngine
         internal Renderer owner;
 
         public Shader shader;
-        public int renderQueue = 2000;
 
         public Material(Shader shader) { this.shader = shader; _colors["_Color"] = Color.white; }
         public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Vector2 mainTextureOffset { get; set; }
+        public Vector2 mainTextureOffset { get; internal set; }
 
         public void CopyPropertiesFromMaterial(Material source)
         {
             shader = source.shader;
-            renderQueue = source.renderQueue;
             _colors = new Dictionary<string, Color>(source._colors);
         }
 
@@ -65,7 +62,7 @@ namespace UnityEngine
             set { if (_materials.Length == 0) _materials = new Material[1]; _materials[0] = value; }
         }
 
-        public Material[] sharedMaterials { get => (Material[])_materials.Clone(); set => _materials = (Material[])(value ?? new Material[0]).Clone(); }
+        public Material[] sharedMaterials { get => (Material[])_materials.Clone(); private set => _materials = (Material[])(value ?? new Material[0]).Clone(); }
 
         public Material material
         {
@@ -118,7 +115,7 @@ namespace UnityEngine
         {
             private readonly ParticleSystem _ps;
             internal MainModule(ParticleSystem ps) { _ps = ps; }
-            public float duration { get => _ps._duration; set => _ps._duration = value; }
+            public float duration { get => _ps._duration; }
         }
 
         public MainModule main => new MainModule(this);

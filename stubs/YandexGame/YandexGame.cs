@@ -1,4 +1,4 @@
-// Stand-in for the PluginYG Yandex Games SDK (YG): no browser platform; holds environment data and counts save requests.
+// Stand-in for the PluginYG Yandex Games SDK (YG): no browser platform; holds environment data.
 using System;
 
 namespace YG
@@ -12,10 +12,9 @@ namespace YG
     public static class YandexGame
     {
         public static EnvironmentData EnvironmentData = new EnvironmentData();
-        public static int SaveProgressCount { get; private set; }
 
-        static YandexGame() => UnityEngine.EngineHost.ResetHooks += () => { EnvironmentData = new EnvironmentData(); SaveProgressCount = 0; };
+        static YandexGame() => UnityEngine.EngineHost.ResetHooks += () => EnvironmentData = new EnvironmentData();
 
-        public static void SaveProgress() => SaveProgressCount++;
+        public static void SaveProgress() { }
     }
 }
