@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine, UnityEngine.AI): colliders with simple bounds that send trigger and
 // collision messages, rigidbodies moved by their velocity, joints as holders, a straight-line NavMeshAgent and an
-// Animator that keeps its current state.
+// Animator that keeps its parameters and current state.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -181,6 +181,7 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         private static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
+        private readonly Dictionary<string, object> _parameters = new Dictionary<string, object>();
         private string _state;
 
         public static int StringToHash(string name)
@@ -193,11 +194,13 @@ namespace UnityEngine
 
         private static string Name(int hash) => Names.TryGetValue(hash, out string name) ? name : hash.ToString();
 
-        public void SetFloat(string name, float value) { }
+        public void SetFloat(string name, float value) => _parameters[name] = value;
         public void SetFloat(int id, float value) => SetFloat(Name(id), value);
-        public void SetBool(string name, bool value) { }
+        public float GetFloat(string name) => _parameters.TryGetValue(name, out object v) ? (float)v : 0f;
+        public void SetBool(string name, bool value) => _parameters[name] = value;
         public void SetBool(int id, bool value) => SetBool(Name(id), value);
-        public void SetTrigger(string name) { }
+        public bool GetBool(string name) => _parameters.TryGetValue(name, out object v) && (bool)v;
+        public void SetTrigger(string name) => _parameters[name] = true;
         public void SetTrigger(int id) => SetTrigger(Name(id));
         public void SetLayerWeight(int layer, float weight) { }
 

@@ -89,7 +89,7 @@ namespace Game.Tests
             enclosure.StartThrowing(scene.PlayerFoodStacker, scene.FoodThrower);
             Assert.False(enclosure.IsThrowing);
             for (int i = 0; i < 3; i++)
-                scene.PlayerFoodStacker.AddFood(Object.Instantiate(scene.FoodContainers[0].Get<FoodPool>("_pool").Prefab));
+                scene.PlayerFoodStacker.AddFood(Object.Instantiate(scene.FoodContainers[0].Get<FoodPool>("_pool").Prefab, Vector3.zero, Quaternion.identity));
             enclosure.StartThrowing(scene.PlayerFoodStacker, scene.FoodThrower);
             Run.Commands(scene, "wait 1");
             Assert.Equal(100f, enclosure.Satiety);
@@ -99,7 +99,7 @@ namespace Game.Tests
         public void AFullStackerTakesNothing()
         {
             ZooScene scene = StackedGame();
-            FoodInfo extra = Object.Instantiate(scene.FoodContainers[1].Get<FoodPool>("_pool").Prefab);
+            FoodInfo extra = Object.Instantiate(scene.FoodContainers[1].Get<FoodPool>("_pool").Prefab, Vector3.zero, Quaternion.identity);
 
             scene.PlayerFoodStacker.TryAdd(extra);
 

@@ -108,7 +108,7 @@ namespace Game.Tests
             scene.FoodHelpersAmount.SetValue(1f);
             Run.Commands(scene, "wait 6");
 
-            FoodHelper helper = Object.FindObjectOfType<FoodHelper>();
+            FoodHelper helper = Object.FindObjectsOfType<FoodHelper>().Single();
             StandPoint stand = scene.HelperStandPoints.GetPoint(0);
             Assert.False(stand.IsFree);
             Assert.True(Vector3.Distance(helper.transform.position, stand.Point.position) < 0.2f);

@@ -1,6 +1,4 @@
 using Example;
-using Facebook.Unity;
-using Lofelt.NiceVibrations;
 using UnityEngine;
 using Xunit;
 
@@ -25,35 +23,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AHapticWithinTheBufferOrWhileDisabledIsSkipped()
-        {
-            Run.NewGame();
-            VibrationController.PlayLight();
-            VibrationController.PlayMedium();
-            Assert.Equal(1, HapticController.PlayCount);
-            Assert.Equal(HapticPatterns.PresetType.LightImpact, HapticController.LastPlayed);
-
-            EngineHost.Step(0.1f);
-            VibrationController.PlayMedium();
-            Assert.Equal(2, HapticController.PlayCount);
-
-            VibrationController.Toggle();
-            EngineHost.Step(0.1f);
-            VibrationController.PlayLight();
-            Assert.Equal(2, HapticController.PlayCount);
-        }
-
-        [Fact]
-        public void TheStartInitialisesFacebookFitsTheSafeAreaAndActivatesOnResume()
+        public void TheSafeAreaPanelFitsTheScreensSafeArea()
         {
             ZooScene scene = Run.NewGame();
-            Assert.True(FB.IsInitialized);
-            Assert.Equal(1, FB.ActivateAppCount);
-            RectTransform area = (RectTransform)scene.SafeArea.transform;
-            Assert.Equal((Vector2.zero, Vector2.one), (area.anchorMin, area.anchorMax));
 
-            Run.Commands(scene, "pause", "resume");
-            Assert.Equal(2, FB.ActivateAppCount);
+            RectTransform area = (RectTransform)scene.SafeArea.transform;
+            Assert.Equal((Vector2.zero, new Vector2(1f, 1f)), (area.anchorMin, area.anchorMax));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Game.Tests
         {
             ZooScene scene = ParkWithADino();
             int most = 0;
-            scene.VisitorsSpawner.VisitersAmountChanged.AddListener(() => most = Mathf.Max(most, scene.VisitorsSpawner.VisitersAmount));
+            scene.VisitorsSpawner.VisitersAmountChanged.AddListener(() => most = System.Math.Max(most, scene.VisitorsSpawner.VisitersAmount));
 
             string output = Run.Commands(scene, "wait 20");
 
