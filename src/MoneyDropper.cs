@@ -24,6 +24,7 @@ public class MoneyDropper : MonoBehaviour
         WadOfMoney money = _wadOfMoneyPool.GetObject();
         money.transform.SetParent(transform);
         money.transform.rotation = thrower.rotation;
+        money.transform.position = from;
 
         StartCoroutine(DropWadOfMoney(money, from, moneyAmount));
     }

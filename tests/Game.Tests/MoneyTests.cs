@@ -66,6 +66,29 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ThePlayerOnThePadTakesTheWholeStackWhileAVisitorDropsAWadThePlayerTookBefore()
+        {
+            ZooScene scene = Run.NewGame();
+            Vector3 pad = scene.MoneyStackPickZone.transform.position;
+            PayTickets(scene, 3);
+            scene.Player.transform.position = pad;
+            Run.Commands(scene, "wait 2");
+            scene.Player.transform.position = pad - Vector3.forward * 3;
+            Run.Commands(scene, "wait 0.1");
+            PayTickets(scene, 2);
+            int balance = scene.Wallet.Balance;
+
+            // The pool hands out the wad the player took last, which still stands where the player takes wads.
+            scene.Player.transform.position = pad;
+            Run.Commands(scene, "wait 0.1");
+            scene.MoneyDropper.Drop(new GameObject("Visitor").transform, 5);
+            Run.Commands(scene, "wait 2");
+
+            Assert.Empty(scene.MoneyStack.WadOfMonies);
+            Assert.Equal(balance + 10, scene.Wallet.Balance);
+        }
+
+        [Fact]
         public void AWadInFlightIsPaidOnceWhenSomethingElseStepsOnThePad()
         {
             ZooScene scene = Run.NewGame();
