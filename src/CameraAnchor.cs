@@ -28,7 +28,7 @@ public class CameraAnchor : MonoBehaviour
         distance = Vector3.Distance(transform.position, _player.transform.position);
         // The distance is passed as the tween duration in seconds, so 5 units apart gives a 5 s
         // move.
-        transform.DOLocalMove(Vector3.zero, distance);
+        cachedAnchor.DOLocalMove(Vector3.zero, distance);
     }
 
     public void Disable()

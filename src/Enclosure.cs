@@ -184,6 +184,7 @@ public partial class Enclosure : MonoBehaviour
         // truncated. For example, a satiety of 37, a minimum of 10 and 5 per pile gives 5 piles.
         // At or below the minimum the count is zero or less, so every pile is removed.
         int currentFoodsCount = (int)((Satiety - _enclosureInfo.SatieteDiapasone.x) / _enclosureInfo.SatietyToSpawnFood);
+        currentFoodsCount = Mathf.Max(currentFoodsCount, 0);
         if (currentFoodsCount < _currentFoods.Count)
         {
             while (currentFoodsCount < _currentFoods.Count)

@@ -103,6 +103,7 @@ public class EnclosureModel : MonoBehaviour
         // renders with the default shader outside the animation.
         _unlockedModelRenderer.material.shader = _fadeShader;
         _viewStandRenderer.material.shader = _fadeShader;
+        _unlockedModel.SetActive(true);
 
         // Fixed 0.95 s rise; progress goes 0 to about 1 and the fade gets a third of it, e.g.
         // progress 0.6 gives Fade(0.2).

@@ -199,7 +199,7 @@ public class PlayerFoodStacker : FoodStacker
     {
         // Double mode stays on while anything remains in the secondary stack, even after the
         // primary drops below half.
-        if (_primaryStack.Count > MaxStackCapacity / 2 || _secondaryStack.Count > 0)
+        if (_primaryStack.Count >= MaxStackCapacity / 2 || _secondaryStack.Count > 0)
         {
             _enabledDoubleStack = true;
             return;

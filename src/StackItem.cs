@@ -37,7 +37,7 @@ public class StackItem : MonoBehaviour
         _self.Rigidbody.transform.localPosition = _target.Rigidbody.transform.localPosition;
         _self.Rigidbody.position += Vector3.up * _heightOffset;
         _self.transform.parent = _target.transform.parent;
-        _targetPos = _target.transform.localPosition;
+        _targetPos = _target.transform.position;
         _targetPos.y += _heightOffset;
         float delta = (_target.Rigidbody.transform.localPosition - _self.Rigidbody.transform.localPosition).magnitude;
         // Speed scales with the gap so the move takes about 0.1 seconds whatever its length.

@@ -16,7 +16,10 @@ namespace Game.Tests
             Enclosure bought = null;
             scene.EnclosuresManager.EnclosureBought += x => bought = x;
 
-            string output = Run.Commands(scene, "tap Buy Enclosure 1", "wait 2");
+            string output = Run.Commands(scene, "tap Buy Enclosure 1", "wait 1");
+            Transform rising = scene.Enclosures[0].transform.Find("Unlocked Model");
+            Assert.True(rising.gameObject.activeSelf && rising.position.y < 0f);
+            output += Run.Commands(scene, "wait 1");
 
             Enclosure enclosure = scene.Enclosures[0];
             Assert.Equal(15, scene.Wallet.Balance);

@@ -23,7 +23,8 @@ namespace Game.Tests
 
             PlayerFoodStacker stacker = scene.PlayerFoodStacker;
             Assert.Equal(stacker.MaxStackCapacity, stacker.FoodAmount(FoodType.Meat));
-            Assert.True(stacker.PrimaryStack.Count > stacker.MaxStackCapacity / 2 && stacker.SecondaryStack.Count > 0);
+            Assert.Equal((stacker.MaxStackCapacity / 2, stacker.MaxStackCapacity / 2), (stacker.PrimaryStack.Count, stacker.SecondaryStack.Count));
+            Assert.All(stacker.SecondaryStack, x => Assert.Equal("Food Stack 2", x.transform.parent.name));
             Assert.All(stacker.ActiveFoods, x => Assert.Equal(FoodType.Meat, x.Type));
             Assert.Contains($"Meat Count: {stacker.MaxStackCapacity}", output);
             Assert.Empty(EngineHost.Errors);
@@ -83,6 +84,9 @@ namespace Game.Tests
             enclosure.ChangeSatiety(30f);
             Assert.Equal(1, Piles(scene, 0));
             Assert.Equal(1, Level(enclosure));
+            enclosure.Info.Set("_satieteDiapasone", new Vector2(40f, 100f));
+            enclosure.ChangeSatiety(0f);
+            Assert.Equal(0, Piles(scene, 0));
 
             AddDino(enclosure);
             enclosure.ChangeSatiety(95f);
@@ -93,6 +97,21 @@ namespace Game.Tests
             enclosure.StartThrowing(scene.PlayerFoodStacker, scene.FoodThrower);
             Run.Commands(scene, "wait 1");
             Assert.Equal(100f, enclosure.Satiety);
+        }
+
+        [Fact]
+        public void AFoodHelpersPiecesHangOneAboveAnother()
+        {
+            ZooScene scene = Run.NewGame();
+            scene.Enclosures[0].Purchase();
+            AddDino(scene.Enclosures[0]);
+            scene.FoodHelpersAmount.SetValue(1f);
+            Run.Commands(scene, "wait 9");
+
+            var foods = Object.FindObjectsOfType<HelperFoodStacker>().Single().ActiveFoods;
+            Assert.Equal(4, foods.Count);
+            for (int i = 1; i < foods.Count; i++)
+                Assert.True(Vector3.Distance(foods[0].transform.position + Vector3.up * 0.3f * i, foods[i].transform.position) < 0.01f);
         }
 
         [Fact]
