@@ -47,9 +47,9 @@ public class CustomCoroutine<T, V> : CustomCoroutineBase
     {
         yield return _routine(arg, arg2);
 
-        // Finished fires before the handle is cleared, so handlers still see IsProcessing as true.
-        Finished?.Invoke();
+        // The handle is cleared before Finished fires, so a handler may start the routine again.
         _coroutine = null;
+        Finished?.Invoke();
     }
 }
 
@@ -88,8 +88,8 @@ public class CustomCoroutine<T, V, R> : CustomCoroutineBase
     {
         yield return _routine(arg, arg2, arg3);
 
-        Finished?.Invoke();
         _coroutine = null;
+        Finished?.Invoke();
     }
 }
 
@@ -128,8 +128,8 @@ public class CustomCoroutine<T, V, R, E> : CustomCoroutineBase
     {
         yield return _routine(arg, arg2, arg3, arg4);
 
-        Finished?.Invoke();
         _coroutine = null;
+        Finished?.Invoke();
     }
 }
 
@@ -168,7 +168,7 @@ public class CustomCoroutine<T, V, R, E, N> : CustomCoroutineBase
     {
         yield return _routine(arg, arg2, arg3, arg4, arg5);
 
-        Finished?.Invoke();
         _coroutine = null;
+        Finished?.Invoke();
     }
 }

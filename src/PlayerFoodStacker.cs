@@ -61,20 +61,20 @@ public class PlayerFoodStacker : FoodStacker
     }
 
     /// <summary>
-    /// Peek always looks at the top item, so each loop only checks the top of its stack however
+    /// Each loop checks every item of its stack, however
     /// many items it holds.
     /// </summary>
     public override bool HaveFoodType(FoodType foodType)
     {
         for (int i = 0; i < _primaryStack.Count; i += 1)
         {
-            if (_primaryStack.Peek().Type == foodType)
+            if (_primaryStack.ElementAt(i).Type == foodType)
                 return true;
         }
 
         for (int i = 0; i < _secondaryStack.Count; i += 1)
         {
-            if (_secondaryStack.Peek().Type == foodType)
+            if (_secondaryStack.ElementAt(i).Type == foodType)
                 return true;
         }
 

@@ -32,7 +32,7 @@ public class StackedFoodPresenter : MonoBehaviour
         bool haveFood = amount > 0;
         bool containsFood = _playerFoodStacker.HaveFoodType(_type);
 
-        // The panel hides when nothing is carried or the type is not found on top of either stack.
+        // The panel hides when nothing is carried or the type is not found in either stack.
         if (haveFood == false || containsFood == false)
         {
             _stackedFoodView.Disable();
