@@ -165,7 +165,7 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
         _agent.SetDestination(point.position);
 
         // A destroyed point ends the wait early instead of throwing.
-        while (point && _agent.remainingDistance > 0.1f)
+        while (point && (_agent.pathPending || _agent.remainingDistance > 0.1f))
         {
             yield return new WaitForEndOfFrame();
         }

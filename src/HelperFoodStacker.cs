@@ -64,8 +64,12 @@ public class HelperFoodStacker : FoodStacker
         }
         else
         {
-            // When full with an empty reserve, the new piece is dropped and nothing changes.
-            if (!_primaryStack.TryPop(out FoodInfo lastFood)) return;
+            // When full with an empty reserve, the new piece waits in the reserve.
+            if (!_primaryStack.TryPop(out FoodInfo lastFood))
+            {
+                _primaryStack.Push(food);
+                return;
+            }
             _food = lastFood;
             // Swaps: the reserve top goes onto the stack and the new piece waits in the reserve.
             _primaryStack.Push(food);

@@ -96,6 +96,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 		_agent.isStopped = false;
 		_animatorController.SetSpeed(1f);
 		StopAllCoroutines();
+		FreeStandPoint();
 		// The handle is not kept, so only StopAllCoroutines ends this loop.
 		StartCoroutine(DropMoney());
 		_patrolCoroutine = StartCoroutine(PatrolZoo());
@@ -132,8 +133,9 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 		if (_speedChangeTweener != null)
 			_speedChangeTweener.Kill();
 
-		// Target speed is a fraction of the starting speed. Callers pass 1 or 0.75.
-		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed, _maxSpeedSqr * newSpeed, 0.5f);
+		// Target speed is a fraction of the upgraded speed. Callers pass 1 or 0.75.
+		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed,
+			(_defaultSpeed + _upgradableSpeed.AdditiveModifier + _upgradableSpeed.BaseValue * (_upgradableSpeed.Factor - 1)) * newSpeed, 0.5f);
 	}
 
 	private void DropCollectedMoney()
@@ -238,7 +240,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 
 		// remainingDistance can read zero before the path is computed, which would end the loop at
 		// once.
-		while (_agent.remainingDistance > _agent.stoppingDistance + 0.1f)
+		while (_agent.pathPending || _agent.remainingDistance > _agent.stoppingDistance + 0.1f)
 		{
 			helperFollowSphere.SetFollowTarget(point);
 			if (_agent.desiredVelocity.sqrMagnitude > _maxSpeedSqr)

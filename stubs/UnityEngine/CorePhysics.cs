@@ -231,6 +231,7 @@ namespace UnityEngine.AI
         public bool updateRotation = true;
         public bool isStopped;
         public bool hasPath { get; private set; }
+        public bool pathPending => false;
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity { get; private set; }
 

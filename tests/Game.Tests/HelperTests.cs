@@ -1,6 +1,7 @@
 using System.Linq;
 using Example;
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 namespace Game.Tests
@@ -60,6 +61,19 @@ namespace Game.Tests
             Run.Commands(scene, "wait 3");
             Assert.Equal(balance + 20, scene.Wallet.Balance);
             Assert.Empty(EngineHost.Errors);
+        }
+
+        [Fact]
+        public void MoneyHelpersWalkAtTheBoughtSpeed()
+        {
+            ZooScene scene = Run.NewGame();
+            scene.MoneyHelpersAmount.SetValue(1f);
+            scene.Shared<UpgradableValue>("Money Helper Speed").SetValue(1f);
+            Run.Commands(scene, "wait 1");
+            DropWads(scene, 4);
+            Run.Commands(scene, "wait 1.5");
+
+            Assert.All(Object.FindObjectsOfType<MoneyHelper>(), x => Assert.Equal(4.5f, x.GetComponent<NavMeshAgent>().speed, 0.05f));
         }
 
         [Fact]
