@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 
 public static class InternetConnectionChecker
@@ -18,7 +19,7 @@ public static class InternetConnectionChecker
 
                 Ping ping = new Ping(addresses[0].ToString());
 
-                return ping.isDone;
+                return SpinWait.SpinUntil(() => ping.isDone, 1000);
             }
             catch (Exception exception)
             {

@@ -55,7 +55,7 @@ public class MoneyPickAnimation : MonoBehaviour
         // has reached the balance.
         flyingSequence.Insert(0,
             wadOfMoney
-                .DOJump(pivotScreenPoint, _punchStrength, 1, _duration + 0.1f).OnComplete(() =>
+                .DOLocalJump(pivotScreenPoint, _punchStrength, 1, _duration + 0.1f).OnComplete(() =>
                 {
                     Sequence appearSequence = DOTween.Sequence();
                     appearSequence.Insert(0,

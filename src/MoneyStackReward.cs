@@ -33,12 +33,12 @@ public class MoneyStackReward : Reward
             int money;
 
             // Dino counts beyond the table scale its last entry by whole multiples of (Length -
-            // 1); e.g. table {5,10,20}, 5 dinos gives 20 * (5 / 2) = 40. Zero dinos indexes -1 and
-            // throws.
+            // 1); e.g. table {5,10,20}, 5 dinos gives 20 * (5 / 2) = 40. Zero dinos reads the first
+            // entry.
             if (dinosAmount > _moniesPerDino.Length - 1)
                 money = _moniesPerDino[_moniesPerDino.Length - 1] * (dinosAmount / (_moniesPerDino.Length - 1));
             else
-                money = _moniesPerDino[dinosAmount - 1];
+                money = _moniesPerDino[Mathf.Max(dinosAmount - 1, 0)];
 
             return money;
         }

@@ -28,6 +28,7 @@ public class MoneyStackRewardSpawnCooldown : MonoBehaviour
         if (_enclosuresManager.PurchasedEnclosures.Count() == 0)
         {
             _spawnCoroutine = null;
+            return;
         }
         else if (_enclosuresManager.PurchasedEnclosures.Count() == 1)
         {

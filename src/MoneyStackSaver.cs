@@ -42,7 +42,7 @@ public class MoneyStackSaver : MonoBehaviour
         if (!File.Exists(path))
             return;
 
-        FileStream fileStream = new FileStream(path, FileMode.Open);
+        using FileStream fileStream = new FileStream(path, FileMode.Open);
 
         StreamReader reader = new StreamReader(fileStream);
         string fromJson = reader.ReadToEnd();

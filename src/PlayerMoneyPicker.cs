@@ -57,6 +57,8 @@ public class PlayerMoneyPicker : MoneyPicker
             if (moneyStack.WadOfMonies.Count == 0)
                 return;
             WadOfMoney wadOfMoney = moneyStack.WadOfMonies[moneyStack.WadOfMonies.Count - 1];
+            if (wadOfMoney.GetComponent<Collider>().enabled == false)
+                return;
 
             StartCoroutine(PickAnimated(wadOfMoney));
         }

@@ -100,6 +100,11 @@ public abstract class Shop : MonoBehaviour
         UpdateCanBuyVisual();
     }
 
+    protected void OnDestroy()
+    {
+        wallet.BalanceChanged.RemoveListener(OnBalanceChanged);
+    }
+
     protected virtual void OnBalanceChanged()
     {
     }

@@ -97,6 +97,7 @@ public class ShopAssistents : Shop
                     _items[i].Init();
                     break;
                 case 2:
+                default:
 
                     _items[i].Init();
                     break;

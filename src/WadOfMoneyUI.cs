@@ -26,11 +26,12 @@ public class WadOfMoneyUI : MonoBehaviour
 
     public Coroutine PlayPickAnimation(Vector3 from, Vector3 to)
     {
+        gameObject.SetActive(true);
         return StartCoroutine(PickAnimation(from, to));
     }
 
     /// <summary>
-    /// Positions the element at from before activating it so it never shows a frame at its old
+    /// Positions the element at from as it is activated so it never shows a frame at its old
     /// spot; IsPlaying stays true for the whole flight.
     /// </summary>
     private IEnumerator PickAnimation(Vector3 from, Vector3 to)

@@ -64,6 +64,16 @@ namespace DG.Tweening
             });
         }
 
+        public static TweenerCore<Vector3> DOLocalJump(this Transform tr, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        {
+            int n = Math.Max(1, numJumps);
+            return Core(tr, () => tr.localPosition, v => tr.localPosition = v, endValue, duration, (t, e) =>
+            {
+                float u = e >= 1 ? 0 : e * n - MathF.Floor(e * n);
+                return Snap(Lerp(t.startValue, t.endValue, e) + Vector3.up * (4 * jumpPower * u * (1 - u)), snapping);
+            });
+        }
+
         public static TweenerCore<Vector3> DOPath(this Transform tr, Vector3[] path, float duration, PathType pathType = PathType.Linear)
         {
             var points = new List<Vector3>();

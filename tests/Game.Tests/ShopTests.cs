@@ -87,12 +87,17 @@ namespace Game.Tests
             TapBuy(capacity);
             Run.Commands(scene, "tap Assistants Tab");
             TapBuy(Item(scene.AssistantsShop, 0));
+            TapBuy(Item(scene.AssistantsShop, 2));
+            TapBuy(Item(scene.AssistantsShop, 3));
+            float speed = Item(scene.AssistantsShop, 3).UpgradableValue.Value;
 
             scene = Run.Restart();
 
             Assert.Equal(1, Item(scene.PlayerShop, 0).ShopUpgrade.UpgradeTimes);
             Assert.Equal(10, scene.PlayerFoodStacker.MaxStackCapacity);
             Assert.Equal(1f, scene.FoodHelpersAmount.Value);
+            Assert.Equal(1f, Item(scene.AssistantsShop, 2).UpgradableValue.Value);
+            Assert.Equal(speed, Item(scene.AssistantsShop, 3).UpgradableValue.Value);
             Assert.Contains("Current Value: 10", Run.Commands(scene, "tap Shops"));
         }
 
