@@ -45,6 +45,9 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	/// Capacity must stay above zero. Zero would make this infinity or NaN.
 	/// </summary>
 	public float CollectProgress => (float)_collectedMoney / Capacity;
+	// Factor minus one adds only the upgrade's gain. For example, base 2 with factor 1.5 adds
+	// 1 to the default speed.
+	private float UpgradedSpeed => _defaultSpeed + _upgradableSpeed.AdditiveModifier + _upgradableSpeed.BaseValue * (_upgradableSpeed.Factor - 1);
 	/// <summary>
 	/// The upgraded capacity is truncated to int. For example, additive 2 plus base 5 times factor
 	/// 1.5 gives 9.
@@ -76,10 +79,8 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	private void AdjustCurrentSpeed()
 	{
 		_speedChangeTweener?.Kill();
-		// Factor minus one adds only the upgrade's gain. For example, base 2 with factor 1.5 adds
-		// 1 to the default speed.
 		_speedChangeTweener = DOTween.To(() => _agent.speed, x => _agent.speed = x,
-			_defaultSpeed + _upgradableSpeed.AdditiveModifier + _upgradableSpeed.BaseValue * (_upgradableSpeed.Factor - 1), 0.5f);
+			UpgradedSpeed, 0.5f);
 	}
 
 	public void CollectState()
@@ -134,8 +135,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 			_speedChangeTweener.Kill();
 
 		// Target speed is a fraction of the upgraded speed. Callers pass 1 or 0.75.
-		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed,
-			(_defaultSpeed + _upgradableSpeed.AdditiveModifier + _upgradableSpeed.BaseValue * (_upgradableSpeed.Factor - 1)) * newSpeed, 0.5f);
+		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed, UpgradedSpeed * newSpeed, 0.5f);
 	}
 
 	private void DropCollectedMoney()

@@ -54,20 +54,18 @@ namespace DG.Tweening
             return tw;
         }
 
-        public static TweenerCore<Vector3> DOJump(this Transform tr, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
-        {
-            int n = Math.Max(1, numJumps);
-            return Core(tr, () => tr.position, v => tr.position = v, endValue, duration, (t, e) =>
-            {
-                float u = e >= 1 ? 0 : e * n - MathF.Floor(e * n);
-                return Snap(Lerp(t.startValue, t.endValue, e) + Vector3.up * (4 * jumpPower * u * (1 - u)), snapping);
-            });
-        }
+        public static TweenerCore<Vector3> DOJump(this Transform tr, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+            Jump(tr, false, endValue, jumpPower, numJumps, duration, snapping);
 
-        public static TweenerCore<Vector3> DOLocalJump(this Transform tr, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static TweenerCore<Vector3> DOLocalJump(this Transform tr, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false) =>
+            Jump(tr, true, endValue, jumpPower, numJumps, duration, snapping);
+
+        static TweenerCore<Vector3> Jump(Transform tr, bool local, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping)
         {
             int n = Math.Max(1, numJumps);
-            return Core(tr, () => tr.localPosition, v => tr.localPosition = v, endValue, duration, (t, e) =>
+            DOGetter<Vector3> g = local ? () => tr.localPosition : () => tr.position;
+            DOSetter<Vector3> s = local ? v => tr.localPosition = v : v => tr.position = v;
+            return Core(tr, g, s, endValue, duration, (t, e) =>
             {
                 float u = e >= 1 ? 0 : e * n - MathF.Floor(e * n);
                 return Snap(Lerp(t.startValue, t.endValue, e) + Vector3.up * (4 * jumpPower * u * (1 - u)), snapping);
