@@ -18,17 +18,17 @@ public class CameraAnchor : MonoBehaviour
     public void Enable()
     {
         float distance;
-        Transform cachedAnchor;
+        Transform playerTransform;
 
-        cachedAnchor = _player.transform;
+        playerTransform = _player.transform;
         // The player keeps its world position when parented, so it moves together with this anchor
         // afterwards.
-        cachedAnchor.SetParent(transform);
+        playerTransform.SetParent(transform);
 
         distance = Vector3.Distance(transform.position, _player.transform.position);
         // The distance is passed as the tween duration in seconds, so 5 units apart gives a 5 s
         // move.
-        cachedAnchor.DOLocalMove(Vector3.zero, distance);
+        playerTransform.DOLocalMove(Vector3.zero, distance);
     }
 
     public void Disable()

@@ -53,11 +53,11 @@ public class EnclosuresSaver : MonoBehaviour
         for (var i = 0; i < Enclosures.Length; i++)
         {
             var enclosure = Enclosures[i];
-            enclosure.OnBought += OnEnclosureUpgraded;
+            enclosure.OnBought += OnEnclosureBought;
         }
     }
 
-    private void OnEnclosureUpgraded(Enclosure arg0) => Save();
+    private void OnEnclosureBought(Enclosure enclosure) => Save();
     
     private JsonEnclosures CreateJsonEnclosures()
     {

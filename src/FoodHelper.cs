@@ -123,9 +123,9 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
         Vector3 position = _standPoint.Point.position;
         // Duration grows with squared distance, so a point twice as far takes four times as long
         // to jump to.
-        float duration1 = Vector3.SqrMagnitude(position - transform.position) / (13f * _agent.speed);
-        transform.DOLookAt(position, duration1).SetEase(Ease.Linear);
-        transform.DOJump(position, 0.5f, 1, duration1).SetEase(Ease.Linear);
+        float duration = Vector3.SqrMagnitude(position - transform.position) / (13f * _agent.speed);
+        transform.DOLookAt(position, duration).SetEase(Ease.Linear);
+        transform.DOJump(position, 0.5f, 1, duration).SetEase(Ease.Linear);
         // The agent is stopped so the jump tween moves the transform without the agent steering
         // against it.
         _agent.isStopped = true;

@@ -129,13 +129,13 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 		CollectedAmountChanged?.Invoke();
 	}
 
-	private void ChangeSpeed(float newSpeed)
+	private void ChangeSpeed(float speedFactor)
 	{
 		if (_speedChangeTweener != null)
 			_speedChangeTweener.Kill();
 
 		// Target speed is a fraction of the upgraded speed. Callers pass 1 or 0.75.
-		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed, UpgradedSpeed * newSpeed, 0.5f);
+		_speedChangeTweener = DOTween.To(val => _agent.speed = val, _agent.speed, UpgradedSpeed * speedFactor, 0.5f);
 	}
 
 	private void DropCollectedMoney()

@@ -32,11 +32,11 @@ public class MoneyPickAnimation : MonoBehaviour
 
         // The viewport point runs from 0 to 1, so it is mapped onto canvas units centred on the
         // middle; for example x 0.75 on a 1000-wide canvas gives 250.
-        Vector3 screenPoint = _camera.WorldToViewportPoint(from);
+        Vector3 viewportPoint = _camera.WorldToViewportPoint(from);
 
         wadOfMoney.localPosition =
-            new Vector3((screenPoint.x * _moneyCanvas.sizeDelta.x) - (_moneyCanvas.sizeDelta.x * 0.5f),
-                (screenPoint.y * _moneyCanvas.sizeDelta.y) - (_moneyCanvas.sizeDelta.y * 0.5f));
+            new Vector3((viewportPoint.x * _moneyCanvas.sizeDelta.x) - (_moneyCanvas.sizeDelta.x * 0.5f),
+                (viewportPoint.y * _moneyCanvas.sizeDelta.y) - (_moneyCanvas.sizeDelta.y * 0.5f));
 
         // The anchored position is used as a local target, which assumes the balance pivot and the
         // wad share the money canvas's space.

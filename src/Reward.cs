@@ -38,7 +38,7 @@ public abstract class Reward : MonoBehaviour
         _sdkEventsRaiser.ReportOnRewardOffer(_rewardName);
     }
 
-    private void OnRewardWatched(string adUnitId, MaxSdkBase.Reward arg0, MaxSdkBase.AdInfo arg1)
+    private void OnRewardWatched(string adUnitId, MaxSdkBase.Reward reward, MaxSdkBase.AdInfo adInfo)
     {
         // The ad callback is shared by every reward; only the currently chosen reward pays out.
         if (_rewardsInit.CurrentReward == this)

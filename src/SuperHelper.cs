@@ -183,11 +183,11 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
     private void ChangeSpeed(float newSpeed)
     {
-        const float Delay = 0.5f;
+        const float Duration = 0.5f;
 
         // Killing the previous tween keeps two tweens from writing agent speed at once.
         _speedChangeTweener?.Kill();
-        _speedChangeTweener = DOTween.To(x => _agent.speed = x, _agent.speed, newSpeed, Delay);
+        _speedChangeTweener = DOTween.To(x => _agent.speed = x, _agent.speed, newSpeed, Duration);
         // Clearing the field on completion is what lets Update stop overriding speed once the
         // tween ends.
         _speedChangeTweener.onComplete += () => _speedChangeTweener = null;

@@ -11,21 +11,21 @@ public static class TransformVisibility
     /// These are extension methods on Transform, so a null receiver reaches the method body rather
     /// than failing at the call site.
     /// </summary>
-    public static bool IsOnScreen(this Transform gameObject)
+    public static bool IsOnScreen(this Transform transform)
     {
         if (_mainCamera == null)
             _mainCamera = Camera.main;
 
-        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(gameObject.position);
+        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(transform.position);
         return viewportPoint.z > 0 && viewportPoint.x >= 0 && viewportPoint.x <= 1 && viewportPoint.y >= 0 && viewportPoint.y <= 1;
     }
 
-    public static Vector3 GetNonClampedScreenPosition(this Transform gameObject, RectTransform canvas)
+    public static Vector3 GetNonClampedScreenPosition(this Transform transform, RectTransform canvas)
     {
         if (_mainCamera == null)
             _mainCamera = Camera.main;
 
-        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(gameObject.position);
+        Vector3 viewportPoint = _mainCamera.WorldToViewportPoint(transform.position);
         return new Vector3((viewportPoint.x - 0.5f) * canvas.rect.width, (viewportPoint.y - 0.5f) * canvas.rect.height, 0f);
     }
 
@@ -41,35 +41,35 @@ public static class TransformVisibility
     }
 
     public static Vector3 GetClampedScreenPosition(
-        this Transform gameObject,
+        this Transform transform,
         RectTransform canvas,
         float minX = 0,
         float minY = 0)
     {
-        return ClampScreenPosition(gameObject.GetNonClampedScreenPosition(canvas), canvas, minX, minY);
+        return ClampScreenPosition(transform.GetNonClampedScreenPosition(canvas), canvas, minX, minY);
     }
 
-    public static bool IsNearToTarget(this Transform gameObject, Transform target, float maxDistance)
+    public static bool IsNearToTarget(this Transform transform, Transform target, float maxDistance)
     {
-        return Vector3.Distance(gameObject.position, target.position) <= maxDistance;
+        return Vector3.Distance(transform.position, target.position) <= maxDistance;
     }
 
     /// <summary>
     /// Targets come in as MonoBehaviour and are compared by their transforms.
     /// </summary>
-    public static Transform GetNearestTransform(this Transform gameObject, MonoBehaviour[] targets)
+    public static Transform GetNearestTransform(this Transform transform, MonoBehaviour[] targets)
     {
-        return targets[gameObject.GetNearestTransformIndex(targets)].transform;
+        return targets[transform.GetNearestTransformIndex(targets)].transform;
     }
 
-    public static int GetNearestTransformIndex(this Transform gameObject, MonoBehaviour[] targets)
+    public static int GetNearestTransformIndex(this Transform transform, MonoBehaviour[] targets)
     {
         int nearestIndex = 0;
 
         for (int i = 1; i < targets.Length; i++)
         {
-            if (Vector3.Distance(gameObject.position, targets[i].transform.position) <
-                Vector3.Distance(gameObject.position, targets[nearestIndex].transform.position))
+            if (Vector3.Distance(transform.position, targets[i].transform.position) <
+                Vector3.Distance(transform.position, targets[nearestIndex].transform.position))
                 nearestIndex = i;
         }
 
