@@ -65,7 +65,7 @@ public class FoodHelper : MonoBehaviour, IFoodHelper
         _animatorController = GetComponent<VisiterAnimatorController>();
         _animatorController.SetAnimator(_animator);
         // Cached once, so later changes to MaxValue are not reflected in the lerp factor.
-        _maxSpeedSqr = (float) (_upgradableSpeed.MaxValue * _upgradableSpeed.MaxValue);
+        _maxSpeedSqr = _upgradableSpeed.MaxValue * _upgradableSpeed.MaxValue;
         _upgradableSpeed.ValueChanged += AdjustCurrentSpeed;
         _animatorController.SpeedChanged += AdjustCurrentSpeed;
         AdjustCurrentSpeed();

@@ -45,7 +45,7 @@ public class MaterialsUpdater : MonoBehaviour
             catch (Exception e)
             {
                 Debug.LogError($"Materials preset exception for {gameObject.name} object!");
-                Debug.LogError($"{e}");
+                Debug.LogError(e);
                 throw;
             }
         }

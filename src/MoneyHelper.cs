@@ -32,7 +32,7 @@ public class MoneyHelper : MonoBehaviour, IMoneyHelper
 	private Stack<WadOfMoney> _collectedWads = new Stack<WadOfMoney>();
 	private float _maxSpeedSqr;
 	private float _defaultSpeed;
-	private DG.Tweening.Tweener _speedChangeTweener;
+	private Tweener _speedChangeTweener;
 
 	private MoneyHelperPoint _targetPoint;
 	private StandPoints _standPoints;

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
 
@@ -36,8 +37,8 @@ public class MoneyHelpersSpawner : MonoBehaviour
 	/// </summary>
 	private int TargetAmount => (int)_moneyHelpersAmount.Value * 3;
 
-	private System.Collections.Generic.List<MoneyHelperPoint> _patrolPoints = new System.Collections.Generic.List<MoneyHelperPoint>();
-	private System.Collections.Generic.List<MoneyHelper> _helpers = new System.Collections.Generic.List<MoneyHelper>();
+	private List<MoneyHelperPoint> _patrolPoints = new List<MoneyHelperPoint>();
+	private List<MoneyHelper> _helpers = new List<MoneyHelper>();
 	private bool _isSpawning;
 
 	private void Awake()

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using System;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -33,7 +32,7 @@ public class RewardView : MonoBehaviour
     /// <summary>
     /// The callback is optional and is passed through to the disappear animation.
     /// </summary>
-    public void Disable([Optional] Action callback)
+    public void Disable(Action callback = null)
     {
         _appearManager.Disable(callback);
     }

@@ -72,8 +72,8 @@ public class ShopUpgradePresenter : MonoBehaviour
 
         // Fake values are shown as they are; others go through LongToFloat with Border as its
         // second argument.
-        float currentValueFormated = _isFakeValue ? _shopUpgrade.FakeCurrent : Extensions.Format.LongToFloat(_shopUpgrade.CurrentValue, (int)_shopUpgrade.Border);
-        float nextValueFormated = _isFakeValue ? _shopUpgrade.FakeNext : Extensions.Format.LongToFloat(_shopUpgrade.CurrentNext, (int)_shopUpgrade.Border);
+        float currentValueFormated = _isFakeValue ? _shopUpgrade.FakeCurrent : Extensions.Format.LongToFloat(_shopUpgrade.CurrentValue, _shopUpgrade.Border);
+        float nextValueFormated = _isFakeValue ? _shopUpgrade.FakeNext : Extensions.Format.LongToFloat(_shopUpgrade.CurrentNext, _shopUpgrade.Border);
 
         _currentValue.text = currentValueFormated + _valuePostfix;
         _nextValue.text = nextValueFormated + _valuePostfix;
@@ -116,7 +116,7 @@ public class ShopUpgradePresenter : MonoBehaviour
         }
 
         // A cost of zero or less is shown as "-1".
-        _price.text = (_shopUpgrade.Price <= 0 ? "-1" : Extensions.Format.LongToFloat(_shopUpgrade.Price, (int)_shopUpgrade.Border).ToString()) + "";
+        _price.text = _shopUpgrade.Price <= 0 ? "-1" : Extensions.Format.LongToFloat(_shopUpgrade.Price, _shopUpgrade.Border).ToString();
 
         if (_shopUpgrade.IsCompletelyUpgraded == false && (_progressBarView != null))
         {

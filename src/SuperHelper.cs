@@ -17,7 +17,7 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
     /// Clamped to [0,1]; a Capacity of 0 divides by zero and yields infinity or NaN before the
     /// clamp.
     /// </summary>
-    public float CollectProgress => Mathf.Clamp((float)CollectedMoney / (float)Capacity, 0, 1.0f);
+    public float CollectProgress => Mathf.Clamp((float)CollectedMoney / Capacity, 0, 1.0f);
     public event UnityAction CollectedAmountChanged;
 
     [Header("Settings")]
@@ -386,11 +386,11 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
         {
             // At full capacity CollectProgress is 1, so the lerp factor goes one step below zero;
             // Mathf.Lerp clamps it to 0, leaving speed at _defaultSpeed.
-            _agent.speed = Mathf.Lerp(_defaultSpeed, 3, (1f - CollectProgress) - (1f / (float)Capacity));
+            _agent.speed = Mathf.Lerp(_defaultSpeed, 3, (1f - CollectProgress) - (1f / Capacity));
         }
 
         if (_speedChangeTweener != null)
-            _agent.speed = Mathf.Lerp(_defaultSpeed, 3, (1f - CollectProgress) - (1f / (float)Capacity));
+            _agent.speed = Mathf.Lerp(_defaultSpeed, 3, (1f - CollectProgress) - (1f / Capacity));
 
         // The second animator layer blends in as the agent slows: weight 1 when standing, 0 at the
         // speed captured in Awake; faster movement makes the weight negative.

@@ -73,7 +73,7 @@ public class Visiter : MonoBehaviour
     protected IEnumerator WaitNearEnclosure()
     {
         // Polls once per frame until the visitor reaches the enclosure check point.
-        while (TargetEnclosure.CheckPointReached(transform.position) != true)
+        while (TargetEnclosure.CheckPointReached(transform.position) == false)
             yield return null;
 
         yield return new WaitForSeconds(CountWaitTime());
@@ -155,7 +155,7 @@ public class Visiter : MonoBehaviour
 
     private void PlayAppear()
     {
-        Sequence sequence = DOTween.Sequence(GetComponent<Transform>());
+        Sequence sequence = DOTween.Sequence(transform);
         
         sequence
             .Append(transform.DOShakeScale(_animationSettings.Duration, _animationSettings.Strength, 40, 120, false)
