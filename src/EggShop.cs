@@ -102,7 +102,7 @@ public class EggShop : Shop
         else
         {
             // The first purchase makes the dino owned.
-            dinoInfo = _dinosManager.SetAvailableDinoEgg(shopPresenter.DinoType, 1);
+            _dinosManager.SetAvailableDinoEgg(shopPresenter.DinoType, 1);
             IsNewDinosaurPurchase = true;
         }
 

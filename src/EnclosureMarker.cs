@@ -23,16 +23,16 @@ public class EnclosureMarker : MonoBehaviour
 
     private void SetActualIcon()
     {
-        // Index 0 is meat, 1 fish and 2 grass. Any other index leaves the marker sprite unchanged.
-        switch ((int)_enclosure.FoodType)
+        // Any other food type leaves the marker sprite unchanged.
+        switch (_enclosure.FoodType)
         {
-            case 0:
+            case FoodType.Meat:
                 _marker.SetSprite(_meatSprite);
                 break;
-            case 1:
+            case FoodType.Fish:
                 _marker.SetSprite(_fishSprite);
                 break;
-            case 2:
+            case FoodType.Grass:
                 _marker.SetSprite(_grassSprite);
                 break;
         }

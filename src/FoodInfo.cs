@@ -100,8 +100,7 @@ public class FoodInfo : MonoBehaviour
     IEnumerator FlyConditions(float flyDuration)
     {
         gameObject.layer = 3;
-        YieldInstruction wfs = WaitHelpers.GetWaitForSeconds(flyDuration - _flyCollisionEnableDelay);
-        yield return wfs;
+        yield return WaitHelpers.GetWaitForSeconds(flyDuration - _flyCollisionEnableDelay);
         gameObject.layer = 0;
     }
 }

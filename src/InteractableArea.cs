@@ -11,7 +11,7 @@ public class InteractableArea : MonoBehaviour
 
     private void OnTriggerStay(Collider other)
     {
-        // Only the player's own Movement counts; other moving bodies do nothing here.
+        // Only the player's own PlayerMovementController counts; other moving bodies do nothing here.
         if (other.TryGetComponent(out PlayerMovementController movement) && movement.gameObject == _player.gameObject)
         {
             // OnTriggerStay runs on every physics step, so the actions repeat while the player

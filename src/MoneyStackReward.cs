@@ -80,8 +80,7 @@ public class MoneyStackReward : Reward
 
     private JsonMoneyStack GetJsonMoneyStack()
     {
-        JsonMoneyStack jsonMoneyStack = new JsonMoneyStack(new[] { new JsonMoney(CurrentReward) });
-        return jsonMoneyStack;
+        return new JsonMoneyStack(new[] { new JsonMoney(CurrentReward) });
     }
 
     private IEnumerator WaitForPicked()

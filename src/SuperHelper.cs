@@ -154,10 +154,9 @@ public class SuperHelper : MonoBehaviour, IFoodHelper, IMoneyHelper
 
     private FoodContainer GetFoodContainer(FoodType foodType)
     {
-        FoodContainer[] holders = null, ableToPick = null;
-        holders = _foodContainers.Where(x => x.FoodType == foodType).ToArray();
+        FoodContainer[] holders = _foodContainers.Where(x => x.FoodType == foodType).ToArray();
         // A container qualifies only if it is not throwing already; the nearest one is used.
-        ableToPick = holders.Where(x => x.IsThrowing == false).ToArray();
+        FoodContainer[] ableToPick = holders.Where(x => x.IsThrowing == false).ToArray();
         FoodContainer result = null;
 
         if (ableToPick.Length > 0)

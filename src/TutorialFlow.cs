@@ -218,10 +218,8 @@ public class TutorialFlow : MonoBehaviour
         
         ShowPointerClick(transform, _foodGetPoint.position, 1f);
         
-        // Rounds before comparing, so a fractional amount under 0.5 counts as collected. Example:
-        // 0.4 rounds to 0 and ends the wait.
         yield return new WaitUntil(() =>
-            Mathf.RoundToInt(_moneyStack.AllMoneyAmount) <= 0);
+            _moneyStack.AllMoneyAmount <= 0);
         
         ReportStepComplete(_thirdStep);
         

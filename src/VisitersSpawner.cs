@@ -117,11 +117,9 @@ public class VisitersSpawner : MonoBehaviour
         {
             yield return delay;
 
-            int currentVisitersAmount = VisitersAmount;
-
             // While spawning is stopped or the target is met, the loop only waits out the next
             // delay, so spawning resumes without restarting the coroutine.
-            if (_isSpawning == false || currentVisitersAmount >= TargetVisitersAmount)
+            if (_isSpawning == false || VisitersAmount >= TargetVisitersAmount)
                 continue;
 
             // A VIP is picked only when mood is high enough, fewer VIP units exist than target
