@@ -124,8 +124,6 @@ public class EnclosureModel : MonoBehaviour
         _unlockedModelRenderer.material.shader = _defaultShader;
         _viewStandRenderer.material.shader = _defaultShader;
 
-        _unlockedModel.SetActive(true);
-
         // Stops any running tween with this id on the model so repeated unlocks do not stack
         // punches.
         _unlockedModel.StopDOTween(this);

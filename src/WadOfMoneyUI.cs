@@ -39,7 +39,6 @@ public class WadOfMoneyUI : MonoBehaviour
         IsPlaying = true;
 
         _rect.transform.position = from;
-        _rect.gameObject.SetActive(true);
 
         float elapsedTime = 0.0f;
         
